@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class DestroyOnInvisible : MonoBehaviour {
+
+	void OnBecameInvisible(){
+		Destroy(gameObject);
+	}
+}
