@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Runtime.Remoting.Messaging;
 
 public class StrangeletScript : MonoBehaviour
 {

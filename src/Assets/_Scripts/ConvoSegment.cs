@@ -14,7 +14,7 @@ public class ConvoSegment : Component
 
 	public bool resetAfter;
 
-	public ConvoSegment(string prefix_, string action_, string animation_, bool resetAfter_, string soundFile_, string dialogueText_)
+	public ConvoSegment(string prefix_, string action_, string animation_ = null, bool resetAfter_ = false, string soundFile_ = null, string dialogueText_ = null)
 	{
 		action = action_;
 		prefix = prefix_;

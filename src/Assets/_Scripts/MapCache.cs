@@ -202,3 +202,13 @@ public class MapCache : Component
 	
 	#endregion
 }
+
+public enum MapCacheType
+{
+	REMOVE = 0
+}
+
+public enum MapCacheLayer
+{
+	ONE = 1
+}

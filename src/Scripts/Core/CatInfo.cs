@@ -198,7 +198,7 @@ public class CatInfo {
 		
 		Debug.Log(" -> " + playerData.currentZone + " " + playerData.currentZoneIndex + " " + playerData.hitPoints + " " + playerData.quarks + " " + playerData.position);
 		
-		string line = SaveFunctions.SerializeObject(playerData);
+		string line = SaveFunctions.SerializeObject<CatData>(playerData);
 		
 		PlayerPrefs.SetString("catInfo", line);
 		

@@ -27,7 +27,7 @@ public class Crowd : MonoBehaviour
 		myHandler.convoSkipIndex = -1;
 		myHandler.convoSkipTwiceIndex = -1;
 		gameObject.GetComponent<tk2dAnimatedSprite>().color = Color.clear;
-		myHandler.setupBobAndWeave(initit: true);
+		myHandler.setupBobAndWeave(bobber: true);
 		myHandler.myAnimations = new string[1] { "crazyeyes" };
 		myHandler.myIdles = new string[0];
 		myHandler.myTalks = new string[1] { "crazyeyes" };

@@ -1,0 +1,282 @@
+// Stand-in for Unity's 3D physics (UnityEngine): Collider, BoxCollider, SphereCollider, Rigidbody, Physics, RaycastHit, Collision.
+// Plain and axis-aligned in x and y (z is ignored for overlaps and rays, as in a 2D game): colliders are their bounding boxes.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public class Collider : Component
+	{
+		[SerializeField] bool enabledFlag = true;
+		public bool isTrigger;
+
+		public bool enabled { get { return enabledFlag; } set { enabledFlag = value; } }
+		public Bounds bounds { get { return WorldBounds(); } }
+		public Rigidbody attachedRigidbody
+		{
+			get
+			{
+				for (Transform t = transform; t != null; t = t.parent)
+				{
+					Rigidbody r = t.GetComponent<Rigidbody>();
+					if (r != null) return r;
+				}
+				return null;
+			}
+		}
+
+		internal virtual Bounds WorldBounds() { return new Bounds(transform.position, Vector3.zero); }
+		internal Vector3 WorldPoint(Vector3 local) { return transform.position + Vector3.Scale(local, transform.lossyScale); }
+		internal Vector3 AbsScale() { Vector3 s = transform.lossyScale; return new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)); }
+		internal bool Live() { return !destroyed && enabledFlag && gameObject != null && gameObject.activeInHierarchy; }
+	}
+
+	public class BoxCollider : Collider
+	{
+		[SerializeField] Vector3 centerValue = Vector3.zero, sizeValue = Vector3.one;
+
+		public Vector3 center { get { return centerValue; } set { centerValue = value; } }
+		public Vector3 size { get { return sizeValue; } set { sizeValue = value; } }
+		public Vector3 extents { get { return sizeValue * 0.5f; } set { sizeValue = value * 2f; } }
+
+		internal override Bounds WorldBounds() { return new Bounds(WorldPoint(centerValue), Vector3.Scale(sizeValue, AbsScale())); }
+	}
+
+	public class SphereCollider : Collider
+	{
+		[SerializeField] Vector3 centerValue = Vector3.zero;
+		[SerializeField] float radiusValue = 0.5f;
+
+		public Vector3 center { get { return centerValue; } set { centerValue = value; } }
+		public float radius { get { return radiusValue; } set { radiusValue = value; } }
+
+		internal override Bounds WorldBounds()
+		{
+			Vector3 s = AbsScale();
+			float d = 2f * radiusValue * Math.Max(s.x, Math.Max(s.y, s.z));
+			return new Bounds(WorldPoint(centerValue), new Vector3(d, d, d));
+		}
+	}
+
+	public class Rigidbody : Component
+	{
+		public Vector3 velocity, angularVelocity;
+		public bool useGravity = true, isKinematic;
+		public float mass = 1f;
+
+		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
+		public void AddForce(Vector3 force, ForceMode mode) { velocity += Change(force, mode); }
+		public void AddTorque(Vector3 torque) { AddTorque(torque, ForceMode.Force); }
+		public void AddTorque(Vector3 torque, ForceMode mode) { angularVelocity += Change(torque, mode); }
+
+		Vector3 Change(Vector3 v, ForceMode mode)
+		{
+			float m = mass > 0f ? mass : 1f;
+			switch (mode)
+			{
+				case ForceMode.Force: return v * (Time.deltaTime / m);
+				case ForceMode.Acceleration: return v * Time.deltaTime;
+				case ForceMode.Impulse: return v / m;
+				default: return v;
+			}
+		}
+	}
+
+	public struct RaycastHit
+	{
+		public Collider collider;
+		public Vector3 point, normal;
+		public float distance;
+		public Transform transform { get { return collider != null ? collider.transform : null; } }
+		public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
+	}
+
+	public class Collision
+	{
+		public Collider collider;
+		public Vector3 relativeVelocity;
+		public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
+		public Transform transform { get { return collider != null ? collider.transform : null; } }
+		public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
+	}
+
+	public static class Physics
+	{
+		const float MaxAngularVelocity = 7f, Touch = 0.01f;
+
+		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
+
+		static readonly HashSet<long> ignored = new HashSet<long>();
+		static Dictionary<long, Collider[]> overlaps = new Dictionary<long, Collider[]>();
+
+		static long Key(Collider a, Collider b)
+		{
+			int i = a.GetInstanceID(), j = b.GetInstanceID();
+			return i < j ? ((long)i << 32) | (uint)j : ((long)j << 32) | (uint)i;
+		}
+
+		public static void IgnoreCollision(Collider collider1, Collider collider2) { IgnoreCollision(collider1, collider2, true); }
+		public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore)
+		{
+			if (collider1 == null || collider2 == null) return;
+			if (ignore) ignored.Add(Key(collider1, collider2)); else ignored.Remove(Key(collider1, collider2));
+		}
+		internal static bool IsIgnored(Collider a, Collider b) { return a != null && b != null && ignored.Contains(Key(a, b)); }
+
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { return Raycast(origin, direction, out hitInfo, Mathf.Infinity); }
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance)
+		{
+			RaycastHit[] hits = RaycastAll(origin, direction, distance);
+			hitInfo = hits.Length > 0 ? hits[0] : default(RaycastHit);
+			return hits.Length > 0;
+		}
+
+		// Nearest first. A ray with no x or y part hits what lies at its origin; any other ray hits the boxes it enters
+		// (not one it starts inside), its length measured along the whole ray.
+		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance)
+		{
+			List<RaycastHit> hits = new List<RaycastHit>();
+			Vector3 n = direction.normalized;
+			if (n == Vector3.zero) return hits.ToArray();
+			bool alongZ = Math.Abs(n.x) < 1e-6f && Math.Abs(n.y) < 1e-6f;
+			foreach (Collider c in Object.FindObjectsOfType<Collider>())
+			{
+				if (!c.enabled || c.gameObject.layer == 2) continue;
+				Bounds b = c.bounds;
+				Vector3 lo = b.min, hi = b.max;
+				if (alongZ)
+				{
+					if (origin.x >= lo.x && origin.x <= hi.x && origin.y >= lo.y && origin.y <= hi.y)
+						hits.Add(new RaycastHit { collider = c, point = origin, normal = -n, distance = 0f });
+					continue;
+				}
+				float enter = float.NegativeInfinity, exit = float.PositiveInfinity;
+				Vector3 normal = Vector3.zero;
+				bool missed = false;
+				for (int axis = 0; axis < 2 && !missed; axis++)
+				{
+					float o = origin[axis], d = n[axis];
+					if (Math.Abs(d) < 1e-6f) { missed = o < lo[axis] || o > hi[axis]; continue; }
+					float t1 = (lo[axis] - o) / d, t2 = (hi[axis] - o) / d;
+					if (t1 > t2) { float s = t1; t1 = t2; t2 = s; }
+					if (t1 > enter) { enter = t1; normal = Vector3.zero; normal[axis] = d > 0 ? -1f : 1f; }
+					exit = Math.Min(exit, t2);
+				}
+				if (missed || enter < 0f || enter > exit || enter > distance) continue;
+				hits.Add(new RaycastHit { collider = c, point = origin + n * enter, normal = normal, distance = enter });
+			}
+			return hits.OrderBy(h => h.distance).ToArray();
+		}
+
+		static bool Overlap(Vector3 alo, Vector3 ahi, Vector3 blo, Vector3 bhi, float margin)
+		{
+			return alo.x < bhi.x + margin && ahi.x > blo.x - margin && alo.y < bhi.y + margin && ahi.y > blo.y - margin;
+		}
+
+		// Once a frame: moves the rigidbodies, keeps solid bodies out of solid static colliders, then sends the messages
+		// of the pairs that began or stopped overlapping: trigger messages when one of them is a trigger, else collision
+		// messages (touching counts) when one of them has a rigidbody that is not kinematic.
+		internal static void Simulate()
+		{
+			float dt = Time.deltaTime;
+			if (dt <= 0f) return;
+			Collider[] all = Object.FindObjectsOfType<Collider>().Where(c => c.enabled).ToArray();
+			Rigidbody[] owner = all.Select(c => c.attachedRigidbody).ToArray();
+			Vector3[] lo = new Vector3[all.Length], hi = new Vector3[all.Length];
+			for (int i = 0; i < all.Length; i++) { Bounds b = all[i].bounds; lo[i] = b.min; hi[i] = b.max; }
+
+			foreach (Rigidbody rb in Object.FindObjectsOfType<Rigidbody>())
+			{
+				if (rb.isKinematic) continue;
+				if (rb.useGravity) rb.velocity += gravity * dt;
+				rb.transform.position += rb.velocity * dt;
+				if (rb.angularVelocity.magnitude > MaxAngularVelocity) rb.angularVelocity = rb.angularVelocity.normalized * MaxAngularVelocity;
+				if (rb.angularVelocity != Vector3.zero) rb.transform.Rotate(rb.angularVelocity * (Mathf.Rad2Deg * dt), Space.World);
+				for (int i = 0; i < all.Length; i++)
+					if (owner[i] == rb && !all[i].isTrigger) PushOut(rb, all[i], all, owner, lo, hi);
+			}
+
+			for (int i = 0; i < all.Length; i++)
+				if (owner[i] != null) { Bounds b = all[i].bounds; lo[i] = b.min; hi[i] = b.max; }
+			Dictionary<long, Collider[]> now = new Dictionary<long, Collider[]>();
+			for (int i = 0; i < all.Length; i++)
+			{
+				if (owner[i] == null) continue;
+				for (int j = 0; j < all.Length; j++)
+				{
+					if (j == i || owner[j] != null && j < i || owner[j] == owner[i]) continue;
+					bool trigger = all[i].isTrigger || all[j].isTrigger;
+					if (!trigger && owner[i].isKinematic && (owner[j] == null || owner[j].isKinematic)) continue;
+					if (!Overlap(lo[i], hi[i], lo[j], hi[j], trigger ? 0f : Touch) || IsIgnored(all[i], all[j])) continue;
+					now[Key(all[i], all[j])] = new[] { all[i], all[j] };
+				}
+			}
+			Dictionary<long, Collider[]> before = overlaps;
+			overlaps = now;
+			foreach (KeyValuePair<long, Collider[]> p in now)
+				if (!before.ContainsKey(p.Key)) Notify(p.Value[0], p.Value[1], true);
+			foreach (KeyValuePair<long, Collider[]> p in before)
+				if (!now.ContainsKey(p.Key) && p.Value[0].Live() && p.Value[1].Live()) Notify(p.Value[0], p.Value[1], false);
+		}
+
+		// A solid body of a moving rigidbody is put back out of each solid static collider it went into, along the shorter way.
+		static void PushOut(Rigidbody rb, Collider body, Collider[] all, Rigidbody[] owner, Vector3[] lo, Vector3[] hi)
+		{
+			Bounds a = body.bounds;
+			for (int j = 0; j < all.Length; j++)
+			{
+				if (owner[j] != null || all[j].isTrigger) continue;
+				Vector3 alo = a.min, ahi = a.max, blo = lo[j], bhi = hi[j];
+				if (!Overlap(alo, ahi, blo, bhi, -Touch) || IsIgnored(body, all[j])) continue;
+				float ox = Math.Min(ahi.x - blo.x, bhi.x - alo.x), oy = Math.Min(ahi.y - blo.y, bhi.y - alo.y);
+				Vector3 v = rb.velocity;
+				if (ox < oy)
+				{
+					float s = alo.x + ahi.x < blo.x + bhi.x ? -1f : 1f;
+					rb.transform.position += new Vector3(s * ox, 0f, 0f);
+					if (v.x * s < 0f) v.x = 0f;
+				}
+				else
+				{
+					float s = alo.y + ahi.y < blo.y + bhi.y ? -1f : 1f;
+					rb.transform.position += new Vector3(0f, s * oy, 0f);
+					if (v.y * s < 0f) v.y = 0f;
+				}
+				rb.velocity = v;
+				a = body.bounds;
+			}
+		}
+
+		static void Notify(Collider a, Collider b, bool enter)
+		{
+			if (a.isTrigger || b.isTrigger)
+			{
+				string message = enter ? "OnTriggerEnter" : "OnTriggerExit";
+				Send(a, message, b);
+				Send(b, message, a);
+				return;
+			}
+			string name = enter ? "OnCollisionEnter" : "OnCollisionExit";
+			Vector3 va = a.attachedRigidbody != null ? a.attachedRigidbody.velocity : Vector3.zero;
+			Vector3 vb = b.attachedRigidbody != null ? b.attachedRigidbody.velocity : Vector3.zero;
+			Send(a, name, new Collision { collider = b, relativeVelocity = va - vb });
+			Send(b, name, new Collision { collider = a, relativeVelocity = vb - va });
+		}
+
+		static void Send(Collider to, string message, object arg)
+		{
+			if (!to.Live()) return;
+			to.gameObject.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
+			Rigidbody rb = to.attachedRigidbody;
+			if (rb != null && rb.gameObject != to.gameObject && rb.gameObject.activeInHierarchy)
+				rb.gameObject.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
+		}
+
+		internal static void Reset()
+		{
+			ignored.Clear();
+			overlaps = new Dictionary<long, Collider[]>();
+		}
+	}
+}

@@ -1,0 +1,22 @@
+// Stand-in for 2D Toolkit's tk2dTiledSprite (tk2d): a sprite tiled over dimensions (lower-left anchor), with an optional box collider.
+using System;
+using UnityEngine;
+
+public class tk2dTiledSprite : tk2dBaseSprite
+{
+	[SerializeField] Vector2 _dimensions = new Vector2(50, 50);
+	[SerializeField] bool _createBoxCollider;
+
+	public Vector2 dimensions { get { return _dimensions; } set { _dimensions = value; UpdateCollider(); } }
+	public bool CreateBoxCollider { get { return _createBoxCollider; } set { _createBoxCollider = value; UpdateCollider(); } }
+
+	void UpdateCollider()
+	{
+		if (!_createBoxCollider) return;
+		if (boxCollider == null) boxCollider = GetComponent<BoxCollider>();
+		if (boxCollider == null) boxCollider = gameObject.AddComponent<BoxCollider>();
+		float w = Math.Abs(_dimensions.x * scale.x), h = Math.Abs(_dimensions.y * scale.y);
+		boxCollider.center = new Vector3(w / 2f, h / 2f, 0f);
+		boxCollider.size = new Vector3(w, h, boxCollider.size.z);
+	}
+}
