@@ -1,15 +1,15 @@
-// Stand-in for UnitySerializer's Radical helpers: SetParent puts a child under a parent (world position kept).
+// Stand-in for UnitySerializer's Radical helpers: SetParent puts a child under a parent, keeping its local position, rotation and scale.
 using UnityEngine;
 
 public static class Radical
 {
 	public static void SetParent(this GameObject child, GameObject parent)
 	{
-		child.transform.parent = parent == null ? null : parent.transform;
+		child.transform.SetParent(parent == null ? null : parent.transform, false);
 	}
 
 	public static void SetParent(Transform child, Transform parent)
 	{
-		child.parent = parent;
+		child.SetParent(parent, false);
 	}
 }

@@ -54,7 +54,7 @@ public class FirstAntiquark : MonoBehaviour {
 		};
 		//					    question, segSpeeches[], reply []
 		convoBundles = new ConvoBundle[1];
-		convoBundles[0] = new ConvoBundle("NEW", segArray_0, new int[] {-1}, 1);
+		convoBundles[0] = new ConvoBundle("NEW", segArray_0, new int[] {-1}, 0);
 		
 		convoDone = new bool[convoBundles.Length];
 		convoMax = convoBundles.Length;
@@ -64,7 +64,7 @@ public class FirstAntiquark : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		
-		if(transform.position.x - GameObject.Find("Character").transform.position.x < -512 && convoDone[0]) {
+		if(transform.position.x - GameObject.Find("Character").transform.position.x < -512 && convoDone[0] && convoBundles.Length > 1) {
 			convoIndex = 1;
 			myHandler.requestNextConvoIndex = convoIndex;
 			convoDone[convoIndex] = false;

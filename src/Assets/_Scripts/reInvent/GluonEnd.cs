@@ -63,7 +63,7 @@ public class GluonEnd : MonoBehaviour {
 		};
 		
 		convoBundles = new ConvoBundle[1]{
-			new ConvoBundle("NEW",bundle1,new int[1]{-1},1)
+			new ConvoBundle("NEW",bundle1,new int[1]{-1},0)
 		};
 		
 		convoDone = new bool[convoBundles.Length];
@@ -73,7 +73,7 @@ public class GluonEnd : MonoBehaviour {
 	
 	void Update () {
 		
-		if (((transform.position.x - GameObject.Find("Character").transform.position.x) < -512) && convoDone[0]) {
+		if (((transform.position.x - GameObject.Find("Character").transform.position.x) < -512) && convoDone[0] && convoBundles.Length > 1) {
 			convoIndex = 1;
 			myHandler.requestNextConvoIndex = 1;
 			convoDone[1] = false;
