@@ -2527,9 +2527,10 @@ public class TileMap : Component {
 				globals.enemiesArray[globals.totalNumberOfEnemies] = (GameObject)GameObject.Instantiate(pool_enemy_ZOSON, vect, Quaternion.identity);
 				globals.zosonArray[globals.totalNumberOfZosons] = globals.enemiesArray[globals.totalNumberOfEnemies];
 				globals.zosonArray[globals.totalNumberOfZosons].GetComponent<ZosonScript>().myZosonIndex=globals.totalNumberOfZosons;
+				globals.zosonArray[globals.totalNumberOfZosons].GetComponent<ZosonScript>().myEnemyIndex=globals.totalNumberOfEnemies;
 				globals.totalNumberOfZosons++;
 			}
-			else if(mapInfo.eType[i]==globals.enemyTypes.AUQ||mapInfo.eType[i]==globals.enemyTypes.ADQ||mapInfo.eType[i]==globals.enemyTypes.ATQ||mapInfo.eType[i]==globals.enemyTypes.EMPTY)
+			else if(mapInfo.eType[i]==globals.enemyTypes.AUQ||mapInfo.eType[i]==globals.enemyTypes.ADQ||mapInfo.eType[i]==globals.enemyTypes.ATQ||mapInfo.eType[i]==globals.enemyTypes.ABQ)
 			{
 				vect.x += UnityEngine.Random.Range(0, globals.tileSize)+globals.tileSize/2;
 				vect.y += UnityEngine.Random.Range(0, globals.tileSize);
@@ -2539,7 +2540,7 @@ public class TileMap : Component {
 					globals.enemiesArray[globals.totalNumberOfEnemies] = (GameObject)GameObject.Instantiate(pool_enemy_ADQ, vect, Quaternion.identity);
 				} else if (mapInfo.eType[i] == globals.enemyTypes.ATQ) {
 					globals.enemiesArray[globals.totalNumberOfEnemies] = (GameObject)GameObject.Instantiate(pool_enemy_ATQ, vect, Quaternion.identity);
-				} else if (mapInfo.eType[i] == globals.enemyTypes.EMPTY) {
+				} else if (mapInfo.eType[i] == globals.enemyTypes.ABQ) {
 					globals.enemiesArray[globals.totalNumberOfEnemies] = (GameObject)GameObject.Instantiate(pool_enemy_ABQ, vect, Quaternion.identity);
 				}
 				globals.aqArray[globals.totalNumberOfAQs] = globals.enemiesArray[globals.totalNumberOfEnemies];

@@ -1,0 +1,71 @@
+// The game scenes: LQ_SCENE (a zone of the LQ game, built by the "Level" object) and BOX_SCENE (the box mode's level).
+using UnityEngine;
+
+namespace Example
+{
+	public static partial class Scenes
+	{
+		[Scene("LQ_SCENE")]
+		static void LqScene()
+		{
+			GameScene();
+		}
+
+		// The objects the game scripts find by name, with the fields the editor wires.
+		static void GameScene()
+		{
+			Obj("Level", null, typeof(TileCreationScript));
+
+			GameObject character = Obj("Character", null, typeof(RaycastCharacterController), typeof(MobileInput));
+			GameObject cat = Obj("S-CatCC", character.transform, typeof(QuarkCommander), typeof(NewAnimScript), typeof(tk2dAnimatedSprite), typeof(BoxCollider), typeof(Rigidbody), typeof(ConvoHandler), typeof(SCDialogue));
+			Wire(cat.GetComponent<ConvoHandler>());
+			cat.tag = "Player";
+			cat.GetComponent<BoxCollider>().size = new Vector3(64, 128, 10);
+			cat.GetComponent<Rigidbody>().isKinematic = true;
+			cat.GetComponent<Rigidbody>().useGravity = false;
+			Obj("ComboEffect", cat.transform, typeof(ComboEffect)).GetComponent<ComboEffect>().effect = Arts<Material>(9);
+
+			GameObject gui = Obj("GUI", null, typeof(QuarkComboTracker), typeof(UIQuarkCount));
+			QuarkComboTracker qct = Wire(gui.GetComponent<QuarkComboTracker>());
+			qct.spinQuark1 = Obj("SpinQuark1", gui.transform, typeof(tk2dAnimatedSprite)).GetComponent<tk2dAnimatedSprite>();
+			qct.spinQuark2 = Obj("SpinQuark2", gui.transform, typeof(tk2dAnimatedSprite)).GetComponent<tk2dAnimatedSprite>();
+			UIQuarkCount uiqc = Wire(gui.GetComponent<UIQuarkCount>());
+			uiqc.SC = cat;
+			uiqc.HealthTex = Arts<Texture2D>(10);
+			uiqc.charmIcon = Arts<Texture2D>(4);
+			uiqc.U_NUMBERS = Arts<Texture2D>(11);
+			uiqc.D_NUMBERS = Arts<Texture2D>(11);
+			uiqc.T_NUMBERS = Arts<Texture2D>(11);
+			uiqc.B_NUMBERS = Arts<Texture2D>(11);
+			uiqc.C_NUMBERS = Arts<Texture2D>(11);
+
+			MobileInput mi = character.GetComponent<MobileInput>();
+			NewAnimScript anim = cat.GetComponent<NewAnimScript>();
+			anim.mi = mi;
+			anim.qct = qct;
+			mi.qct = qct;
+			qct.mi = mi;
+
+			GameObject camera = Obj("Camera", null, typeof(Camera), typeof(tk2dCamera), typeof(CameraController));
+			camera.tag = "MainCamera";
+			camera.transform.position = new Vector3(0, 0, -10);
+			camera.GetComponent<CameraController>().scObject = character;
+
+			Obj("CloudObject", null, typeof(CloudObjectScript));
+			Obj("FXPlayer", null, typeof(AudioSource));
+			Obj("VoicePlayer", null, typeof(AudioSource));
+			Obj("MusicPlayer", null, typeof(AudioSource));
+
+			GameObject timer = Obj("TimerObject", null, typeof(TimerScript));
+			TimerScript ts = timer.GetComponent<TimerScript>();
+			ts.TimerTens = Obj("TimerTens", timer.transform, typeof(tk2dAnimatedSprite)).GetComponent<tk2dAnimatedSprite>();
+			ts.TimerOnes = Obj("TimerOnes", timer.transform, typeof(tk2dAnimatedSprite)).GetComponent<tk2dAnimatedSprite>();
+			ts.TimerSingle = Obj("TimerSingle", timer.transform, typeof(tk2dAnimatedSprite)).GetComponent<tk2dAnimatedSprite>();
+			ts.MinutesLeft = Obj("MinutesLeft", timer.transform, typeof(tk2dSprite)).GetComponent<tk2dSprite>();
+			ts.scObject = character;
+			ts.camera = camera;
+
+			Obj("TutorialSprite", null, typeof(tk2dAnimatedSprite));
+		}
+	}
+}
