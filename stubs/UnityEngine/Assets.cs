@@ -16,6 +16,7 @@ namespace UnityEngine
 		public string text { get; }
 		public TextAsset() { text = ""; }
 		public TextAsset(string text) { this.text = text; }
+		public override string ToString() { return text; }
 	}
 
 	public class Material : Object
