@@ -46,5 +46,19 @@ namespace Tests
 			Vector3 start = new Vector3(info.sCatStartPositions[0].x, -info.sCatStartPositions[0].y, 0);
 			Assert.Equal(start.x, GameObject.Find("Character").transform.position.x);
 		}
+
+		// The zone's borders (floor, roof and the side walls turned a quarter) close the map in on every side.
+		[Fact]
+		public void BordersCloseTheZoneIn()
+		{
+			Enter("TUT1");
+			Bounds[] borders = Object.FindObjectsOfType<BoxCollider>().Where(c => c.gameObject.CompareTag("Floor")).Select(c => c.bounds).ToArray();
+			float left = -32f, right = globals.mapWidth * globals.tileSize - 32f, top = 32f, bottom = -(globals.mapHeight * globals.tileSize - 32f);
+			Assert.Equal(4, borders.Length);
+			Assert.Contains(borders, b => b.max.x == left && b.max.y >= top && b.min.y <= bottom);
+			Assert.Contains(borders, b => b.min.x == right && b.max.y >= top && b.min.y <= bottom);
+			Assert.Contains(borders, b => b.min.y >= top && b.min.x <= left && b.max.x >= right);
+			Assert.Contains(borders, b => b.max.y <= bottom && b.min.x <= left && b.max.x >= right);
+		}
 	}
 }

@@ -1,5 +1,6 @@
 // Stand-in for Unity's 3D physics (UnityEngine): Collider, BoxCollider, SphereCollider, Rigidbody, Physics, RaycastHit, Collision.
-// Plain and axis-aligned in x and y (z is ignored for overlaps and rays, as in a 2D game): colliders are their bounding boxes.
+// Plain and axis-aligned in x and y (z is ignored for overlaps and rays, as in a 2D game): colliders are their bounding boxes;
+// a box turned a quarter about z (90 or 270 degrees, to the nearest quarter) swaps its width and height.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -27,7 +28,8 @@ namespace UnityEngine
 		}
 
 		internal virtual Bounds WorldBounds() { return new Bounds(transform.position, Vector3.zero); }
-		internal Vector3 WorldPoint(Vector3 local) { return transform.position + Vector3.Scale(local, transform.lossyScale); }
+		internal Vector3 WorldPoint(Vector3 local) { return transform.position + transform.rotation * Vector3.Scale(local, transform.lossyScale); }
+		internal bool QuarterTurned() { Vector3 r = transform.rotation * Vector3.right; return Math.Abs(r.y) > Math.Abs(r.x); }
 		internal Vector3 AbsScale() { Vector3 s = transform.lossyScale; return new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)); }
 		internal bool Live() { return !destroyed && enabledFlag && gameObject != null && gameObject.activeInHierarchy; }
 	}
@@ -40,7 +42,11 @@ namespace UnityEngine
 		public Vector3 size { get { return sizeValue; } set { sizeValue = value; } }
 		public Vector3 extents { get { return sizeValue * 0.5f; } set { sizeValue = value * 2f; } }
 
-		internal override Bounds WorldBounds() { return new Bounds(WorldPoint(centerValue), Vector3.Scale(sizeValue, AbsScale())); }
+		internal override Bounds WorldBounds()
+		{
+			Vector3 s = Vector3.Scale(sizeValue, AbsScale());
+			return new Bounds(WorldPoint(centerValue), QuarterTurned() ? new Vector3(s.y, s.x, s.z) : s);
+		}
 	}
 
 	public class SphereCollider : Collider

@@ -5,6 +5,8 @@ using UnityEngine;
 [RequireComponent(typeof(MeshRenderer))]
 public class tk2dBaseSprite : MonoBehaviour
 {
+	public enum Anchor { LowerLeft, MiddleCenter }
+
 	[SerializeField] Color _color = Color.white;
 	[SerializeField] Vector3 _scale = Vector3.one;
 	public BoxCollider boxCollider;

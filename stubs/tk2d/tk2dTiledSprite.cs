@@ -1,4 +1,5 @@
-// Stand-in for 2D Toolkit's tk2dTiledSprite (tk2d): a sprite tiled over dimensions (lower-left anchor), with an optional box collider.
+// Stand-in for 2D Toolkit's tk2dTiledSprite (tk2d): a sprite tiled over dimensions from its anchor (lower-left unless a prefab says
+// middle-centre), with an optional box collider.
 using System;
 using UnityEngine;
 
@@ -6,9 +7,11 @@ public class tk2dTiledSprite : tk2dBaseSprite
 {
 	[SerializeField] Vector2 _dimensions = new Vector2(50, 50);
 	[SerializeField] bool _createBoxCollider;
+	[SerializeField] Anchor _anchor = Anchor.LowerLeft;
 
 	public Vector2 dimensions { get { return _dimensions; } set { _dimensions = value; UpdateCollider(); } }
 	public bool CreateBoxCollider { get { return _createBoxCollider; } set { _createBoxCollider = value; UpdateCollider(); } }
+	public Anchor anchor { get { return _anchor; } set { _anchor = value; UpdateCollider(); } }
 
 	void UpdateCollider()
 	{
@@ -16,7 +19,7 @@ public class tk2dTiledSprite : tk2dBaseSprite
 		if (boxCollider == null) boxCollider = GetComponent<BoxCollider>();
 		if (boxCollider == null) boxCollider = gameObject.AddComponent<BoxCollider>();
 		float w = Math.Abs(_dimensions.x * scale.x), h = Math.Abs(_dimensions.y * scale.y);
-		boxCollider.center = new Vector3(w / 2f, h / 2f, 0f);
+		boxCollider.center = _anchor == Anchor.MiddleCenter ? Vector3.zero : new Vector3(w / 2f, h / 2f, 0f);
 		boxCollider.size = new Vector3(w, h, boxCollider.size.z);
 	}
 }
