@@ -8,10 +8,13 @@ namespace Tests
 	public class LevelTests
 	{
 		// A new game at the menu, the zone's map storage info made by the game's own map creation, then LQ_SCENE.
-		static MapStorageInfo Enter(string zone)
+		static MapStorageInfo Enter(string zone, bool newGame = true)
 		{
-			Game.Start("LQ_MENU");
-			Game.Frames(2);
+			if (newGame)
+			{
+				Game.Start("LQ_MENU");
+				Game.Frames(2);
+			}
 			GameCreationScript creation = new GameObject("Creation").AddComponent<GameCreationScript>();
 			globals.taskArray = new bool[globals.TASKfinishedGame];
 			globals.mCache = new MapCache();
@@ -44,7 +47,63 @@ namespace Tests
 			MapStorageInfo info = Enter("TUT1");
 			AssertBuiltAsMapped(info);
 			Vector3 start = new Vector3(info.sCatStartPositions[0].x, -info.sCatStartPositions[0].y, 0);
+			Assert.Equal(start, globals.player.playerData.levelStartPosition);
 			Assert.Equal(start.x, GameObject.Find("Character").transform.position.x);
+			Assert.Equal(start.x - globals.OverrideScreenWidth / 2f, GameObject.Find("Camera").transform.position.x);
+			Assert.Equal("TUT1", globals.player.playerData.currentZone);
+		}
+
+		[Fact]
+		public void TheCloudHoldsTheQuarksCarriedIn()
+		{
+			Game.Start("LQ_MENU");
+			Game.Frames(2);
+			globals.quarkCount[globals.UpQ] = 3;
+			globals.quarkCount[globals.TopQ] = 1;
+			Enter("TUT1", false);
+			CloudObjectScript cloud = Game.Find<CloudObjectScript>("CloudObject");
+			Assert.Equal(new[] { 0, 0, 1, 3 }, cloud.numberOfQuarksInCloud);
+		}
+
+		// The tutorial's exits open as the tasks say: the way on once the tutorial is done, the side zones once played before.
+		[Fact]
+		public void TaskDetailsOpenTheTutorialExits()
+		{
+			Enter("TUT1");
+			GameObject[] exits = globals.exitArray.Where(e => e != null).ToArray();
+			bool Open(string destination) => exits.Single(e => e.GetComponent<ExitScript>().destination == destination).activeSelf;
+			Assert.False(Open("EXIT"));
+			Assert.False(Open("QPOND"));
+			globals.taskArray[globals.TASKfinishedTutorial] = true;
+			Game.Find<TileCreationScript>("Level").updateTaskDetails();
+			Assert.True(Open("EXIT"));
+			Assert.False(Open("QPOND"));
+			globals.taskArray[globals.TASKplayedOnceBefore] = true;
+			Game.Find<TileCreationScript>("Level").updateTaskDetails();
+			Assert.True(Open("QPOND"));
+			Assert.True(Open("TUTQUARK"));
+		}
+
+		[Fact]
+		public void TaskDetailsCountTheCharms()
+		{
+			Enter("TUT1");
+			TileCreationScript level = Game.Find<TileCreationScript>("Level");
+			globals.player.playerData.charmsEnough = 3;
+			globals.player.playerData.charmsInGame = 5;
+			globals.taskArray[globals.TASKcharmEnough] = false;
+			globals.taskArray[globals.TASKcharmAll] = false;
+			globals.player.playerData.charmsCollected = 2;
+			level.updateTaskDetails();
+			Assert.False(globals.taskArray[globals.TASKcharmEnough]);
+			globals.player.playerData.charmsCollected = 3;
+			level.updateTaskDetails();
+			Assert.True(globals.taskArray[globals.TASKcharmEnough]);
+			Assert.False(globals.taskArray[globals.TASKcharmAll]);
+			globals.player.playerData.charmsCollected = 5;
+			level.updateTaskDetails();
+			Assert.True(globals.taskArray[globals.TASKcharmAll]);
+			Assert.True(globals.player.playerData.tasks[globals.TASKcharmAll]);
 		}
 
 		// The zone's borders (floor, roof and the side walls turned a quarter) close the map in on every side.

@@ -11,6 +11,12 @@ namespace Example
 			GameScene();
 		}
 
+		[Scene("BOX_SCENE")]
+		static void BoxScene()
+		{
+			GameScene();
+		}
+
 		// The objects the game scripts find by name, with the fields the editor wires.
 		static void GameScene()
 		{
@@ -66,6 +72,22 @@ namespace Example
 			ts.camera = camera;
 
 			Obj("TutorialSprite", null, typeof(tk2dAnimatedSprite));
+
+			GameObject lockObject = Obj("Lock", null, typeof(Lock));
+			Lock lockScript = lockObject.GetComponent<Lock>();
+			lockScript.camera = camera;
+			lockScript.scObject = character;
+			lockScript.LockTens = Obj("LockTens", lockObject.transform, typeof(tk2dAnimatedSprite)).GetComponent<tk2dAnimatedSprite>();
+			lockScript.LockOnes = Obj("LockOnes", lockObject.transform, typeof(tk2dAnimatedSprite)).GetComponent<tk2dAnimatedSprite>();
+			lockScript.LockBase = Obj("LockBase", lockObject.transform, typeof(tk2dSprite)).GetComponent<tk2dSprite>();
+			lockScript.LockReds = Obj("LockReds", lockObject.transform, typeof(tk2dSprite)).GetComponent<tk2dSprite>();
+			lockScript.LockGreens = Obj("LockGreens", lockObject.transform, typeof(tk2dSprite)).GetComponent<tk2dSprite>();
+			lockScript.LockLightGreenLeft = Obj("LockLightGreenLeft", lockObject.transform, typeof(tk2dSprite)).GetComponent<tk2dSprite>();
+			lockScript.LockLightRedLeft = Obj("LockLightRedLeft", lockObject.transform, typeof(tk2dSprite)).GetComponent<tk2dSprite>();
+			lockScript.LockLightGreenRight = Obj("LockLightGreenRight", lockObject.transform, typeof(tk2dSprite)).GetComponent<tk2dSprite>();
+			lockScript.LockLightRedRight = Obj("LockLightRedRight", lockObject.transform, typeof(tk2dSprite)).GetComponent<tk2dSprite>();
+			lockScript.LockShine = Obj("LockShine", lockObject.transform, typeof(tk2dSprite)).GetComponent<tk2dSprite>();
+			lockScript.LockVignette = Obj("LockVignette", lockObject.transform, typeof(tk2dSprite)).GetComponent<tk2dSprite>();
 		}
 	}
 }
