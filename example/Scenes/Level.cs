@@ -66,6 +66,7 @@ namespace Example
 			ts.camera = camera;
 
 			Obj("TutorialSprite", null, typeof(tk2dAnimatedSprite));
+			Obj("ARCH_BosonF", null, typeof(tk2dSprite));
 		}
 	}
 }
