@@ -88,6 +88,7 @@ namespace Example
 			lockScript.LockLightRedRight = Obj("LockLightRedRight", lockObject.transform, typeof(tk2dSprite)).GetComponent<tk2dSprite>();
 			lockScript.LockShine = Obj("LockShine", lockObject.transform, typeof(tk2dSprite)).GetComponent<tk2dSprite>();
 			lockScript.LockVignette = Obj("LockVignette", lockObject.transform, typeof(tk2dSprite)).GetComponent<tk2dSprite>();
+			Obj("ARCH_BosonF", null, typeof(tk2dSprite));
 		}
 	}
 }
