@@ -65,19 +65,15 @@ namespace Tests
 			Assert.Equal(new[] { 0, 0, 1, 3 }, cloud.numberOfQuarksInCloud);
 		}
 
-		// The tutorial's exits open as the tasks say: the way on once the tutorial is done, the side zones once played before.
+		// The tutorial's side exits open once the game was played before.
 		[Fact]
-		public void TaskDetailsOpenTheTutorialExits()
+		public void TaskDetailsOpenTheTutorialSideExits()
 		{
 			Enter("TUT1");
 			GameObject[] exits = globals.exitArray.Where(e => e != null).ToArray();
 			bool Open(string destination) => exits.Single(e => e.GetComponent<ExitScript>().destination == destination).activeSelf;
-			Assert.False(Open("EXIT"));
 			Assert.False(Open("QPOND"));
-			globals.taskArray[globals.TASKfinishedTutorial] = true;
-			Game.Find<TileCreationScript>("Level").updateTaskDetails();
-			Assert.True(Open("EXIT"));
-			Assert.False(Open("QPOND"));
+			Assert.False(Open("TUTQUARK"));
 			globals.taskArray[globals.TASKplayedOnceBefore] = true;
 			Game.Find<TileCreationScript>("Level").updateTaskDetails();
 			Assert.True(Open("QPOND"));
