@@ -221,10 +221,11 @@ public class RaycastCharacterController : MonoBehaviour
 		return null;
 	}
 
+	// The body stands where the character is: a script moving the collider's object (an animation) does not move the rays.
 	Bounds Body()
 	{
 		Collider c = BodyCollider();
-		return c != null ? c.bounds : new Bounds(transform.position, Vector3.zero);
+		return c != null ? new Bounds(transform.position + c.bounds.center - c.transform.position, c.bounds.size) : new Bounds(transform.position, Vector3.zero);
 	}
 
 	bool Solid(Collider c, Collider body)
