@@ -18,6 +18,8 @@ namespace Example
 	{
 		public static void Register()
 		{
+			// The project's physics setting: the world is measured in pixels, so is gravity.
+			Physics.gravity = new Vector3(0, -2000, 0);
 			var table = typeof(Scenes).GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
 				.Where(m => m.IsDefined(typeof(SceneAttribute)))
 				.ToDictionary(m => m.GetCustomAttribute<SceneAttribute>().name);

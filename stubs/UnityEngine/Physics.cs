@@ -1,5 +1,5 @@
 // Stand-in for Unity's 3D physics (UnityEngine): Collider, BoxCollider, SphereCollider, Rigidbody, Physics, RaycastHit, Collision.
-// Plain and axis-aligned in x and y (z is ignored for overlaps and rays, as in a 2D game): colliders are their bounding boxes.
+// Plain and axis-aligned in x and y (z is ignored for overlaps and for rays in the x-y plane, as in a 2D game): colliders are their bounding boxes.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -132,29 +132,23 @@ namespace UnityEngine
 			return hits.Length > 0;
 		}
 
-		// Nearest first. A ray with no x or y part hits what lies at its origin; any other ray hits the boxes it enters
-		// (not one it starts inside), its length measured along the whole ray.
+		// Nearest first: the boxes the ray enters (not one it starts inside), its length measured along the whole ray.
+		// A ray in the x-y plane ignores z; a ray with a z part (a look into the screen) also goes through the boxes' depth.
 		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance)
 		{
 			List<RaycastHit> hits = new List<RaycastHit>();
 			Vector3 n = direction.normalized;
 			if (n == Vector3.zero) return hits.ToArray();
-			bool alongZ = Math.Abs(n.x) < 1e-6f && Math.Abs(n.y) < 1e-6f;
+			int axes = Math.Abs(n.z) < 1e-6f ? 2 : 3;
 			foreach (Collider c in Object.FindObjectsOfType<Collider>())
 			{
 				if (!c.enabled || c.gameObject.layer == 2) continue;
 				Bounds b = c.bounds;
 				Vector3 lo = b.min, hi = b.max;
-				if (alongZ)
-				{
-					if (origin.x >= lo.x && origin.x <= hi.x && origin.y >= lo.y && origin.y <= hi.y)
-						hits.Add(new RaycastHit { collider = c, point = origin, normal = -n, distance = 0f });
-					continue;
-				}
 				float enter = float.NegativeInfinity, exit = float.PositiveInfinity;
 				Vector3 normal = Vector3.zero;
 				bool missed = false;
-				for (int axis = 0; axis < 2 && !missed; axis++)
+				for (int axis = 0; axis < axes && !missed; axis++)
 				{
 					float o = origin[axis], d = n[axis];
 					if (Math.Abs(d) < 1e-6f) { missed = o < lo[axis] || o > hi[axis]; continue; }
