@@ -4,6 +4,8 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Reflection.Emit;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
@@ -27,9 +29,25 @@ namespace Tests
 		{
 			Engine.Reset();
 			foreach (Type t in typeof(globals).Assembly.GetTypes().Concat(typeof(Engine).Assembly.GetTypes()))
-				if (!t.IsGenericTypeDefinition && t.TypeInitializer != null && t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Any(f => !f.IsLiteral && !f.IsInitOnly))
-					t.TypeInitializer.Invoke(null, null);
+				if (!t.IsGenericTypeDefinition && t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Any(f => !f.IsLiteral && !f.IsInitOnly))
+					Rerun(t);
 			Example.Scenes.Register();
+		}
+
+		// Puts a type's static fields back to their first values: blank, then its static constructor run again
+		// (ConstructorInfo.Invoke skips a type that is already initialised, and a type must be initialised first
+		// or the runtime would run its constructor once more later on).
+		static void Rerun(Type t)
+		{
+			RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+			if (t.TypeInitializer == null) return;
+			DynamicMethod m = new DynamicMethod("rerun", null, Type.EmptyTypes, t.Module, true);
+			ILGenerator il = m.GetILGenerator();
+			il.Emit(OpCodes.Call, t.TypeInitializer);
+			il.Emit(OpCodes.Ret);
+			((Action)m.CreateDelegate(typeof(Action)))();
 		}
 
 		public static void Start(string scene)
