@@ -76,6 +76,9 @@ public class CatInfo {
 		playerData.soundLevel = globals.soundLevel;
 		playerData.subtitlesOn = globals.subtitlesOn;
 		playerData.language = globals.language;
+		playerData.resolution_x = globals.resolution_x;
+		playerData.resolution_y = globals.resolution_y;
+		playerData.fullScreen = globals.fullScreen;
 		savePlayerDataToMemory();
 	}
 	
