@@ -26,10 +26,20 @@ namespace Tests
 		public static void Restart()
 		{
 			Engine.Reset();
+			// the game's statics that have no initializer go back to their default values too
+			foreach (Type t in typeof(globals).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition))
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral && !f.IsInitOnly))
+					f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
 			foreach (Type t in typeof(globals).Assembly.GetTypes().Concat(typeof(Engine).Assembly.GetTypes()))
 				if (!t.IsGenericTypeDefinition && t.TypeInitializer != null && t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Any(f => !f.IsLiteral && !f.IsInitOnly))
-					t.TypeInitializer.Invoke(null, null);
+					RunInitializer(t.TypeInitializer);
 			Example.Scenes.Register();
+		}
+
+		// .NET runs a type initializer once (Invoke does nothing after that): its code is called directly.
+		static unsafe void RunInitializer(ConstructorInfo initializer)
+		{
+			((delegate*<void>)initializer.MethodHandle.GetFunctionPointer())();
 		}
 
 		public static void Start(string scene)

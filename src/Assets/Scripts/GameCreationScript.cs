@@ -292,7 +292,7 @@ public class GameCreationScript : MonoBehaviour
     public void CreateNewGame()
     {
         debugMessage = "CREATING MAP STORAGE INFO";
-
+        globals.charmsInGame = 0;
 
 
         globals.mapStorageInfos = new MapStorageInfo[] {

@@ -782,7 +782,7 @@ public class LQLoading : MonoBehaviour {
 					
 					if(unlockedQuarks<=0)
 					{
-						spamTipIndex = i+rotatorSpamLength;
+						spamTipIndex = i-globals.TASKUUU+rotatorSpamLength;
 						i = globals.TASKBDT+1;
 					}
 					

@@ -54,6 +54,7 @@ public class SaveFunctions : MonoBehaviour
     {
         //load file data	
         string data;
+        if (!File.Exists(_FileLocation + "/" + _FileName)) return null;
         using (StreamReader reader = new StreamReader((_FileLocation + "/" + _FileName)))
         {
             Debug.Log("Loading... " + _FileLocation + "/" + _FileName);
