@@ -1,4 +1,5 @@
 // The level builder: LQ_SCENE's "Level" builds the current zone from its map storage info.
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -35,10 +36,38 @@ namespace Tests
 			Assert.True(globals.tileMapCreated);
 			TileMap map = Game.Find<TileCreationScript>("Level").map;
 			Assert.Equal(info.realMapLayout.Count(t => t != "0"), map.tileArray.Cast<GameObject>().Count(t => t != null));
-			Assert.Equal(info.qType.Take(info.totalNumberOfQuarks).Count(q => q != globals.quarkTypes.DEAD), globals.quarksArray.Take(globals.totalNumberOfQuarks).Count(q => q != null));
+			IEnumerable<int> mapQuarks = Enumerable.Range(0, info.totalNumberOfQuarks).Where(i => info.qType[i] != globals.quarkTypes.DEAD);
+			Assert.Equal(mapQuarks, globals.quarksArray.Take(globals.totalNumberOfQuarks).Select(q => q.GetComponent<QuarkActions>().mapStorageIndex).Where(i => i < info.totalNumberOfQuarks));
 			Assert.Equal(info.totalNumberOfEnemies, globals.totalNumberOfEnemies);
 			Assert.Equal(info.exitDestinations.Take(info.exitCount), globals.exitArray.Take(info.exitCount).Select(e => e.GetComponent<ExitScript>().destination));
+			Assert.All(globals.checkpointArray.Take(info.checkpointCount), c => Assert.NotNull(c.GetComponent<CheckpointScript>()));
 			Assert.Empty(Engine.errors);
+		}
+
+		// Enter at the menu, as the player does, and wait for the next scene.
+		static void EnterAtTheMenu()
+		{
+			Game.Until(() =>
+			{
+				if (Time.frameCount % 20 == 0) Input.PressKey(KeyCode.Return); else Input.ReleaseKey(KeyCode.Return);
+				return Application.loadedLevelName != "LQ_MENU";
+			}, 1500);
+		}
+
+		// A new game shows the intro first; started again, the game goes on into the tutorial zone, built as its map says.
+		[Fact]
+		public void TheGameGoesOnIntoTheTutorialZone()
+		{
+			Game.Start("LQ_MENU");
+			EnterAtTheMenu();
+			Game.Until(() => Application.loadedLevelName == "LQ_CUTSCENE");
+			Game.Restart();
+			Engine.LoadScene("LQ_MENU");
+			EnterAtTheMenu();
+			Game.Until(() => globals.tileMapCreated);
+			Assert.Equal("LQ_SCENE", Application.loadedLevelName);
+			Assert.Equal("TUT1", globals.currentZone);
+			AssertBuiltAsMapped(globals.mapStorageInfos[globals.currentMapStorageInfoIndex]);
 		}
 
 		[Fact]
@@ -100,6 +129,34 @@ namespace Tests
 			level.updateTaskDetails();
 			Assert.True(globals.taskArray[globals.TASKcharmAll]);
 			Assert.True(globals.player.playerData.tasks[globals.TASKcharmAll]);
+		}
+
+		[Fact]
+		public void BuildsASemiRandomZoneFromItsCells()
+		{
+			MapStorageInfo info = Enter("ZTG1");
+			Assert.Contains(info.mapNameLayout, cell => cell != null && cell.StartsWith("MapsLQ/GLU/RANDOM/"));
+			AssertBuiltAsMapped(info);
+		}
+
+		// The parser writes ABQ for a bottom antiquark: it stands as one, like the other three kinds.
+		[Fact]
+		public void AntiquarksStandAsTheKindTheMapGives()
+		{
+			MapStorageInfo info = Enter("NUC1");
+			string[] kinds = info.eType.Take(info.totalNumberOfEnemies).Where(t => t >= globals.enemyTypes.AUQ).Select(t => t.ToString().ToLower()).ToArray();
+			Assert.Contains("abq", kinds);
+			Assert.Equal(kinds, globals.aqArray.Take(globals.totalNumberOfAQs).Select(a => a.GetComponent<AntiquarkScript>().enemyType));
+			Assert.All(globals.aqArray.Take(globals.totalNumberOfAQs), a => Assert.Same(a, globals.enemiesArray[a.GetComponent<AntiquarkScript>().myEnemyIndex]));
+		}
+
+		// A Z boson knows its place among the enemies, which the map cache records when it is caught.
+		[Fact]
+		public void ZBosonsKnowTheirEnemyIndex()
+		{
+			Enter("BOS2");
+			Assert.NotEqual(0, globals.totalNumberOfZosons);
+			Assert.All(globals.zosonArray.Take(globals.totalNumberOfZosons), z => Assert.Same(z, globals.enemiesArray[z.GetComponent<ZosonScript>().myEnemyIndex]));
 		}
 
 		// The zone's borders (floor, roof and the side walls turned a quarter) close the map in on every side.
