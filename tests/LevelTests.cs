@@ -35,7 +35,7 @@ namespace Tests
 		{
 			Assert.True(globals.tileMapCreated);
 			TileMap map = Game.Find<TileCreationScript>("Level").map;
-			Assert.Equal(info.realMapLayout.Count(t => t != "0"), map.tileArray.Cast<GameObject>().Count(t => t != null));
+			Assert.Equal(info.realMapLayout.Count(t => t != null && t != "0"), map.tileArray.Cast<GameObject>().Count(t => t != null));
 			IEnumerable<int> mapQuarks = Enumerable.Range(0, info.totalNumberOfQuarks).Where(i => info.qType[i] != globals.quarkTypes.DEAD);
 			Assert.Equal(mapQuarks, globals.quarksArray.Take(globals.totalNumberOfQuarks).Select(q => q.GetComponent<QuarkActions>().mapStorageIndex).Where(i => i < info.totalNumberOfQuarks));
 			Assert.Equal(info.totalNumberOfEnemies, globals.totalNumberOfEnemies);
