@@ -109,6 +109,25 @@ namespace Tests
 			Assert.True(Open("TUTQUARK"));
 		}
 
+		// At the gluon cage: Burton opens the cage and the way to the castle; once a gluon charm is found he is gone.
+		[Fact]
+		public void TaskDetailsOpenTheGluonCageAndSendBurtonAway()
+		{
+			Enter("ZTG3");
+			TileCreationScript level = Game.Find<TileCreationScript>("Level");
+			GameObject castle = globals.exitArray.First(e => e != null && e.GetComponent<ExitScript>().destination == "GLU1");
+			Assert.NotNull(GameObject.Find("NPC_Burton(Clone)"));
+			Assert.False(castle.activeSelf);
+			globals.taskArray[globals.TASKspokenToBurton] = true;
+			level.updateTaskDetails();
+			Assert.True(castle.activeSelf);
+			Assert.Equal(new Vector3(-10f, 10f, -2f), GameObject.Find("GATE_CageDoor").transform.localPosition);
+			globals.taskArray[globals.TASKcharmGLUany] = true;
+			level.updateTaskDetails();
+			Assert.Null(GameObject.Find("NPC_Burton(Clone)"));
+			Assert.False(castle.activeSelf);
+		}
+
 		[Fact]
 		public void TaskDetailsCountTheCharms()
 		{

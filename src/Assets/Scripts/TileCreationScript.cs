@@ -120,11 +120,11 @@ public class TileCreationScript : MonoBehaviour {
 			
 			if (globals.taskArray[globals.TASKcharmGLUany]) {
 				// get rid of Burton and unlock exit to castle
-				makeObjectVisible("NPC_Burton", false);
+				makeObjectVisible("NPC_Burton(Clone)", false);
 				makeExitActive("GLU1", globals.TASKspokenToZweigGluons);
 			} else {
 				// show Burton so you can get charm and open exit to castle
-				makeObjectVisible("NPC_Burton", true);
+				makeObjectVisible("NPC_Burton(Clone)", true);
 				makeExitActive("GLU1", globals.TASKspokenToBurton);
 			}
 		}
@@ -135,17 +135,17 @@ public class TileCreationScript : MonoBehaviour {
 			makeExitActive ("LEP1", globals.TASKleptonDoorOpen);
 			if (globals.taskArray[globals.TASKleptonDoorOpen]) {
 				moveObjectRelative ("GATE_CageDoor", new Vector3 (-10.0f, 150.0f, -2.0f));
-				moveObjectRelative ("NPC_Frank", new Vector3 (0.0f, 0.0f, -3.0f));
+				moveObjectRelative ("NPC_Frank(Clone)", new Vector3 (0.0f, 0.0f, -3.0f));
 				makeExitActive ("LEP1", globals.TASKleptonDoorOpen);
 				
 			}
 			// if you have got the charm then get rid of Frank and enable exit
 			if (globals.taskArray[globals.TASKgotTunneler]) {
-				makeObjectVisible("NPC_Frank", false);
+				makeObjectVisible("NPC_Frank(Clone)", false);
 				makeExitActive("LEP1", globals.TASKspokenToZweigLeptons);
 				
 			} else {
-				makeObjectVisible("NPC_Frank", true);
+				makeObjectVisible("NPC_Frank(Clone)", true);
 				makeExitActive("LEP1", globals.TASKleptonDoorOpen);
 			}
 		}
