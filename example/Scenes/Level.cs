@@ -8,6 +8,7 @@ namespace Example
 		[Scene("LQ_SCENE")]
 		static void LqScene()
 		{
+			Obj("SteamManager", null, typeof(SteamManager));
 			GameScene();
 		}
 

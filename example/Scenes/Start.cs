@@ -9,6 +9,7 @@ namespace Example
 		static void Logo()
 		{
 			Wire(Obj("LoadingLogo", null, typeof(LoadingLogo)).GetComponent<LoadingLogo>());
+			Obj("SteamManager", null, typeof(SteamManager));
 		}
 
 		[Scene("LQ_MENU")]

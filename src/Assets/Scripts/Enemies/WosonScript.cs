@@ -496,7 +496,7 @@ public class WosonScript : MonoBehaviour {
 		
 		int xx=0;
 		int[] bosonsOnScreenIndexes = new int[bosonsOnScreen];
-		for (int i=0; i<bosonType; i++) {
+		for (int i=0; i<bosonArray.Length; i++) {
 			if (bosonArray[i] != null) {
 				EnemyScript gl = bosonArray[i].GetComponent<EnemyScript>();
 				
@@ -512,7 +512,7 @@ public class WosonScript : MonoBehaviour {
 					if (lookClose) {
 						bosonsOnScreenIndexes[xx++] = gl.getCreatureIndex();
 						if (xx == bosonsOnScreen-1) {
-							i=bosonType;
+							i=bosonArray.Length;
 						}
 					}
 				}
@@ -631,7 +631,7 @@ public class WosonScript : MonoBehaviour {
 		if (currentState.Equals("walk") || currentState.Equals("zoson")) {
 			nextState = "f";
 			faceTarget();
-		} else if (currentState.Equals("f")) {
+		} else if (currentState.Equals("f") || currentState.Equals("off")) {
 			nextState = "alert";
 		} else if (currentState.Equals("alert")) {
 			if (wosonTarget != null) {

@@ -410,7 +410,7 @@ public class ZosonScript : MonoBehaviour {
 		if(globals.zosonsOnScreen>1){
 			int[] zosonList = new int[globals.zosonsOnScreen-1];
 			int h = 0;
-			for(int i=0; i<globals.totalNumberOfZosons; i++){
+			for(int i=0; i<globals.zosonArray.Length; i++){
 				if(globals.zosonArray[i] != null && i != myZosonIndex){
 					ZosonScript zosonScript = globals.zosonArray[i].GetComponent<ZosonScript>();
 					if(zosonScript != null){
@@ -418,7 +418,7 @@ public class ZosonScript : MonoBehaviour {
 							zosonList[h] = zosonScript.myZosonIndex;
 							h++;
 							if(h == globals.zosonsOnScreen-1){
-								i = globals.totalNumberOfZosons;
+								i = globals.zosonArray.Length;
 							}
 						}
 					}

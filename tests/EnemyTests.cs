@@ -1,0 +1,255 @@
+// Enemies in a built zone: the electron, muon, gluon, W and Z bosons, antiquarks and the super gluon, what they do
+// to the cat and its cloud, how they die and how a net carries them off; achievements through the Steam stand-in.
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+	public class EnemyTests
+	{
+		// A new game at the menu, then LQ_SCENE building the zone with the given enemies (instead of the map's own)
+		// placed on the cat's start row at the given distances to its right, in pixels.
+		static void Enter(string zone, params (globals.enemyTypes type, float dx)[] enemies)
+		{
+			Game.Start("LQ_MENU");
+			Game.Frames(2);
+			GameCreationScript creation = new GameObject("Creation").AddComponent<GameCreationScript>();
+			globals.taskArray = new bool[globals.TASKfinishedGame];
+			globals.mCache = new MapCache();
+			MapStorageInfo info = creation.CreateMapStorageInfo(zone);
+			info.totalNumberOfEnemies = 0;
+			foreach ((globals.enemyTypes type, float dx) in enemies)
+			{
+				info.eType[info.totalNumberOfEnemies] = type;
+				info.eVect[info.totalNumberOfEnemies] = new Vector2(info.sCatStartPositions[0].x + dx, info.sCatStartPositions[0].y);
+				info.totalNumberOfEnemies++;
+			}
+			globals.mapStorageInfos = new MapStorageInfo[] { info };
+			globals.currentMapStorageInfoIndex = 0;
+			globals.lastZone = "NEW";
+			globals.currentZone = zone;
+			globals.tileMapCreated = false;
+			globals.resetLQLevelValues();
+			Engine.LoadScene("LQ_SCENE");
+			Game.Frames(60);
+			globals.gameStarted = true;
+			Game.Frames(60);
+		}
+
+		static GameObject Cat { get { return GameObject.Find("Character"); } }
+
+		// Quarks picked up into the cloud, n of each colour.
+		static void FillCloud(int n)
+		{
+			QuarkCommander qc = Cat.GetComponentInChildren<QuarkCommander>();
+			for (int q = 0; q < 4; q++)
+				for (int i = 0; i < n; i++) qc.addQuarkToCloud(q, Cat.transform.position);
+		}
+
+		static int CloudQuarks { get { return globals.quarkCount.Sum(); } }
+
+		// The cat's attack, a missile or a trap lands on the enemy (they all call EnemyScript.wasHit).
+		static void Hit(GameObject enemy, int power) { enemy.GetComponent<EnemyScript>().wasHit(power); }
+
+		// The net (QuarkCommander.collectEnemy) catches the enemy.
+		static void Net(GameObject enemy) { enemy.GetComponent<EnemyScript>().caughtInNet(); }
+
+		static void NoEnemyErrors()
+		{
+			string[] scripts = { "EnemyScript", "ElectronScript", "MuonScript", "GluonScript", "WosonScript", "ZosonScript", "AntiquarkScript", "SuperGluonScript", "Achievements" };
+			Assert.Empty(Engine.errors.Where(e => scripts.Any(s => e.StackTrace.Contains(s + "."))));
+		}
+
+		[Fact]
+		public void EachEnemyTakesItsTypeFromTheScriptBesideIt()
+		{
+			Enter("NUC1", (globals.enemyTypes.ELECTRON, 300), (globals.enemyTypes.GLUON, 400), (globals.enemyTypes.WOSON, 500), (globals.enemyTypes.ATQ, 600));
+			Game.Frames(2);
+			EnemyScript[] es = globals.enemiesArray.Take(4).Select(e => e.GetComponent<EnemyScript>()).ToArray();
+			Assert.Equal(new[] { globals.enemyTypes.ELECTRON, globals.enemyTypes.GLUON, globals.enemyTypes.WOSON, globals.enemyTypes.ATQ }, es.Select(e => e.enemyType));
+			Assert.Equal(new[] { true, true, true, false }, es.Select(e => e.isCatchable));
+			Assert.True(es[3].isAnAntiquark);
+			Assert.Equal(new[] { 0, 1, 2, -1 }, es.Select(e => e.myEnemyIndex));
+			Assert.Equal(new[] { 0, 0, 0, -1 }, es.Select(e => e.getCreatureIndex()));
+			NoEnemyErrors();
+		}
+
+		[Fact]
+		public void AGluonUnderTheCloudTakesAQuarkAndGivesItBackWhenHit()
+		{
+			Enter("NUC1", (globals.enemyTypes.GLUON, -132));
+			FillCloud(3);
+			GluonScript gluon = globals.gluonArray[0].GetComponent<GluonScript>();
+			Game.Until(() => gluon.gotQuark, 600);
+			Assert.Equal(11, CloudQuarks);
+			int quarks = globals.totalNumberOfQuarks;
+			Hit(gluon.gameObject, 2);
+			Game.Until(() => gluon.isDead, 300);
+			Assert.True(gluon.GetComponent<EnemyScript>().checkIfDead());
+			Assert.Equal(quarks + 1, globals.totalNumberOfQuarks);
+			NoEnemyErrors();
+		}
+
+		[Fact]
+		public void TheNetCarriesOffADeadGluonAndHoldsALiveOne()
+		{
+			Enter("NUC1", (globals.enemyTypes.GLUON, 300), (globals.enemyTypes.GLUON, 600));
+			GameObject dead = globals.gluonArray[0], live = globals.gluonArray[1];
+			Hit(dead, 2);
+			Game.Until(() => dead.GetComponent<GluonScript>().isDead, 300);
+			Net(dead);
+			Net(live);
+			Game.Frames(3);
+			Assert.False(dead);
+			Assert.Null(globals.gluonArray[0]);
+			Assert.Equal(1, globals.totalNumberOfGluons);
+			Assert.Equal(1, globals.player.playerData.STATgluonsCollected);
+			MapChange change = Assert.Single(globals.mCache.cache);
+			Assert.Equal(globals.enemyTypes.GLUON, change.enemyType);
+			Assert.Equal(0, change.enemyIndex);
+			Assert.True(live);
+			Assert.True(live.GetComponent<EnemyScript>().checkIfCaught());
+			Assert.Equal(0f, live.GetComponent<tk2dAnimatedSprite>().color.a);
+			Assert.False(globals.taskArray[globals.TASKclearedAllGluons]);
+			NoEnemyErrors();
+		}
+
+		[Fact]
+		public void CarryingOffTheLastRogueSavesTheTasksAndUnlocksAchievements()
+		{
+			Enter("NUC1", (globals.enemyTypes.GLUON, 300));
+			globals.gluonsLoose = 1;
+			GameObject gluon = globals.gluonArray[0];
+			Hit(gluon, 2);
+			Game.Until(() => gluon.GetComponent<GluonScript>().isDead, 300);
+			Net(gluon);
+			Game.Frames(3);
+			Assert.Equal(0, globals.totalNumberOfGluons);
+			Assert.True(globals.taskArray[globals.TASKclearedAllGluons]);
+			Assert.True(globals.taskArray[globals.TASKclearedAllRogues]);
+			CatData saved = (CatData)SaveFunctions.DeserializeObject<CatData>(PlayerPrefs.GetString("catInfo"));
+			Assert.True(saved.tasks[globals.TASKclearedAllRogues]);
+			Assert.True(Achievements.IsUnlocked(Achievements.EAchievement.GluonAbuse));
+			Assert.True(Achievements.IsUnlocked(Achievements.EAchievement.AbsoluteZero));
+			Assert.False(Achievements.IsUnlocked(Achievements.EAchievement.StickySituation));
+			NoEnemyErrors();
+		}
+
+		[Fact]
+		public void AnElectronHitByTheCatDiesAndTheNetClearsTheLeptons()
+		{
+			Enter("NUC1", (globals.enemyTypes.ELECTRON, 200));
+			GameObject electron = globals.electronArray[0];
+			Hit(electron, 2);
+			Assert.True(electron.GetComponent<EnemyScript>().checkIfDead());
+			Game.Until(() => electron.transform.Cast<Transform>().Any(t => t.name.StartsWith("DeadEffect")), 100);
+			Net(electron);
+			Game.Frames(2);
+			Assert.False(electron);
+			Assert.Equal(0, globals.totalNumberOfElectrons);
+			Assert.Equal(1, globals.player.playerData.STATelectronsCollected);
+			Assert.Equal(globals.enemyTypes.ELECTRON, Assert.Single(globals.mCache.cache).enemyType);
+			Assert.Equal(-1, globals.leptonsLoose);
+			NoEnemyErrors();
+		}
+
+		[Fact]
+		public void AMuonDiesOfThreeHitsAndTheNetCarriesItOff()
+		{
+			Enter("NUC1", (globals.enemyTypes.MUON, 300));
+			MuonScript muon = globals.muonArray[0].GetComponent<MuonScript>();
+			for (int i = 0; i < 3; i++)
+			{
+				Assert.False(muon.GetComponent<EnemyScript>().checkIfDead());
+				Hit(muon.gameObject, 2);
+				Game.Frames(40);
+			}
+			Game.Until(() => muon.isDead, 300);
+			Net(muon.gameObject);
+			Game.Frames(2);
+			Assert.False(muon);
+			Assert.Equal(0, globals.totalNumberOfMuons);
+			Assert.Equal(1, globals.player.playerData.STATmuonsCollected);
+			Assert.Equal(globals.enemyTypes.MUON, Assert.Single(globals.mCache.cache).enemyType);
+			NoEnemyErrors();
+		}
+
+		[Fact]
+		public void AWosonHitByTheCatKicksItAway()
+		{
+			Enter("NUC1", (globals.enemyTypes.WOSON, 100));
+			GameObject woson = globals.wosonArray[0];
+			Hit(woson, 2);
+			Assert.True(woson.GetComponent<WosonScript>().isKicking);
+			Game.Until(() => globals.kickedByWoson, 300);
+			Assert.True(globals.scHitPoints < 9);
+			NoEnemyErrors();
+		}
+
+		[Fact]
+		public void TwoWosonsPairUpAndFightToTheirDeath()
+		{
+			Enter("NUC1", (globals.enemyTypes.WOSON, 100), (globals.enemyTypes.WOSON, 350));
+			WosonScript a = globals.wosonArray[0].GetComponent<WosonScript>(), b = globals.wosonArray[1].GetComponent<WosonScript>();
+			Game.Until(() => a.myWosonTargetIndex == 1 && b.myWosonTargetIndex == 0, 300);
+			Game.Until(() => a.isDead && b.isDead, 1500);
+			Assert.Equal(new[] { 1, 2 }, new[] { a.fightIndex, b.fightIndex }.OrderBy(i => i));
+			NoEnemyErrors();
+		}
+
+		[Fact]
+		public void TwoZosonsPairUpAndFightToTheirDeath()
+		{
+			Enter("NUC1", (globals.enemyTypes.ZOSON, 100), (globals.enemyTypes.ZOSON, 350));
+			ZosonScript a = globals.zosonArray[0].GetComponent<ZosonScript>(), b = globals.zosonArray[1].GetComponent<ZosonScript>();
+			Game.Until(() => a.myZosonTargetIndex == 1 && b.myZosonTargetIndex == 0, 300);
+			Game.Until(() => a.isDead && b.isDead, 1500);
+			NoEnemyErrors();
+		}
+
+		[Fact]
+		public void AnAntiquarkStealsACloudQuarkOfItsColour()
+		{
+			Enter("NUC1", (globals.enemyTypes.AUQ, 0));
+			FillCloud(2);
+			GameObject aq = globals.aqArray[0];
+			Assert.True(aq.GetComponent<AntiquarkScript>().isActive);
+			Game.Until(() => aq.GetComponent<AntiquarkScript>().isDead, 600);
+			Assert.Equal(new[] { 2, 2, 2, 1 }, new[] { globals.quarkCount[globals.BottomQ], globals.quarkCount[globals.DownQ], globals.quarkCount[globals.TopQ], globals.quarkCount[globals.UpQ] });
+			Game.Until(() => !aq, 100);
+			NoEnemyErrors();
+		}
+
+		[Fact]
+		public void TheCatWalkingIntoASuperGluonLosesQuarksOfEveryColour()
+		{
+			Enter("NUC1", (globals.enemyTypes.SUPERG, 400));
+			FillCloud(3);
+			SuperGluonScript sg = globals.superGluonArray[0].GetComponent<SuperGluonScript>();
+			Assert.False(sg.isAttacking);
+			Cat.transform.position = sg.transform.position;
+			Game.Frames(2);
+			Assert.True(sg.isAttacking);
+			Game.Until(() => sg.doneAttacking, 600);
+			Assert.Equal(new[] { 0, 0, 0, 0 }, globals.quarkCount);
+			NoEnemyErrors();
+		}
+
+		[Fact]
+		public void AchievementsAreRecordedOnlyWhileSteamRuns()
+		{
+			Game.Start("LQ_MENU");
+			Assert.False(Achievements.Unlock(Achievements.EAchievement.Charming));
+			Assert.False(Achievements.IsUnlocked(Achievements.EAchievement.Charming));
+			Engine.LoadScene("LQ_SCENE");
+			Assert.True(SteamManager.Initialized);
+			Assert.False(Achievements.IsUnlocked(Achievements.EAchievement.Charming));
+			Assert.True(Achievements.Unlock(Achievements.EAchievement.Charming));
+			Assert.True(Achievements.IsUnlocked(Achievements.EAchievement.Charming));
+			Assert.False(Achievements.Unlock(Achievements.EAchievement.AchievementCount));
+			Assert.False(Achievements.IsUnlocked(Achievements.EAchievement.AchievementCount));
+		}
+	}
+}
