@@ -32,7 +32,7 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
-			foreach (GameObject go in objects.ToList()) { go.destroyed = true; foreach (Component c in go.components) c.destroyed = true; }
+			foreach (GameObject go in objects.ToList()) go.destroyed = true;
 			objects.Clear(); invokes.Clear(); coroutines.Clear(); doomed.Clear(); unawoken.Clear(); errors.Clear();
 			holdAwake = 0; pendingScene = null; pendingOperation = null; quitRequested = false;
 			Application.loadedLevelName = null;
