@@ -97,6 +97,31 @@ namespace Tests
 			Assert.True(Saved().tasks[globals.TASKspokenToGuard]);
 		}
 
+		// Space ends a segment; three of them, each as a line starts, skip to the NPC's skip prompt, whose "yes" bundle runs.
+		[Fact]
+		public void SpaceSkipsALineAndThreeQuickSkipsOfferTheSkipPrompt()
+		{
+			Enter("TUT1", "QPOND");
+			Guard guard = UnityEngine.Object.FindObjectOfType<Guard>();
+			ConvoHandler h = guard.GetComponent<ConvoHandler>();
+			Cat.transform.position = new Vector3(6400, Cat.transform.position.y, 0);
+			Game.Frames(5);
+			Walk(1, () => globals.inConversation);
+			foreach (string line in new[] { "SC0305", "GU0301", "GU0302" })
+			{
+				Game.Until(() => Talking(h, line), 1000);
+				int at = h.convoIndex;
+				Tap(KeyCode.Space);
+				Game.Frames(2);
+				Assert.NotEqual(at, h.convoIndex);
+			}
+			string[] offered = Choose(h, KeyCode.LeftArrow);
+			Assert.Equal(new[] { null, Localization.Translate("GU_SKIPNO"), Localization.Translate("GU_SKIPYES"), null, null }, offered);
+			Assert.Equal(21, guard.convoIndex);
+			Game.Until(() => globals.taskArray[globals.TASKspokenToGuard], 2000);
+			Assert.Empty(Engine.errors);
+		}
+
 		// The zoo's charm: the cat lands on it, it plays FOUND, then counts, sets its task, makes the cat speak,
 		// saves, and the nucleus door shows the charms still wanted.
 		[Fact]
