@@ -4,6 +4,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 
@@ -27,9 +28,25 @@ namespace Tests
 		{
 			Engine.Reset();
 			foreach (Type t in typeof(globals).Assembly.GetTypes().Concat(typeof(Engine).Assembly.GetTypes()))
-				if (!t.IsGenericTypeDefinition && t.TypeInitializer != null && t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Any(f => !f.IsLiteral && !f.IsInitOnly))
-					t.TypeInitializer.Invoke(null, null);
+			{
+				if (t.IsGenericTypeDefinition) continue;
+				FieldInfo[] state = t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral && !f.IsInitOnly).ToArray();
+				// the game's fields without an initializer go back to their default too, as a fresh start has them
+				if (t.Assembly == typeof(globals).Assembly)
+					foreach (FieldInfo f in state) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+				if (state.Length > 0 && t.TypeInitializer != null) Rerun(t.TypeInitializer);
+			}
 			Example.Scenes.Register();
+		}
+
+		// A type initializer runs once per process (ConstructorInfo.Invoke does not run it again): its body is called directly.
+		static void Rerun(ConstructorInfo cctor)
+		{
+			DynamicMethod call = new DynamicMethod("rerun", null, Type.EmptyTypes, cctor.Module, true);
+			ILGenerator il = call.GetILGenerator();
+			il.Emit(OpCodes.Call, cctor);
+			il.Emit(OpCodes.Ret);
+			((Action)call.CreateDelegate(typeof(Action)))();
 		}
 
 		public static void Start(string scene)

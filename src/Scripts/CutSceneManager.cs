@@ -59,6 +59,14 @@ public class CutSceneManager : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		
+		if(globals.nextCutscene == null){
+			//the final cutscene was already seen: go on as after it
+			cutsceneIndex = -1;
+			globals.loadNextScene = "LQ_MENU";
+			Application.LoadLevel ("LQ_LOADING");
+			return;
+		}
+		
 		Application.runInBackground = false;
 		
 		csAudio = this.gameObject.GetComponent<AudioSource> ();

@@ -1,0 +1,241 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+	public class StoryTests
+	{
+		// ---- cutscenes ----
+
+		static void StartCutscene(string name)
+		{
+			Game.Start("LQ_MENU");
+			Game.Frames(2);
+			globals.nextCutscene = name;
+			Engine.LoadScene("LQ_CUTSCENE");
+		}
+
+		static string Subtitle()
+		{
+			CutSceneManager csm = Game.Find<CutSceneManager>("CutSceneManager");
+			return (string)typeof(CutSceneManager).GetField("subText", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(csm);
+		}
+
+		[Fact]
+		public void ACutscenePlaysWithItsSubtitlesToItsEndThenTheLevelLoads()
+		{
+			StartCutscene("ANTI1");
+			Game.Frames(50);
+			Assert.Null(globals.nextCutscene);
+			Assert.Equal("cutscene_035", Subtitle());
+			Game.Frames(60);
+			Assert.Equal("", Subtitle());
+			Assert.Equal("LQ_CUTSCENE", Application.loadedLevelName);
+			Game.Until(() => Application.loadedLevelName == "LQ_LOADING", 200);
+			Assert.Equal("LQ_SCENE", globals.loadNextScene);
+			Assert.Empty(Engine.errors);
+		}
+
+		[Fact]
+		public void SkippingTheFinalCutsceneLeadsToTheMenu()
+		{
+			StartCutscene("FINAL");
+			Game.Frames(10);
+			Input.PressKey(KeyCode.Return);
+			Game.Frames(1);
+			Assert.Equal("LQ_LOADING", Application.loadedLevelName);
+			Assert.Equal("LQ_MENU", globals.loadNextScene);
+			Assert.Empty(Engine.errors);
+		}
+
+		[Fact]
+		public void TheFinalCutsceneAlreadySeenGoesOnToTheMenu()
+		{
+			StartCutscene(null);
+			Game.Frames(1);
+			Assert.Equal("LQ_LOADING", Application.loadedLevelName);
+			Assert.Equal("LQ_MENU", globals.loadNextScene);
+			Assert.Empty(Engine.errors);
+		}
+
+		// ---- the rodeo ----
+
+		// The rodeo as the game reaches it: the menu has made the player, the loading screen hands over.
+		static void StartRodeo()
+		{
+			Game.Start("LQ_MENU");
+			Game.Frames(2);
+			Engine.LoadScene("LQ_RODEO");
+			Game.Frames(1);
+		}
+
+		// The player steers the Higgs in front of the cat straight at a target.
+		static void SteerAt(GameObject target)
+		{
+			Vector3 d = target.transform.position - GameObject.Find("Higgs").collider.bounds.center;
+			Input.SetAxis("Horizontal", Math.Abs(d.x) < 16 ? 0 : Math.Sign(d.x));
+			Input.SetAxis("Vertical", Math.Abs(d.y) < 16 ? 0 : Math.Sign(d.y));
+		}
+
+		[Fact]
+		public void ThreeHiggsHitsOnTheAntistrangeEndTheRodeo()
+		{
+			StartRodeo();
+			GameObject anti = GameObject.Find("Antistrange");
+			Game.Until(() => { SteerAt(anti); return globals.levelOver; }, 20000);
+			Game.Until(() => Application.loadedLevelName == "LQ_LOADING", 1000);
+			Assert.Equal("END", globals.loadNextScene);
+			Assert.Equal("END", globals.nextZone);
+			Assert.True(globals.loadedAllLevels);
+			Assert.Empty(Engine.errors);
+		}
+
+		[Fact]
+		public void AStrangeQuarkReachingTheIdleCatKillsItAndTheRodeoStartsAgain()
+		{
+			StartRodeo();
+			GameObject first = GameObject.FindObjectsOfType<StrangeQuarkScript>()[0].gameObject;
+			Game.Until(() => globals.isDead, 6000);
+			Game.Frames(1);
+			Assert.False(globals.canMove);
+			Game.Until(() => !globals.isDead, 300);
+			Assert.False(first);
+			Assert.Equal(30, GameObject.FindObjectsOfType<StrangeQuarkScript>().Length);
+			Game.Until(() => globals.canMove, 100);
+			Assert.Equal("FAIL", globals.scDialogue);
+			Assert.Empty(Engine.errors);
+		}
+
+		[Fact]
+		public void TheHiggsPopsAStrangeQuarkItRunsInto()
+		{
+			StartRodeo();
+			GameObject sc = GameObject.Find("SC_Rodeo");
+			Func<StrangeQuarkScript[]> quarks = () => GameObject.FindObjectsOfType<StrangeQuarkScript>();
+			Game.Until(() =>
+			{
+				SteerAt(quarks().OrderBy(q => (q.transform.position - sc.transform.position).magnitude).First().gameObject);
+				return !globals.isDead && quarks().Any(q => q.GetComponent<tk2dAnimatedSprite>().color == Color.clear);
+			}, 5000);
+			Assert.NotNull(GameObject.Find("QPop(Clone)"));
+			Assert.Empty(Engine.errors);
+		}
+
+		[Fact]
+		public void TheAntistrangeDriftsAndHasItsOutbursts()
+		{
+			StartRodeo();
+			GameObject anti = GameObject.Find("Antistrange");
+			Vector3 start = anti.transform.position;
+			Game.Frames(240);
+			Assert.NotEqual(start, anti.transform.position);
+			Game.Until(() => anti.GetComponent<tk2dAnimatedSprite>().CurrentClip.name == "asq1_talk", 100);
+			Game.Frames(1);
+			Assert.StartsWith("cutscene_", anti.GetComponents<AudioSource>()[0].clip.name);
+			Game.Until(() => anti.GetComponent<tk2dAnimatedSprite>().CurrentClip.name == "asq1_laugh", 200);
+			Assert.Empty(Engine.errors);
+		}
+
+		[Fact]
+		public void ThePauseMenuContinuesRestartsOrLeavesForTheMenu()
+		{
+			StartRodeo();
+			Input.PressButton("Pause");
+			Game.Frames(30);
+			Assert.True(globals.paused);
+			Assert.Equal(0f, Time.timeScale);
+			Input.ReleaseButton("Pause");
+			Input.PressKey(KeyCode.Space);
+			Game.Frames(1);
+			Assert.False(globals.paused);
+			Assert.Equal(1f, Time.timeScale);
+			Input.ReleaseKey(KeyCode.Space);
+
+			Input.PressButton("Pause");
+			Game.Frames(2);
+			Input.ReleaseButton("Pause");
+			Input.SetAxis("Horizontal", -1);
+			Game.Frames(1);
+			Input.SetAxis("Horizontal", 0);
+			Input.PressKey(KeyCode.Space);
+			Game.Frames(1);
+			Input.ReleaseKey(KeyCode.Space);
+			Assert.False(globals.paused);
+			Assert.True(globals.isDead);
+			Game.Until(() => globals.canMove, 300);
+
+			Input.PressButton("Pause");
+			Game.Frames(2);
+			Input.ReleaseButton("Pause");
+			Input.SetAxis("Horizontal", 1);
+			Game.Frames(1);
+			Input.PressKey(KeyCode.Space);
+			Game.Until(() => Application.loadedLevelName == "LQ_MENU", 10);
+			Assert.Equal("NUC3", globals.nextZone);
+			Assert.Empty(Engine.errors);
+		}
+
+		// ---- the box mode's end cards (GUI points: the artboard is 2048x1536 scaled to the screen's height and centred) ----
+
+		[Fact]
+		public void TheWinningEndCardsNewGameButtonStartsAnotherBox()
+		{
+			Game.Start("EndGame");
+			globals.wonGame = true;
+			Game.Frames(150);
+			Input.Click(933, 633);
+			Game.Until(() => Application.loadedLevelName == "BOX_LOADING", 200);
+			Assert.Equal("BOX_SCENE", globals.loadNextScene);
+			Assert.False(globals.wonGame);
+			Assert.Empty(Engine.errors);
+		}
+
+		[Fact]
+		public void TheLosingEndCardsEscapeGoesBackToTheBoxMenu()
+		{
+			Game.Start("EndGame");
+			Game.Frames(20);
+			Input.PressKey(KeyCode.Escape);
+			Game.Until(() => Application.loadedLevelName == "BOX_LOADING", 200);
+			Assert.Equal("BOX_MENU", globals.loadNextScene);
+			Assert.Empty(Engine.errors);
+		}
+
+		[Fact]
+		public void TheTutorialEndCardsRestartButtonReplaysTheLesson()
+		{
+			Game.Start("EndGame_Tut");
+			globals.currentMapDifficulty = globals.diffTutorial;
+			globals.tutorialIndex = 4;
+			Game.Frames(80);
+			Input.Click(665, 525);
+			Game.Until(() => Application.loadedLevelName == "BOX_LOADING", 200);
+			Assert.Equal("BOX_SCENE", globals.loadNextScene);
+			Assert.Equal(3, globals.tutorialIndex);
+			Assert.Empty(Engine.errors);
+		}
+
+		[Fact]
+		public void TheTutorialEndCardContinuesToTheBoxSizesAfterTheLastLessonOrLeavesForTheMenu()
+		{
+			Game.Start("EndGame_Tut");
+			globals.currentMapDifficulty = globals.diffTutorial;
+			globals.tutorialIndex = 10;
+			globals.wonGame = true;
+			Game.Frames(80);
+			Input.PressKey(KeyCode.Space);
+			Game.Until(() => Application.loadedLevelName == "BOX_LOADING", 200);
+			Assert.Equal("BOX_SIZE", globals.loadNextScene);
+
+			Game.Start("EndGame_Tut");
+			Game.Frames(5);
+			Input.PressKey(KeyCode.Escape);
+			Game.Until(() => Application.loadedLevelName == "BOX_LOADING", 200);
+			Assert.Equal("BOX_MENU", globals.loadNextScene);
+			Assert.Empty(Engine.errors);
+		}
+	}
+}
