@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Reflection.Emit;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
@@ -28,25 +29,25 @@ namespace Tests
 		{
 			Engine.Reset();
 			foreach (Type t in typeof(globals).Assembly.GetTypes().Concat(typeof(Engine).Assembly.GetTypes()))
-			{
-				if (t.IsGenericTypeDefinition) continue;
-				FieldInfo[] state = t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral && !f.IsInitOnly).ToArray();
-				// the game's fields without an initializer go back to their default too, as a fresh start has them
-				if (t.Assembly == typeof(globals).Assembly)
-					foreach (FieldInfo f in state) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-				if (state.Length > 0 && t.TypeInitializer != null) Rerun(t.TypeInitializer);
-			}
+				if (!t.IsGenericTypeDefinition && t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Any(f => !f.IsLiteral && !f.IsInitOnly))
+					Rerun(t);
 			Example.Scenes.Register();
 		}
 
-		// A type initializer runs once per process (ConstructorInfo.Invoke does not run it again): its body is called directly.
-		static void Rerun(ConstructorInfo cctor)
+		// Puts a type's static fields back to their first values: blank, then its static constructor run again
+		// (ConstructorInfo.Invoke skips a type that is already initialised, and a type must be initialised first
+		// or the runtime would run its constructor once more later on).
+		static void Rerun(Type t)
 		{
-			DynamicMethod call = new DynamicMethod("rerun", null, Type.EmptyTypes, cctor.Module, true);
-			ILGenerator il = call.GetILGenerator();
-			il.Emit(OpCodes.Call, cctor);
+			RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+			if (t.TypeInitializer == null) return;
+			DynamicMethod m = new DynamicMethod("rerun", null, Type.EmptyTypes, t.Module, true);
+			ILGenerator il = m.GetILGenerator();
+			il.Emit(OpCodes.Call, t.TypeInitializer);
 			il.Emit(OpCodes.Ret);
-			((Action)call.CreateDelegate(typeof(Action)))();
+			((Action)m.CreateDelegate(typeof(Action)))();
 		}
 
 		public static void Start(string scene)

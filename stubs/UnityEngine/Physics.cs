@@ -1,5 +1,6 @@
 // Stand-in for Unity's 3D physics (UnityEngine): Collider, BoxCollider, SphereCollider, Rigidbody, Physics, RaycastHit, Collision.
-// Plain and axis-aligned in x and y (z is ignored for overlaps and rays, as in a 2D game): colliders are their bounding boxes.
+// Plain and axis-aligned in x and y (z is ignored for overlaps and for rays in the x-y plane, as in a 2D game): colliders are their bounding boxes;
+// a box turned a quarter about z (90 or 270 degrees, to the nearest quarter) swaps its width and height.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -27,7 +28,8 @@ namespace UnityEngine
 		}
 
 		internal virtual Bounds WorldBounds() { return new Bounds(transform.position, Vector3.zero); }
-		internal Vector3 WorldPoint(Vector3 local) { return transform.position + Vector3.Scale(local, transform.lossyScale); }
+		internal Vector3 WorldPoint(Vector3 local) { return transform.position + transform.rotation * Vector3.Scale(local, transform.lossyScale); }
+		internal bool QuarterTurned() { Vector3 r = transform.rotation * Vector3.right; return Math.Abs(r.y) > Math.Abs(r.x); }
 		internal Vector3 AbsScale() { Vector3 s = transform.lossyScale; return new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)); }
 		internal bool Live() { return !destroyed && enabledFlag && gameObject != null && gameObject.activeInHierarchy; }
 	}
@@ -40,7 +42,11 @@ namespace UnityEngine
 		public Vector3 size { get { return sizeValue; } set { sizeValue = value; } }
 		public Vector3 extents { get { return sizeValue * 0.5f; } set { sizeValue = value * 2f; } }
 
-		internal override Bounds WorldBounds() { return new Bounds(WorldPoint(centerValue), Vector3.Scale(sizeValue, AbsScale())); }
+		internal override Bounds WorldBounds()
+		{
+			Vector3 s = Vector3.Scale(sizeValue, AbsScale());
+			return new Bounds(WorldPoint(centerValue), QuarterTurned() ? new Vector3(s.y, s.x, s.z) : s);
+		}
 	}
 
 	public class SphereCollider : Collider
@@ -132,29 +138,23 @@ namespace UnityEngine
 			return hits.Length > 0;
 		}
 
-		// Nearest first. A ray with no x or y part hits what lies at its origin; any other ray hits the boxes it enters
-		// (not one it starts inside), its length measured along the whole ray.
+		// Nearest first: the boxes the ray enters (not one it starts inside), its length measured along the whole ray.
+		// A ray in the x-y plane ignores z; a ray with a z part (a look into the screen) also goes through the boxes' depth.
 		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance)
 		{
 			List<RaycastHit> hits = new List<RaycastHit>();
 			Vector3 n = direction.normalized;
 			if (n == Vector3.zero) return hits.ToArray();
-			bool alongZ = Math.Abs(n.x) < 1e-6f && Math.Abs(n.y) < 1e-6f;
+			int axes = Math.Abs(n.z) < 1e-6f ? 2 : 3;
 			foreach (Collider c in Object.FindObjectsOfType<Collider>())
 			{
 				if (!c.enabled || c.gameObject.layer == 2) continue;
 				Bounds b = c.bounds;
 				Vector3 lo = b.min, hi = b.max;
-				if (alongZ)
-				{
-					if (origin.x >= lo.x && origin.x <= hi.x && origin.y >= lo.y && origin.y <= hi.y)
-						hits.Add(new RaycastHit { collider = c, point = origin, normal = -n, distance = 0f });
-					continue;
-				}
 				float enter = float.NegativeInfinity, exit = float.PositiveInfinity;
 				Vector3 normal = Vector3.zero;
 				bool missed = false;
-				for (int axis = 0; axis < 2 && !missed; axis++)
+				for (int axis = 0; axis < axes && !missed; axis++)
 				{
 					float o = origin[axis], d = n[axis];
 					if (Math.Abs(d) < 1e-6f) { missed = o < lo[axis] || o > hi[axis]; continue; }
