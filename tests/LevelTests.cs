@@ -36,6 +36,17 @@ namespace Tests
 			Assert.True(globals.tileMapCreated);
 			TileMap map = Game.Find<TileCreationScript>("Level").map;
 			Assert.Equal(info.realMapLayout.Count(t => t != null && t != "0"), map.tileArray.Cast<GameObject>().Count(t => t != null));
+			int width = info.cellsAcross * globals.cellWidth;
+			for (int i = 0; i < info.realMapLayout.Length; i++)
+			{
+				GameObject tile = map.tileArray[i % width, i / width];
+				if (tile == null) continue;
+				int value = int.Parse(info.realMapLayout[i]);
+				Assert.Equal(new Vector2(i % width * 64, -(i / width) * 64), (Vector2)tile.transform.position);
+				if (value == map.UNBREAKABLE) Assert.Equal("unBreakableTile", tile.tag);
+				else if (value == map.WATER) Assert.NotNull(tile.GetComponent<IndividualWaterTile>());
+				else Assert.Equal(value, tile.GetComponent<IndividualTile>().type);
+			}
 			IEnumerable<int> mapQuarks = Enumerable.Range(0, info.totalNumberOfQuarks).Where(i => info.qType[i] != globals.quarkTypes.DEAD);
 			Assert.Equal(mapQuarks, globals.quarksArray.Take(globals.totalNumberOfQuarks).Select(q => q.GetComponent<QuarkActions>().mapStorageIndex).Where(i => i < info.totalNumberOfQuarks));
 			Assert.Equal(info.totalNumberOfEnemies, globals.totalNumberOfEnemies);
