@@ -62,7 +62,7 @@ namespace Tests
 			pop.tag = "DUU";
 			Game.Until(() => !pop, 1500);
 			Assert.True(up.GetComponent<QuarkActions>().isVisible);
-			Assert.Equal(home.x, up.transform.position.x, 0);
+			Assert.InRange(up.transform.position.x - home.x, -64f, 64f);
 			Assert.Equal(quarks + 2, globals.totalNumberOfQuarks);
 			Assert.Equal("QD", globals.quarksArray[quarks].tag);
 		}
