@@ -8,7 +8,7 @@ namespace Tests
 	public class LevelTests
 	{
 		// A new game at the menu, the zone's map storage info made by the game's own map creation, then LQ_SCENE.
-		static MapStorageInfo Enter(string zone, bool newGame = true)
+		internal static MapStorageInfo Enter(string zone, bool newGame = true)
 		{
 			if (newGame)
 			{

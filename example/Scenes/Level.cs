@@ -27,6 +27,7 @@ namespace Example
 			Wire(cat.GetComponent<ConvoHandler>());
 			cat.tag = "Player";
 			cat.GetComponent<BoxCollider>().size = new Vector3(64, 128, 10);
+			cat.GetComponent<BoxCollider>().isTrigger = true;
 			cat.GetComponent<Rigidbody>().isKinematic = true;
 			cat.GetComponent<Rigidbody>().useGravity = false;
 			Obj("ComboEffect", cat.transform, typeof(ComboEffect)).GetComponent<ComboEffect>().effect = Arts<Material>(9);

@@ -18,6 +18,8 @@ namespace Example
 	{
 		public static void Register()
 		{
+			// The project's physics setting: the game measures in pixels.
+			Physics.gravity = new Vector3(0f, -1500f, 0f);
 			var table = typeof(Scenes).GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
 				.Where(m => m.IsDefined(typeof(SceneAttribute)))
 				.ToDictionary(m => m.GetCustomAttribute<SceneAttribute>().name);

@@ -1,5 +1,5 @@
 // Stand-in for the Platform Controller asset pack's RaycastCharacterController: moves its object from its
-// RaycastCharacterInput under gravity; rays from the character's body (its first solid collider) find the ground,
+// RaycastCharacterInput under gravity; rays from the character's body (its first collider) find the ground,
 // walls and ceilings. Solid: Platforms, and colliders that are neither triggers nor parts of a rigidbody; never the
 // character's own colliders or those that Physics.IgnoreCollision keeps apart from its body.
 using System.Collections.Generic;
@@ -217,7 +217,7 @@ public class RaycastCharacterController : MonoBehaviour
 	Collider BodyCollider()
 	{
 		foreach (Collider c in GetComponentsInChildren<Collider>())
-			if (c.enabled && !c.isTrigger) return c;
+			if (c.enabled) return c;
 		return null;
 	}
 
