@@ -42,7 +42,7 @@ namespace UnityEngine
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Clone(original, position, rotation); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null, null); }
 
-		public static Object[] FindObjectsOfType(Type type) { return Engine.FindAll(type).ToArray(); }
+		public static Object[] FindObjectsOfType(Type type) { Object[] found = Engine.FindAll(type).ToArray(); Object[] typed = (Object[])Array.CreateInstance(type, found.Length); found.CopyTo(typed, 0); return typed; }
 		public static T[] FindObjectsOfType<T>() where T : Object { return Engine.FindAll(typeof(T)).Cast<T>().ToArray(); }
 		public static Object FindObjectOfType(Type type) { return Engine.FindAll(type).FirstOrDefault(); }
 		public static T FindObjectOfType<T>() where T : Object { return (T)Engine.FindAll(typeof(T)).FirstOrDefault(); }
