@@ -52,12 +52,17 @@ namespace Tests
 		}
 
 		[Fact]
-		public void TheFinalCutsceneAlreadySeenGoesOnToTheMenu()
+		public void TheEndOfAGameWhoseFinalCutsceneWasAlreadySeenGoesOnToTheMenu()
 		{
-			StartCutscene(null);
-			Game.Frames(1);
-			Assert.Equal("LQ_LOADING", Application.loadedLevelName);
-			Assert.Equal("LQ_MENU", globals.loadNextScene);
+			Game.Start("LQ_MENU");
+			Game.Frames(2);
+			globals.taskArray[globals.TASKfinalCutscene] = true;
+			globals.loadedAllLevels = true;
+			globals.loadNextScene = "END";
+			globals.nextZone = "END";
+			Engine.LoadScene("LQ_LOADING");
+			Game.Until(() => Application.loadedLevelName == "LQ_CUTSCENE", 300);
+			Game.Until(() => Application.loadedLevelName == "LQ_MENU", 300);
 			Assert.Empty(Engine.errors);
 		}
 
@@ -89,7 +94,9 @@ namespace Tests
 			Game.Until(() => Application.loadedLevelName == "LQ_LOADING", 1000);
 			Assert.Equal("END", globals.loadNextScene);
 			Assert.Equal("END", globals.nextZone);
-			Assert.True(globals.loadedAllLevels);
+			Game.Until(() => Application.loadedLevelName == "LQ_CUTSCENE", 300);
+			Assert.True(globals.taskArray[globals.TASKfinalCutscene]);
+			Game.Until(() => Application.loadedLevelName == "LQ_MENU", 600);
 			Assert.Empty(Engine.errors);
 		}
 
