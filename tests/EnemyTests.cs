@@ -238,6 +238,35 @@ namespace Tests
 		}
 
 		[Fact]
+		public void InALeptonZoneTheSuperElectronEatsTheQuarksOfEveryColour()
+		{
+			Enter("LEP1", (globals.enemyTypes.SUPERG, 400));
+			FillCloud(3);
+			SuperElectronScript se = globals.superGluonArray[0].GetComponent<SuperElectronScript>();
+			Assert.NotNull(se);
+			Cat.transform.position = se.transform.position;
+			Game.Frames(2);
+			Assert.True(se.isAttacking);
+			Game.Until(() => se.doneAttacking, 600);
+			Assert.Equal(new[] { 0, 0, 0, 0 }, globals.quarkCount);
+			NoEnemyErrors();
+		}
+
+		// The first antiquark of the zoo hub talks once the cat comes near, and again once it has gone on past it.
+		[Fact]
+		public void TheFirstAntiquarkTalksAgainWhenTheCatHasGonePast()
+		{
+			Enter("ZOO");
+			FirstAntiquark fa = UnityEngine.Object.FindObjectOfType<FirstAntiquark>();
+			Cat.transform.position = fa.transform.position + new Vector3(-100, 0, 0);
+			Game.Until(() => fa.convoDone[0] && !globals.inConversation, 600);
+			Cat.transform.position = fa.transform.position + new Vector3(600, 0, 0);
+			Game.Until(() => globals.inConversation, 100);
+			Assert.Equal(0, fa.convoIndex);
+			Assert.Empty(Engine.errors.Where(e => e.StackTrace.Contains("FirstAntiquark.")));
+		}
+
+		[Fact]
 		public void AchievementsAreRecordedOnlyWhileSteamRuns()
 		{
 			Game.Start("LQ_MENU");

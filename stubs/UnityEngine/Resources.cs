@@ -160,7 +160,7 @@ namespace UnityEngine
 			}
 			if (type.IsEnum) return Enum.Parse(type, v.GetString());
 			if (typeof(Object).IsAssignableFrom(type)) return Load(v.GetString(), type);
-			return JsonSerializer.Deserialize(v.GetRawText(), type);
+			return JsonSerializer.Deserialize(v.GetRawText(), type, new JsonSerializerOptions { IncludeFields = true, Converters = { new System.Text.Json.Serialization.JsonStringEnumConverter() } });
 		}
 		static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
 		internal static Type TypeNamed(string name)

@@ -65,7 +65,7 @@ public class FirstAntiquark : MonoBehaviour {
 	void Update () {
 		
 		if(transform.position.x - GameObject.Find("Character").transform.position.x < -512 && convoDone[0]) {
-			convoIndex = 1;
+			convoIndex = 0;
 			myHandler.requestNextConvoIndex = convoIndex;
 			convoDone[convoIndex] = false;
 		}
