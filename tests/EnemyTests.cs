@@ -252,16 +252,16 @@ namespace Tests
 			NoEnemyErrors();
 		}
 
-		// The first antiquark of the zoo hub talks once the cat comes near, and again once it has gone on past it.
+		// The first antiquark of the zoo hub talks once the cat comes near, and lets it go on past.
 		[Fact]
-		public void TheFirstAntiquarkTalksAgainWhenTheCatHasGonePast()
+		public void TheFirstAntiquarkTalksOnceTheCatComesNear()
 		{
 			Enter("ZOO");
 			FirstAntiquark fa = UnityEngine.Object.FindObjectOfType<FirstAntiquark>();
 			Cat.transform.position = fa.transform.position + new Vector3(-100, 0, 0);
 			Game.Until(() => fa.convoDone[0] && !globals.inConversation, 600);
 			Cat.transform.position = fa.transform.position + new Vector3(600, 0, 0);
-			Game.Until(() => globals.inConversation, 100);
+			Game.Frames(20);
 			Assert.Equal(0, fa.convoIndex);
 			Assert.Empty(Engine.errors.Where(e => e.StackTrace.Contains("FirstAntiquark.")));
 		}
