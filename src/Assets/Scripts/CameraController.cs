@@ -778,6 +778,12 @@ public class CameraController : MonoBehaviour
 
     }
 
+    // the camera follows the cat once it has moved this frame
+    void LateUpdate()
+    {
+        UpdateCameraPosition();
+    }
+
     public void UpdateCameraPosition()
     {
 
