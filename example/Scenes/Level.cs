@@ -1,4 +1,5 @@
 // The game scenes: LQ_SCENE (a zone of the LQ game, built by the "Level" object) and BOX_SCENE (the box mode's level).
+using System.Linq;
 using UnityEngine;
 
 namespace Example
@@ -23,6 +24,8 @@ namespace Example
 			cat.GetComponent<BoxCollider>().size = new Vector3(64, 128, 10);
 			cat.GetComponent<Rigidbody>().isKinematic = true;
 			cat.GetComponent<Rigidbody>().useGravity = false;
+			// the cat's attack loops are one-shot clips: NewAnimScript plays them again each time one ends
+			cat.AddComponent<tk2dSpriteAnimation>().clips = Enumerable.Range(1, 5).Select(i => new tk2dSpriteAnimationClip { name = "sc_r_attack" + i + "_loop", frames = new tk2dSpriteAnimationFrame[8] }).ToArray();
 			Obj("ComboEffect", cat.transform, typeof(ComboEffect)).GetComponent<ComboEffect>().effect = Arts<Material>(9);
 
 			GameObject gui = Obj("GUI", null, typeof(QuarkComboTracker), typeof(UIQuarkCount));
@@ -40,13 +43,18 @@ namespace Example
 			uiqc.C_NUMBERS = Arts<Texture2D>(11);
 
 			MobileInput mi = character.GetComponent<MobileInput>();
+			mi.pcJumpForce = 1000;
+			mi.hurtJumpForce = new Vector3(300, 600, 0);
+			mi.bounceJumpForce = new Vector3(300, 500, 0);
+			character.GetComponent<RaycastCharacterController>().movement.terminalVelocity = globals.sCatTerminalVelocityDefault;
 			NewAnimScript anim = cat.GetComponent<NewAnimScript>();
 			anim.mi = mi;
 			anim.qct = qct;
 			mi.qct = qct;
 			qct.mi = mi;
 
-			GameObject camera = Obj("Camera", null, typeof(Camera), typeof(tk2dCamera), typeof(CameraController));
+			// the camera rides with the cat: CameraController keeps its localPosition an offset from it
+			GameObject camera = Obj("Camera", character.transform, typeof(Camera), typeof(tk2dCamera), typeof(CameraController));
 			camera.tag = "MainCamera";
 			camera.transform.position = new Vector3(0, 0, -10);
 			camera.GetComponent<CameraController>().scObject = character;

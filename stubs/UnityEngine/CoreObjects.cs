@@ -42,7 +42,14 @@ namespace UnityEngine
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Clone(original, position, rotation); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null, null); }
 
-		public static Object[] FindObjectsOfType(Type type) { return Engine.FindAll(type).ToArray(); }
+		// An array of the type asked for, as Unity's is, so that "FindObjectsOfType(typeof(T)) as T[]" works.
+		public static Object[] FindObjectsOfType(Type type)
+		{
+			Object[] found = Engine.FindAll(type).ToArray();
+			Array typed = Array.CreateInstance(type, found.Length);
+			Array.Copy(found, typed, found.Length);
+			return (Object[])typed;
+		}
 		public static T[] FindObjectsOfType<T>() where T : Object { return Engine.FindAll(typeof(T)).Cast<T>().ToArray(); }
 		public static Object FindObjectOfType(Type type) { return Engine.FindAll(type).FirstOrDefault(); }
 		public static T FindObjectOfType<T>() where T : Object { return (T)Engine.FindAll(typeof(T)).FirstOrDefault(); }
@@ -104,7 +111,11 @@ namespace UnityEngine
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		internal void Attach(Component c) { c.owner = this; components.Add(c); }
 
-		public Component GetComponent(Type type) { return components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c)); }
+		public Component GetComponent(Type type)
+		{
+			foreach (Component c in components) if (!c.destroyed && type.IsInstanceOfType(c)) return c;
+			return null;
+		}
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 		public Component GetComponent(string type) { return components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type); }
 		public T[] GetComponents<T>() { return components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray(); }
@@ -239,9 +250,22 @@ namespace UnityEngine
 
 	public class Transform : Component, IEnumerable
 	{
-		Vector3 localPos = Vector3.zero, localScl = Vector3.one;
-		Quaternion localRot = Quaternion.identity;
+		Vector3 pos = Vector3.zero, scl = Vector3.one;
+		Quaternion rot = Quaternion.identity;
 		Transform parentTransform;
+		// Each change stamps the transform (a count that only grows), so that what is worked out from a world
+		// position (a collider's bounds) is kept until the transform or one of its parents changes.
+		static int changes;
+		int changed;
+		Vector3 localPos { get { return pos; } set { pos = value; changed = ++changes; } }
+		Quaternion localRot { get { return rot; } set { rot = value; changed = ++changes; } }
+		Vector3 localScl { get { return scl; } set { scl = value; changed = ++changes; } }
+		internal int WorldStamp()
+		{
+			int s = changed;
+			for (Transform t = parentTransform; t != null; t = t.parentTransform) s = Math.Max(s, t.changed);
+			return s;
+		}
 		internal readonly List<Transform> children = new List<Transform>();
 
 		public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
@@ -284,6 +308,7 @@ namespace UnityEngine
 			bool wasActive = gameObject.activeInHierarchy;
 			parentTransform?.children.Remove(this);
 			parentTransform = p;
+			changed = ++changes;
 			p?.children.Add(this);
 			if (worldPositionStays)
 			{

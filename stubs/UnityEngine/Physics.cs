@@ -10,9 +10,23 @@ namespace UnityEngine
 	{
 		[SerializeField] bool enabledFlag = true;
 		public bool isTrigger;
+		Bounds cachedBounds;
+		int cachedStamp = -1;
+
+		public Collider() { Physics.colliders.Add(this); }
 
 		public bool enabled { get { return enabledFlag; } set { enabledFlag = value; } }
-		public Bounds bounds { get { return WorldBounds(); } }
+		// Worked out again when the collider's transform or its shape has changed.
+		public Bounds bounds
+		{
+			get
+			{
+				int stamp = transform.WorldStamp();
+				if (stamp != cachedStamp) { cachedBounds = WorldBounds(); cachedStamp = stamp; }
+				return cachedBounds;
+			}
+		}
+		internal void Reshaped() { cachedStamp = -1; }
 		public Rigidbody attachedRigidbody
 		{
 			get
@@ -36,9 +50,9 @@ namespace UnityEngine
 	{
 		[SerializeField] Vector3 centerValue = Vector3.zero, sizeValue = Vector3.one;
 
-		public Vector3 center { get { return centerValue; } set { centerValue = value; } }
-		public Vector3 size { get { return sizeValue; } set { sizeValue = value; } }
-		public Vector3 extents { get { return sizeValue * 0.5f; } set { sizeValue = value * 2f; } }
+		public Vector3 center { get { return centerValue; } set { centerValue = value; Reshaped(); } }
+		public Vector3 size { get { return sizeValue; } set { sizeValue = value; Reshaped(); } }
+		public Vector3 extents { get { return sizeValue * 0.5f; } set { sizeValue = value * 2f; Reshaped(); } }
 
 		internal override Bounds WorldBounds() { return new Bounds(WorldPoint(centerValue), Vector3.Scale(sizeValue, AbsScale())); }
 	}
@@ -48,8 +62,8 @@ namespace UnityEngine
 		[SerializeField] Vector3 centerValue = Vector3.zero;
 		[SerializeField] float radiusValue = 0.5f;
 
-		public Vector3 center { get { return centerValue; } set { centerValue = value; } }
-		public float radius { get { return radiusValue; } set { radiusValue = value; } }
+		public Vector3 center { get { return centerValue; } set { centerValue = value; Reshaped(); } }
+		public float radius { get { return radiusValue; } set { radiusValue = value; Reshaped(); } }
 
 		internal override Bounds WorldBounds()
 		{
@@ -64,6 +78,8 @@ namespace UnityEngine
 		public Vector3 velocity, angularVelocity;
 		public bool useGravity = true, isKinematic;
 		public float mass = 1f;
+
+		public Rigidbody() { Physics.rigidbodies.Add(this); }
 
 		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
 		public void AddForce(Vector3 force, ForceMode mode) { velocity += Change(force, mode); }
@@ -108,6 +124,19 @@ namespace UnityEngine
 		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 
 		static readonly HashSet<long> ignored = new HashSet<long>();
+		// Every collider and rigidbody made, so that a ray or a frame looks through these rather than every object.
+		internal static readonly List<Collider> colliders = new List<Collider>();
+		internal static readonly List<Rigidbody> rigidbodies = new List<Rigidbody>();
+
+		// The ones in the scene (not in a prefab), active and not destroyed, as FindObjectsOfType finds them.
+		static List<T> InScene<T>(List<T> made) where T : Component
+		{
+			made.RemoveAll(c => c.destroyed);
+			List<T> found = new List<T>();
+			foreach (T c in made)
+				if (c.gameObject != null && !c.gameObject.isAsset && c.gameObject.activeInHierarchy) found.Add(c);
+			return found;
+		}
 		static Dictionary<long, Collider[]> overlaps = new Dictionary<long, Collider[]>();
 
 		static long Key(Collider a, Collider b)
@@ -140,11 +169,15 @@ namespace UnityEngine
 			Vector3 n = direction.normalized;
 			if (n == Vector3.zero) return hits.ToArray();
 			bool alongZ = Math.Abs(n.x) < 1e-6f && Math.Abs(n.y) < 1e-6f;
-			foreach (Collider c in Object.FindObjectsOfType<Collider>())
+			// what a ray of finite length can reach: boxes beside it are passed over at once
+			Vector3 end = origin + n * (float.IsInfinity(distance) ? 0f : distance);
+			Vector3 reachLo = Vector3.Min(origin, end), reachHi = Vector3.Max(origin, end);
+			foreach (Collider c in InScene(colliders))
 			{
 				if (!c.enabled || c.gameObject.layer == 2) continue;
 				Bounds b = c.bounds;
 				Vector3 lo = b.min, hi = b.max;
+				if (!float.IsInfinity(distance) && !Overlap(lo, hi, reachLo, reachHi, 1f)) continue;
 				if (alongZ)
 				{
 					if (origin.x >= lo.x && origin.x <= hi.x && origin.y >= lo.y && origin.y <= hi.y)
@@ -181,12 +214,17 @@ namespace UnityEngine
 		{
 			float dt = Time.deltaTime;
 			if (dt <= 0f) return;
-			Collider[] all = Object.FindObjectsOfType<Collider>().Where(c => c.enabled).ToArray();
-			Rigidbody[] owner = all.Select(c => c.attachedRigidbody).ToArray();
+			Collider[] all = InScene(colliders).Where(c => c.enabled).ToArray();
+			List<Rigidbody> bodies = InScene(rigidbodies);
+			Dictionary<GameObject, Rigidbody> bodyOf = new Dictionary<GameObject, Rigidbody>();
+			foreach (Rigidbody rb in bodies) if (!bodyOf.ContainsKey(rb.gameObject)) bodyOf[rb.gameObject] = rb;
+			Rigidbody[] owner = new Rigidbody[all.Length];
+			for (int i = 0; i < all.Length; i++)
+				for (Transform t = all[i].transform; t != null && owner[i] == null; t = t.parent) bodyOf.TryGetValue(t.gameObject, out owner[i]);
 			Vector3[] lo = new Vector3[all.Length], hi = new Vector3[all.Length];
 			for (int i = 0; i < all.Length; i++) { Bounds b = all[i].bounds; lo[i] = b.min; hi[i] = b.max; }
 
-			foreach (Rigidbody rb in Object.FindObjectsOfType<Rigidbody>())
+			foreach (Rigidbody rb in bodies)
 			{
 				if (rb.isKinematic) continue;
 				if (rb.useGravity) rb.velocity += gravity * dt;
@@ -205,7 +243,7 @@ namespace UnityEngine
 				if (owner[i] == null) continue;
 				for (int j = 0; j < all.Length; j++)
 				{
-					if (j == i || owner[j] != null && j < i || owner[j] == owner[i]) continue;
+					if (!Overlap(lo[i], hi[i], lo[j], hi[j], Touch) || j == i || owner[j] != null && j < i || owner[j] == owner[i]) continue;
 					bool trigger = all[i].isTrigger || all[j].isTrigger;
 					if (!trigger && owner[i].isKinematic && (owner[j] == null || owner[j].isKinematic)) continue;
 					if (!Overlap(lo[i], hi[i], lo[j], hi[j], trigger ? 0f : Touch) || IsIgnored(all[i], all[j])) continue;
@@ -276,6 +314,8 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			ignored.Clear();
+			colliders.RemoveAll(c => !c.gameObject || !c.gameObject.isAsset);
+			rigidbodies.RemoveAll(r => !r.gameObject || !r.gameObject.isAsset);
 			overlaps = new Dictionary<long, Collider[]>();
 		}
 	}
