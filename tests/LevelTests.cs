@@ -1,4 +1,5 @@
 // The level builder: LQ_SCENE's "Level" builds the current zone from its map storage info.
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -8,10 +9,13 @@ namespace Tests
 	public class LevelTests
 	{
 		// A new game at the menu, the zone's map storage info made by the game's own map creation, then LQ_SCENE.
-		static MapStorageInfo Enter(string zone)
+		internal static MapStorageInfo Enter(string zone, bool newGame = true)
 		{
-			Game.Start("LQ_MENU");
-			Game.Frames(2);
+			if (newGame)
+			{
+				Game.Start("LQ_MENU");
+				Game.Frames(2);
+			}
 			GameCreationScript creation = new GameObject("Creation").AddComponent<GameCreationScript>();
 			globals.taskArray = new bool[globals.TASKfinishedGame];
 			globals.mCache = new MapCache();
@@ -31,11 +35,39 @@ namespace Tests
 		{
 			Assert.True(globals.tileMapCreated);
 			TileMap map = Game.Find<TileCreationScript>("Level").map;
-			Assert.Equal(info.realMapLayout.Count(t => t != "0"), map.tileArray.Cast<GameObject>().Count(t => t != null));
-			Assert.Equal(info.qType.Take(info.totalNumberOfQuarks).Count(q => q != globals.quarkTypes.DEAD), globals.quarksArray.Take(globals.totalNumberOfQuarks).Count(q => q != null));
+			Assert.Equal(info.realMapLayout.Count(t => t != null && t != "0"), map.tileArray.Cast<GameObject>().Count(t => t != null));
+			IEnumerable<int> mapQuarks = Enumerable.Range(0, info.totalNumberOfQuarks).Where(i => info.qType[i] != globals.quarkTypes.DEAD);
+			Assert.Equal(mapQuarks, globals.quarksArray.Take(globals.totalNumberOfQuarks).Select(q => q.GetComponent<QuarkActions>().mapStorageIndex).Where(i => i < info.totalNumberOfQuarks));
 			Assert.Equal(info.totalNumberOfEnemies, globals.totalNumberOfEnemies);
 			Assert.Equal(info.exitDestinations.Take(info.exitCount), globals.exitArray.Take(info.exitCount).Select(e => e.GetComponent<ExitScript>().destination));
+			Assert.All(globals.checkpointArray.Take(info.checkpointCount), c => Assert.NotNull(c.GetComponent<CheckpointScript>()));
 			Assert.Empty(Engine.errors);
+		}
+
+		// Enter at the menu, as the player does, and wait for the next scene.
+		static void EnterAtTheMenu()
+		{
+			Game.Until(() =>
+			{
+				if (Time.frameCount % 20 == 0) Input.PressKey(KeyCode.Return); else Input.ReleaseKey(KeyCode.Return);
+				return Application.loadedLevelName != "LQ_MENU";
+			}, 1500);
+		}
+
+		// A new game shows the intro first; started again, the game goes on into the tutorial zone, built as its map says.
+		[Fact]
+		public void TheGameGoesOnIntoTheTutorialZone()
+		{
+			Game.Start("LQ_MENU");
+			EnterAtTheMenu();
+			Game.Until(() => Application.loadedLevelName == "LQ_CUTSCENE");
+			Game.Restart();
+			Engine.LoadScene("LQ_MENU");
+			EnterAtTheMenu();
+			Game.Until(() => globals.tileMapCreated);
+			Assert.Equal("LQ_SCENE", Application.loadedLevelName);
+			Assert.Equal("TUT1", globals.currentZone);
+			AssertBuiltAsMapped(globals.mapStorageInfos[globals.currentMapStorageInfoIndex]);
 		}
 
 		[Fact]
@@ -44,7 +76,101 @@ namespace Tests
 			MapStorageInfo info = Enter("TUT1");
 			AssertBuiltAsMapped(info);
 			Vector3 start = new Vector3(info.sCatStartPositions[0].x, -info.sCatStartPositions[0].y, 0);
+			Assert.Equal(start, globals.player.playerData.levelStartPosition);
 			Assert.Equal(start.x, GameObject.Find("Character").transform.position.x);
+			Assert.Equal(start.x - globals.OverrideScreenWidth / 2f, GameObject.Find("Camera").transform.position.x);
+			Assert.Equal("TUT1", globals.player.playerData.currentZone);
+		}
+
+		[Fact]
+		public void TheCloudHoldsTheQuarksCarriedIn()
+		{
+			Game.Start("LQ_MENU");
+			Game.Frames(2);
+			globals.quarkCount[globals.UpQ] = 3;
+			globals.quarkCount[globals.TopQ] = 1;
+			Enter("TUT1", false);
+			CloudObjectScript cloud = Game.Find<CloudObjectScript>("CloudObject");
+			Assert.Equal(new[] { 0, 0, 1, 3 }, cloud.numberOfQuarksInCloud);
+		}
+
+		// The tutorial's side exits open once the game was played before.
+		[Fact]
+		public void TaskDetailsOpenTheTutorialSideExits()
+		{
+			Enter("TUT1");
+			GameObject[] exits = globals.exitArray.Where(e => e != null).ToArray();
+			bool Open(string destination) => exits.Single(e => e.GetComponent<ExitScript>().destination == destination).activeSelf;
+			Assert.False(Open("QPOND"));
+			Assert.False(Open("TUTQUARK"));
+			globals.taskArray[globals.TASKplayedOnceBefore] = true;
+			Game.Find<TileCreationScript>("Level").updateTaskDetails();
+			Assert.True(Open("QPOND"));
+			Assert.True(Open("TUTQUARK"));
+		}
+
+		[Fact]
+		public void TaskDetailsCountTheCharms()
+		{
+			Enter("TUT1");
+			TileCreationScript level = Game.Find<TileCreationScript>("Level");
+			globals.player.playerData.charmsEnough = 3;
+			globals.player.playerData.charmsInGame = 5;
+			globals.taskArray[globals.TASKcharmEnough] = false;
+			globals.taskArray[globals.TASKcharmAll] = false;
+			globals.player.playerData.charmsCollected = 2;
+			level.updateTaskDetails();
+			Assert.False(globals.taskArray[globals.TASKcharmEnough]);
+			globals.player.playerData.charmsCollected = 3;
+			level.updateTaskDetails();
+			Assert.True(globals.taskArray[globals.TASKcharmEnough]);
+			Assert.False(globals.taskArray[globals.TASKcharmAll]);
+			globals.player.playerData.charmsCollected = 5;
+			level.updateTaskDetails();
+			Assert.True(globals.taskArray[globals.TASKcharmAll]);
+			Assert.True(globals.player.playerData.tasks[globals.TASKcharmAll]);
+		}
+
+		[Fact]
+		public void BuildsASemiRandomZoneFromItsCells()
+		{
+			MapStorageInfo info = Enter("ZTG1");
+			Assert.Contains(info.mapNameLayout, cell => cell != null && cell.StartsWith("MapsLQ/GLU/RANDOM/"));
+			AssertBuiltAsMapped(info);
+		}
+
+		// The parser writes ABQ for a bottom antiquark: it stands as one, like the other three kinds.
+		[Fact]
+		public void AntiquarksStandAsTheKindTheMapGives()
+		{
+			MapStorageInfo info = Enter("NUC1");
+			string[] kinds = info.eType.Take(info.totalNumberOfEnemies).Where(t => t >= globals.enemyTypes.AUQ).Select(t => t.ToString().ToLower()).ToArray();
+			Assert.Contains("abq", kinds);
+			Assert.Equal(kinds, globals.aqArray.Take(globals.totalNumberOfAQs).Select(a => a.GetComponent<AntiquarkScript>().enemyType));
+			Assert.All(globals.aqArray.Take(globals.totalNumberOfAQs), a => Assert.Same(a, globals.enemiesArray[a.GetComponent<AntiquarkScript>().myEnemyIndex]));
+		}
+
+		// A Z boson knows its place among the enemies, which the map cache records when it is caught.
+		[Fact]
+		public void ZBosonsKnowTheirEnemyIndex()
+		{
+			Enter("BOS2");
+			Assert.NotEqual(0, globals.totalNumberOfZosons);
+			Assert.All(globals.zosonArray.Take(globals.totalNumberOfZosons), z => Assert.Same(z, globals.enemiesArray[z.GetComponent<ZosonScript>().myEnemyIndex]));
+		}
+
+		// The zone's borders (floor, roof and the side walls turned a quarter) close the map in on every side.
+		[Fact]
+		public void BordersCloseTheZoneIn()
+		{
+			Enter("TUT1");
+			Bounds[] borders = Object.FindObjectsOfType<BoxCollider>().Where(c => c.gameObject.CompareTag("Floor")).Select(c => c.bounds).ToArray();
+			float left = -32f, right = globals.mapWidth * globals.tileSize - 32f, top = 32f, bottom = -(globals.mapHeight * globals.tileSize - 32f);
+			Assert.Equal(4, borders.Length);
+			Assert.Contains(borders, b => b.max.x == left && b.max.y >= top && b.min.y <= bottom);
+			Assert.Contains(borders, b => b.min.x == right && b.max.y >= top && b.min.y <= bottom);
+			Assert.Contains(borders, b => b.min.y >= top && b.min.x <= left && b.max.x >= right);
+			Assert.Contains(borders, b => b.max.y <= bottom && b.min.x <= left && b.max.x >= right);
 		}
 	}
 }

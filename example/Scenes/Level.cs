@@ -12,6 +12,12 @@ namespace Example
 			GameScene();
 		}
 
+		[Scene("BOX_SCENE")]
+		static void BoxScene()
+		{
+			GameScene();
+		}
+
 		// The objects the game scripts find by name, with the fields the editor wires.
 		static void GameScene()
 		{
@@ -22,6 +28,7 @@ namespace Example
 			Wire(cat.GetComponent<ConvoHandler>());
 			cat.tag = "Player";
 			cat.GetComponent<BoxCollider>().size = new Vector3(64, 128, 10);
+			cat.GetComponent<BoxCollider>().isTrigger = true;
 			cat.GetComponent<Rigidbody>().isKinematic = true;
 			cat.GetComponent<Rigidbody>().useGravity = false;
 			// the cat's attack loops are one-shot clips: NewAnimScript plays them again each time one ends
@@ -74,6 +81,23 @@ namespace Example
 			ts.camera = camera;
 
 			Obj("TutorialSprite", null, typeof(tk2dAnimatedSprite));
+
+			GameObject lockObject = Obj("Lock", null, typeof(Lock));
+			Lock lockScript = lockObject.GetComponent<Lock>();
+			lockScript.camera = camera;
+			lockScript.scObject = character;
+			lockScript.LockTens = Obj("LockTens", lockObject.transform, typeof(tk2dAnimatedSprite)).GetComponent<tk2dAnimatedSprite>();
+			lockScript.LockOnes = Obj("LockOnes", lockObject.transform, typeof(tk2dAnimatedSprite)).GetComponent<tk2dAnimatedSprite>();
+			lockScript.LockBase = Obj("LockBase", lockObject.transform, typeof(tk2dSprite)).GetComponent<tk2dSprite>();
+			lockScript.LockReds = Obj("LockReds", lockObject.transform, typeof(tk2dSprite)).GetComponent<tk2dSprite>();
+			lockScript.LockGreens = Obj("LockGreens", lockObject.transform, typeof(tk2dSprite)).GetComponent<tk2dSprite>();
+			lockScript.LockLightGreenLeft = Obj("LockLightGreenLeft", lockObject.transform, typeof(tk2dSprite)).GetComponent<tk2dSprite>();
+			lockScript.LockLightRedLeft = Obj("LockLightRedLeft", lockObject.transform, typeof(tk2dSprite)).GetComponent<tk2dSprite>();
+			lockScript.LockLightGreenRight = Obj("LockLightGreenRight", lockObject.transform, typeof(tk2dSprite)).GetComponent<tk2dSprite>();
+			lockScript.LockLightRedRight = Obj("LockLightRedRight", lockObject.transform, typeof(tk2dSprite)).GetComponent<tk2dSprite>();
+			lockScript.LockShine = Obj("LockShine", lockObject.transform, typeof(tk2dSprite)).GetComponent<tk2dSprite>();
+			lockScript.LockVignette = Obj("LockVignette", lockObject.transform, typeof(tk2dSprite)).GetComponent<tk2dSprite>();
+			Obj("ARCH_BosonF", null, typeof(tk2dSprite));
 		}
 	}
 }

@@ -42,7 +42,7 @@ namespace UnityEngine
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Clone(original, position, rotation); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null, null); }
 
-		// An array of the type asked for, as Unity's is, so that "FindObjectsOfType(typeof(T)) as T[]" works.
+		// An array of the type asked for, so that "as T[]" works on it as in Unity.
 		public static Object[] FindObjectsOfType(Type type)
 		{
 			Object[] found = Engine.FindAll(type).ToArray();
