@@ -9,6 +9,7 @@
 //                 axis A V                          an axis (Horizontal, Vertical) set to V
 //                 click X Y                         a mouse click at a screen point (GUI pixels from the top left)
 //                 type TEXT                         typed text (Input.inputString)
+//                 show NAME                         prints where the object of that name (or path) stands
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -63,6 +64,7 @@ namespace Example
 					case "axis": Input.SetAxis(two[0], float.Parse(two[1], System.Globalization.CultureInfo.InvariantCulture)); break;
 					case "click": Input.Click(float.Parse(two[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(two[1], System.Globalization.CultureInfo.InvariantCulture)); break;
 					case "type": Input.TypeString(arg); break;
+					case "show": GameObject go = GameObject.Find(arg); Console.WriteLine("[show] frame " + frame + " " + arg + " " + (go != null ? go.transform.position.ToString() : "not found")); break;
 					default: throw new ArgumentException("Unknown input command " + e[1]);
 				}
 			}

@@ -221,10 +221,15 @@ public class RaycastCharacterController : MonoBehaviour
 		return null;
 	}
 
+	// The rays are the character's own: the body's box stands where the character stands, even while an
+	// animation moves the child that carries the collider away from it.
 	Bounds Body()
 	{
 		Collider c = BodyCollider();
-		return c != null ? c.bounds : new Bounds(transform.position, Vector3.zero);
+		if (c == null) return new Bounds(transform.position, Vector3.zero);
+		Bounds b = c.bounds;
+		b.center += transform.position - c.transform.position;
+		return b;
 	}
 
 	bool Solid(Collider c, Collider body)
