@@ -36,6 +36,17 @@ namespace Tests
 			Assert.True(globals.tileMapCreated);
 			TileMap map = Game.Find<TileCreationScript>("Level").map;
 			Assert.Equal(info.realMapLayout.Count(t => t != null && t != "0"), map.tileArray.Cast<GameObject>().Count(t => t != null));
+			int width = info.cellsAcross * globals.cellWidth;
+			for (int i = 0; i < info.realMapLayout.Length; i++)
+			{
+				GameObject tile = map.tileArray[i % width, i / width];
+				if (tile == null) continue;
+				int value = int.Parse(info.realMapLayout[i]);
+				Assert.Equal(new Vector2(i % width * 64, -(i / width) * 64), (Vector2)tile.transform.position);
+				if (value == map.UNBREAKABLE) Assert.Equal("unBreakableTile", tile.tag);
+				else if (value == map.WATER) Assert.NotNull(tile.GetComponent<IndividualWaterTile>());
+				else Assert.Equal(value, tile.GetComponent<IndividualTile>().type);
+			}
 			IEnumerable<int> mapQuarks = Enumerable.Range(0, info.totalNumberOfQuarks).Where(i => info.qType[i] != globals.quarkTypes.DEAD);
 			Assert.Equal(mapQuarks, globals.quarksArray.Take(globals.totalNumberOfQuarks).Select(q => q.GetComponent<QuarkActions>().mapStorageIndex).Where(i => i < info.totalNumberOfQuarks));
 			Assert.Equal(info.totalNumberOfEnemies, globals.totalNumberOfEnemies);
@@ -107,6 +118,25 @@ namespace Tests
 			Game.Find<TileCreationScript>("Level").updateTaskDetails();
 			Assert.True(Open("QPOND"));
 			Assert.True(Open("TUTQUARK"));
+		}
+
+		// At the gluon cage: Burton opens the cage and the way to the castle; once a gluon charm is found he is gone.
+		[Fact]
+		public void TaskDetailsOpenTheGluonCageAndSendBurtonAway()
+		{
+			Enter("ZTG3");
+			TileCreationScript level = Game.Find<TileCreationScript>("Level");
+			GameObject castle = globals.exitArray.First(e => e != null && e.GetComponent<ExitScript>().destination == "GLU1");
+			Assert.NotNull(GameObject.Find("NPC_Burton(Clone)"));
+			Assert.False(castle.activeSelf);
+			globals.taskArray[globals.TASKspokenToBurton] = true;
+			level.updateTaskDetails();
+			Assert.True(castle.activeSelf);
+			Assert.Equal(new Vector3(-10f, 10f, -2f), GameObject.Find("GATE_CageDoor").transform.localPosition);
+			globals.taskArray[globals.TASKcharmGLUany] = true;
+			level.updateTaskDetails();
+			Assert.Null(GameObject.Find("NPC_Burton(Clone)"));
+			Assert.False(castle.activeSelf);
 		}
 
 		[Fact]

@@ -221,15 +221,11 @@ public class RaycastCharacterController : MonoBehaviour
 		return null;
 	}
 
-	// The rays are the character's own: the body's box stands where the character stands, even while an
-	// animation moves the child that carries the collider away from it.
+	// The body stands where the character is: a script moving the collider's object (an animation) does not move the rays.
 	Bounds Body()
 	{
 		Collider c = BodyCollider();
-		if (c == null) return new Bounds(transform.position, Vector3.zero);
-		Bounds b = c.bounds;
-		b.center += transform.position - c.transform.position;
-		return b;
+		return c != null ? new Bounds(transform.position + c.bounds.center - c.transform.position, c.bounds.size) : new Bounds(transform.position, Vector3.zero);
 	}
 
 	bool Solid(Collider c, Collider body)
