@@ -185,6 +185,49 @@ namespace Tests
 			Assert.Empty(Engine.errors);
 		}
 
+		// ---- the chase ----
+
+		[Fact]
+		public void InTheTauonChaseTheTauonBreaksTilesBehindTheRunningCat()
+		{
+			LevelTests.Enter("LEP4");
+			globals.loadedAllLevels = true;
+			Assert.True(globals.chaseLevel);
+			TauonScript tauon = UnityEngine.Object.FindObjectOfType<TauonScript>();
+			Assert.Empty(UnityEngine.Object.FindObjectsOfType<IndividualEmbossedTile>());
+			Game.Until(() => tauon.startBanging, 1000);
+			GameObject cat = GameObject.Find("Character");
+			float start = cat.transform.position.x;
+			Game.Frames(50);
+			Assert.True(cat.transform.position.x > start);
+			Assert.True(tauon.transform.position.x + 300 < cat.transform.position.x);
+			Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType<IndividualEmbossedTile>());
+			Assert.Empty(Engine.errors);
+		}
+
+		// ---- the combo vignette around the cat ----
+
+		[Fact]
+		public void TheComboVignetteTakesTheColourOfTheQuarkChosenAndShrinksWhenTheComboIsCancelled()
+		{
+			LevelTests.Enter("TUTQUARK");
+			globals.loadedAllLevels = true;
+			Game.Until(() => globals.canMove, 300);
+			GameObject quark = globals.quarksArray.Take(globals.totalNumberOfQuarks).First(q => q != null && q.tag == "QU" && q.GetComponent<QuarkActions>().isVisible);
+			GameObject.Find("Character").transform.position = quark.transform.position;
+			Game.Frames(2);
+			tk2dSprite vignette = GameObject.Find("Character/S-CatCC/ComboVignette").GetComponent<tk2dSprite>();
+			Input.PressButton("UpQuark");
+			Game.Frames(60);
+			Assert.Equal(new Color(1, 1, 115 / 255f, .5f), vignette.color);
+			Assert.Equal(0.5f, vignette.scale.x, 2);
+			Input.PressButton("CancelCombo");
+			Game.Frames(60);
+			Assert.InRange(vignette.scale.x, 0.2f, 0.3f);
+			Assert.True(vignette.color.a <= 0f);
+			Assert.Empty(Engine.errors);
+		}
+
 		// ---- the box mode's end cards (GUI points: the artboard is 2048x1536 scaled to the screen's height and centred) ----
 
 		[Fact]

@@ -35,6 +35,7 @@ namespace Example
 			// the cat's attack loops are one-shot clips: NewAnimScript plays them again each time one ends
 			cat.AddComponent<tk2dSpriteAnimation>().clips = Enumerable.Range(1, 5).Select(i => new tk2dSpriteAnimationClip { name = "sc_r_attack" + i + "_loop", frames = new tk2dSpriteAnimationFrame[8] }).ToArray();
 			Obj("ComboEffect", cat.transform, typeof(ComboEffect)).GetComponent<ComboEffect>().effect = Arts<Material>(9);
+			Obj("ComboVignette", cat.transform, typeof(tk2dSprite), typeof(VignetteScript));
 
 			GameObject gui = Obj("GUI", null, typeof(QuarkComboTracker), typeof(UIQuarkCount));
 			QuarkComboTracker qct = Wire(gui.GetComponent<QuarkComboTracker>());
