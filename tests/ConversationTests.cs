@@ -10,12 +10,13 @@ namespace Tests
 	public class ConversationTests
 	{
 		// A new game's zones, then the zone entered as the cat comes in from the zone named.
-		static void Enter(string zone, string from)
+		internal static void Enter(string zone, string from)
 		{
 			Game.Start("LQ_MENU");
 			Game.Frames(2);
 			new GameObject("SteamManager", typeof(SteamManager));
 			new GameObject("Creation").AddComponent<GameCreationScript>().CreateNewGame();
+			globals.loadedAllLevels = true;
 			globals.currentMapStorageInfoIndex = Array.FindIndex(globals.mapStorageInfos, m => m.ZoneName == zone);
 			globals.lastZone = from;
 			globals.currentZone = zone;

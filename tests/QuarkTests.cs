@@ -33,20 +33,23 @@ namespace Tests
 		}
 
 		[Fact]
-		public void TheCatPicksUpQuarksIntoItsCloudAndTheTallies()
+		public void TheCatWalkingIntoQuarksPutsThemIntoItsCloudAndTheTallies()
 		{
-			EnterTutorial();
-			GameObject up = StepOnto("QU");
-			GameObject down = StepOnto("QD");
-			Assert.Equal(new[] { 0, 1, 0, 1 }, globals.quarkCount);
-			Assert.Equal(new[] { 0, 1, 0, 1 }, Game.Find<CloudObjectScript>("CloudObject").numberOfQuarksInCloud);
+			ConversationTests.Enter("TUT1", "QPOND");
+			Game.Frames(60);
+			int downs = globals.quarkCount[globals.DownQ];
+			GameObject up = globals.quarksArray.Take(globals.totalNumberOfQuarks).Where(q => q.tag == "QU" && q.transform.position.x > Cat.transform.position.x).OrderBy(q => q.transform.position.x).First();
+			Input.SetAxis("Horizontal", 1);
+			Game.Until(() => globals.quarkCount[globals.UpQ] == 1, 600);
+			Assert.True(globals.quarkCount[globals.DownQ] > downs);
+			Assert.Equal(globals.quarkCount, Game.Find<CloudObjectScript>("CloudObject").numberOfQuarksInCloud);
 			Assert.False(up.GetComponent<QuarkActions>().isVisible);
-			Assert.False(down.GetComponent<QuarkActions>().isVisible);
-			Assert.Equal(1, globals.player.playerData.STATupsCollected);
+			Assert.Equal(globals.quarkCount[globals.DownQ], globals.player.playerData.STATdownsCollected);
+			Game.Frames(1);
 			UIQuarkCount hud = Game.Find<UIQuarkCount>("GUI");
 			Assert.Equal(1, Private(hud, "UCount"));
-			Assert.Equal(1, Private(hud, "DCount"));
-			Assert.DoesNotContain(Engine.errors, e => !e.StackTrace.Contains("ConvoHandler"));
+			Assert.Equal(globals.quarkCount[globals.DownQ], Private(hud, "DCount"));
+			Assert.Empty(Engine.errors);
 		}
 
 		[Fact]

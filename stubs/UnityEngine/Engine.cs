@@ -49,7 +49,7 @@ namespace UnityEngine
 			doomed.RemoveAll(d => d.Key.destroyed);
 			Application.loadedLevelName = name;
 			Time.timeSinceLevelLoad = 0;
-			Debug.Log("[scene] " + name);
+			Debug.Log("[scene] " + name + " at frame " + Time.frameCount);
 			holdAwake++;
 			try { sceneLoader?.Invoke(name); }
 			finally { holdAwake--; }
