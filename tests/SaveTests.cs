@@ -173,6 +173,54 @@ namespace Tests
 			Assert.Empty(Engine.errors);
 		}
 
+		// An exit waits for a conversation to end (as the tutorial's exit waits for Higgs' words); reached with full
+		// health outside the tutorial and not back where the cat came from, it earns Higgs Mode.
+		[Fact]
+		public void AnExitWaitsForTheConversationAndFullHealthEarnsHiggsMode()
+		{
+			LevelTests.Enter("ZOO");
+			GameObject exit = globals.exitArray[0];
+			globals.inConversation = true;
+			Reach(exit);
+			Game.Frames(10);
+			Assert.False(globals.levelOver);
+			Assert.False(globals.canMove);
+			globals.inConversation = false;
+			Game.Frames(2);
+			Assert.True(globals.levelOver);
+			Assert.Equal(exit.GetComponent<ExitScript>().destination, globals.nextZone);
+			Assert.True(Achievements.IsUnlocked(Achievements.EAchievement.HiggsMode));
+		}
+
+		// What the save on an exit carries on: from the promenade into an enclosure the quarks stay on the promenade;
+		// back out, the enclosure's quarks add to them; from zone to zone of the tutorial nothing is carried.
+		[Fact]
+		public void TheExitSaveKeepsThePromenadesQuarksApartFromAnEnclosures()
+		{
+			Game.Start("LQ_MENU");
+			Game.Frames(2);
+			globals.currentZone = "ZOO";
+			globals.nextZone = "GLU1";
+			globals.quarkCount = new[] { 1, 2, 3, 4 };
+			globals.player.saveOnExit(Vector2.zero);
+			Assert.Equal(new[] { 1, 2, 3, 4 }, Saved().quarksProm);
+			Assert.Equal(new int[4], Saved().quarks);
+			Assert.Equal(new int[4], globals.quarkCount);
+
+			globals.currentZone = "GLU1";
+			globals.nextZone = "ZTG1";
+			globals.quarkCount = new[] { 1, 0, 0, 1 };
+			globals.player.saveOnExit(Vector2.zero);
+			Assert.Equal(new[] { 2, 2, 3, 5 }, Saved().quarks);
+			Assert.Equal(new[] { 2, 2, 3, 5 }, globals.quarkCount);
+
+			globals.currentZone = "TUT2";
+			globals.nextZone = "TUTQUARK";
+			globals.player.saveOnExit(Vector2.zero);
+			Assert.Equal(new int[4], Saved().quarks);
+			Assert.Equal("TUT2", Saved().currentZone);
+		}
+
 		// Pausing freezes time until Continue; pausing again and W, Space does the same from the keyboard.
 		[Fact]
 		public void PauseFreezesTheGameUntilContinue()
