@@ -228,6 +228,53 @@ namespace Tests
 			Assert.Empty(Engine.errors);
 		}
 
+		// ---- the box ----
+
+		// Nothing in the game makes a level for the box mode: the box is given one of the game's own box-styled zones.
+		static void EnterTheBox()
+		{
+			Game.Start("LQ_MENU");
+			Game.Frames(2);
+			GameCreationScript creation = new GameObject("Creation").AddComponent<GameCreationScript>();
+			globals.taskArray = new bool[globals.TASKfinishedGame];
+			globals.mCache = new MapCache();
+			globals.mapStorageInfos = new MapStorageInfo[] { creation.CreateMapStorageInfo("TUTQUARK") };
+			globals.currentMapStorageInfoIndex = 0;
+			globals.loadedAllLevels = true;
+			globals.thisIsTheBox = true;
+			globals.prepareForSmallGame();
+			globals.resetBoxValues();
+			Engine.LoadScene("BOX_SCENE");
+			Game.Frames(3);
+		}
+
+		[Fact]
+		public void TheLockKeepsTheCatInTheBoxUntilTheNetHasDeliveredItsElectronsThenClimbingOutWins()
+		{
+			EnterTheBox();
+			GameObject cat = GameObject.Find("Character");
+			Lock boxLock = Game.Find<Lock>("Lock");
+			Assert.Equal(3, globals.electronsStillLocked);
+			cat.transform.position = new Vector3(cat.transform.position.x, 100, 0);
+			Game.Frames(1);
+			Assert.Equal(64f, cat.transform.position.y);
+			Assert.Equal(6, globals.scHitPoints);
+			Assert.False(globals.wonGame);
+			for (int i = 0; i < 3; i++)
+			{
+				boxLock.enemyDelivered();
+				Game.Frames(60);
+			}
+			Assert.Equal(0, globals.electronsStillLocked);
+			Assert.Equal(Color.white, boxLock.LockGreens.color);
+			Assert.Equal(Color.clear, boxLock.LockReds.color);
+			cat.transform.position = new Vector3(cat.transform.position.x, 200, 0);
+			Game.Frames(1);
+			Assert.True(globals.wonGame);
+			Assert.True(globals.gameOver);
+			Assert.Empty(Engine.errors);
+		}
+
 		// ---- the box mode's end cards (GUI points: the artboard is 2048x1536 scaled to the screen's height and centred) ----
 
 		[Fact]
