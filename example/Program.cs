@@ -33,6 +33,10 @@ namespace Example
 				Engine.Step();
 			}
 			Console.WriteLine("[end] frame " + Time.frameCount + ", scene " + Application.loadedLevelName + ", " + Engine.errors.Count + " exceptions");
+			GameObject cat = GameObject.Find("Character");
+			if (cat != null)
+				Console.WriteLine("[end] zone " + globals.currentZone + ", cat at " + cat.transform.position + ", hit points " + globals.scHitPoints
+					+ ", quarks B" + globals.quarkCount[globals.BottomQ] + " D" + globals.quarkCount[globals.DownQ] + " T" + globals.quarkCount[globals.TopQ] + " U" + globals.quarkCount[globals.UpQ]);
 			return 0;
 		}
 	}
