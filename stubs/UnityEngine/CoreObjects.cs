@@ -346,9 +346,11 @@ namespace UnityEngine
 		public Material material, sharedMaterial;
 		public int sortingOrder;
 		public string sortingLayerName = "Default";
-		// The sprite packs hand in how large their drawing is; without one the renderer covers its scale.
+		// The sprite packs hand in how large their drawing is; without one the renderer covers its mesh's box, scaled:
+		// one unit about its position unless a prefab or scene gives the mesh's centre and size.
 		public Func<Bounds> boundsSource;
-		public Bounds bounds { get { return boundsSource != null ? boundsSource() : new Bounds(transform.position, transform.lossyScale); } }
+		public Vector3 meshCenter, meshSize = Vector3.one;
+		public Bounds bounds { get { return boundsSource != null ? boundsSource() : new Bounds(transform.position + Vector3.Scale(meshCenter, transform.lossyScale), Vector3.Scale(meshSize, transform.lossyScale)); } }
 		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 	}
 	public class MeshRenderer : Renderer { }
