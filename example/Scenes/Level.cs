@@ -23,7 +23,8 @@ namespace Example
 			Obj("Level", null, typeof(TileCreationScript));
 
 			GameObject character = Obj("Character", null, typeof(RaycastCharacterController), typeof(MobileInput), typeof(MeshRenderer));
-			character.GetComponent<MeshRenderer>().meshSize = new Vector3(64, 128, 64);
+			character.GetComponent<MeshRenderer>().meshCenter = new Vector3(0, 48, 0);
+			character.GetComponent<MeshRenderer>().meshSize = new Vector3(80, 96, 64);
 			GameObject cat = Obj("S-CatCC", character.transform, typeof(QuarkCommander), typeof(NewAnimScript), typeof(tk2dAnimatedSprite), typeof(BoxCollider), typeof(Rigidbody), typeof(ConvoHandler), typeof(SCDialogue));
 			Wire(cat.GetComponent<ConvoHandler>());
 			cat.tag = "Player";

@@ -188,7 +188,8 @@ namespace UnityEngine
 
 			foreach (Rigidbody rb in Object.FindObjectsOfType<Rigidbody>())
 			{
-				if (rb.isKinematic) continue;
+				// as in Unity, an object's scripts have started before its first physics step
+				if (rb.isKinematic || rb.GetComponents<MonoBehaviour>().Any(mb => mb.enabled && !mb.started)) continue;
 				if (rb.useGravity) rb.velocity += gravity * dt;
 				rb.transform.position += rb.velocity * dt;
 				if (rb.angularVelocity.magnitude > MaxAngularVelocity) rb.angularVelocity = rb.angularVelocity.normalized * MaxAngularVelocity;
