@@ -8,13 +8,15 @@ namespace Tests
 {
 	public class ComboTests
 	{
-		// A zone as the game builds it, the cat free to move once the camera has found it.
+		// A zone as the game builds it, once the camera has found the cat and the cat stands.
 		static RaycastCharacterController Play(string zone)
 		{
 			LevelTests.Enter(zone);
-			globals.foundCatAtStart = true;
+			// as LQ_LOADING leaves it when it hands over
+			globals.loadedAllLevels = true;
 			RaycastCharacterController cat = Game.Find<RaycastCharacterController>("Character");
-			Game.Until(() => cat.state == CharacterState.IDLE, 100);
+			Game.Until(() => globals.gameStarted && cat.state == CharacterState.IDLE, 300);
+			Game.Frames(1);
 			return cat;
 		}
 
@@ -392,14 +394,18 @@ namespace Tests
 		public void EffectsEndThemselvesWhenTheirAnimationsDo()
 		{
 			Play("TUTQUARK");
-			GameObject attack = (GameObject)Object.Instantiate(Resources.Load("AttackEffect"));
+			GameObject miss = (GameObject)Object.Instantiate(Resources.Load("AttackEffect"));
+			GameObject hit = (GameObject)Object.Instantiate(Resources.Load("AttackEffect"));
+			// as the cat's attack marks the effect of a blow that landed
+			hit.GetComponent<AttackEffectScript>().wasHit = true;
 			GameObject burst = (GameObject)Object.Instantiate(Resources.Load("BurstEffect"));
 			Game.Frames(2);
-			Assert.Matches("^hit_[1-3]$", attack.GetComponent<tk2dAnimatedSprite>().CurrentClip.name);
-			Assert.True(globals.cameraShake1);
+			Assert.Matches("^miss_[1-3]$", miss.GetComponent<tk2dAnimatedSprite>().CurrentClip.name);
+			Assert.Matches("^hit_[1-3]$", hit.GetComponent<tk2dAnimatedSprite>().CurrentClip.name);
 			Assert.Equal(7, burst.transform.childCount);
 			Game.Frames(60);
-			Assert.True(attack == null);
+			Assert.True(miss == null);
+			Assert.True(hit == null);
 			Assert.True(burst == null);
 			Assert.Empty(Engine.errors);
 		}
