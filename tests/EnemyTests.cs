@@ -34,7 +34,8 @@ namespace Tests
 			globals.resetLQLevelValues();
 			Engine.LoadScene("LQ_SCENE");
 			Game.Frames(60);
-			globals.gameStarted = true;
+			// the camera has come to the cat: the game starts
+			globals.foundCatAtStart = true;
 			Game.Frames(60);
 		}
 
@@ -59,7 +60,7 @@ namespace Tests
 		static void NoEnemyErrors()
 		{
 			string[] scripts = { "EnemyScript", "ElectronScript", "MuonScript", "GluonScript", "WosonScript", "ZosonScript", "AntiquarkScript", "SuperGluonScript", "Achievements" };
-			Assert.Empty(Engine.errors.Where(e => scripts.Any(s => e.StackTrace.Contains(s + "."))));
+			Assert.DoesNotContain(Engine.errors, e => scripts.Any(s => e.StackTrace.Contains(s + ".")));
 		}
 
 		[Fact]
@@ -137,18 +138,39 @@ namespace Tests
 			NoEnemyErrors();
 		}
 
+		// A running cat is no sneak: the electron shoots out at a quark of its cloud level with it, or at the cat.
 		[Fact]
-		public void AnElectronHitByTheCatDiesAndTheNetClearsTheLeptons()
+		public void AnElectronShootsAtTheRunningCatsCloud()
+		{
+			Enter("NUC1", (globals.enemyTypes.ELECTRON, 300));
+			FillCloud(2);
+			ElectronScript electron = globals.electronArray[0].GetComponent<ElectronScript>();
+			Input.SetAxis("Horizontal", 1);
+			Game.Until(() => electron.currentState != electron.stateASLEEP, 100);
+			Input.SetAxis("Horizontal", 0);
+			Game.Until(() => CloudQuarks < 8 || globals.scHitPoints < 9, 900);
+			NoEnemyErrors();
+		}
+
+		// The combos the player makes (QuarkComboTracker hands them to QuarkCommander.executeCombo): a missile
+		// (down, down, up) fired to the right, then a net (bottom, top, up) for the dead electron.
+		[Fact]
+		public void AMissileKillsAnElectronAndTheNetCarriesItOff()
 		{
 			Enter("NUC1", (globals.enemyTypes.ELECTRON, 200));
 			GameObject electron = globals.electronArray[0];
-			Hit(electron, 2);
-			Assert.True(electron.GetComponent<EnemyScript>().checkIfDead());
+			QuarkCommander qc = Cat.GetComponentInChildren<QuarkCommander>();
+			Input.SetAxis("Horizontal", 1);
+			qc.executeCombo("DDU");
+			Game.Frames(1);
+			Input.SetAxis("Horizontal", 0);
+			Game.Until(() => electron.GetComponent<EnemyScript>().checkIfDead(), 100);
 			Game.Until(() => electron.transform.Cast<Transform>().Any(t => t.name.StartsWith("DeadEffect")), 100);
-			Net(electron);
+			qc.executeCombo("BTU");
 			Game.Frames(2);
 			Assert.False(electron);
 			Assert.Equal(0, globals.totalNumberOfElectrons);
+			Assert.Null(globals.electronArray[0]);
 			Assert.Equal(1, globals.player.playerData.STATelectronsCollected);
 			Assert.Equal(globals.enemyTypes.ELECTRON, Assert.Single(globals.mCache.cache).enemyType);
 			Assert.Equal(-1, globals.leptonsLoose);
@@ -179,10 +201,12 @@ namespace Tests
 		[Fact]
 		public void AWosonHitByTheCatKicksItAway()
 		{
-			Enter("NUC1", (globals.enemyTypes.WOSON, 100));
-			GameObject woson = globals.wosonArray[0];
-			Hit(woson, 2);
-			Assert.True(woson.GetComponent<WosonScript>().isKicking);
+			Enter("NUC1", (globals.enemyTypes.WOSON, 40));
+			WosonScript woson = globals.wosonArray[0].GetComponent<WosonScript>();
+			Input.PressButton("Attack");
+			Game.Frames(1);
+			Input.ReleaseButton("Attack");
+			Game.Until(() => woson.isKicking, 100);
 			Game.Until(() => globals.kickedByWoson, 300);
 			Assert.True(globals.scHitPoints < 9);
 			NoEnemyErrors();
@@ -263,7 +287,7 @@ namespace Tests
 			Cat.transform.position = fa.transform.position + new Vector3(600, 0, 0);
 			Game.Frames(20);
 			Assert.Equal(0, fa.convoIndex);
-			Assert.Empty(Engine.errors.Where(e => e.StackTrace.Contains("FirstAntiquark.")));
+			Assert.DoesNotContain(Engine.errors, e => e.StackTrace.Contains("FirstAntiquark."));
 		}
 
 		[Fact]
