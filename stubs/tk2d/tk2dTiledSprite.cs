@@ -13,6 +13,17 @@ public class tk2dTiledSprite : tk2dBaseSprite
 	public bool CreateBoxCollider { get { return _createBoxCollider; } set { _createBoxCollider = value; UpdateCollider(); } }
 	public Anchor anchor { get { return _anchor; } set { _anchor = value; UpdateCollider(); } }
 
+	// Its renderer covers the tiled area.
+	void Awake()
+	{
+		GetComponent<Renderer>().boundsSource = () =>
+		{
+			Vector3 s = transform.lossyScale;
+			Vector3 size = new Vector3(Math.Abs(_dimensions.x * scale.x * s.x), Math.Abs(_dimensions.y * scale.y * s.y), 0f);
+			return new Bounds(_anchor == Anchor.MiddleCenter ? transform.position : transform.position + size / 2f, size);
+		};
+	}
+
 	void UpdateCollider()
 	{
 		if (!_createBoxCollider) return;
