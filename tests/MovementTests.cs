@@ -78,6 +78,59 @@ namespace Tests
 			Assert.Empty(Engine.errors);
 		}
 
+		// Pushing against a wall while falling, the cat clings to it; a jump then throws it off the wall.
+		[Fact]
+		public void TheCatClingsToTheLedgesSideAndJumpsOffIt()
+		{
+			EnterTut1();
+			Input.SetAxis("Horizontal", 1);
+			Game.Until(() => Rcc.pubVel.x == 0f && Cat.position.x > 1600, 300);
+			Input.SetAxis("Horizontal", 0);
+			Game.Frames(20);
+			float floor = Cat.position.y;
+			Input.PressButton("Jump");
+			Game.Frames(1);
+			Input.ReleaseButton("Jump");
+			Game.Until(() => Rcc.pubVel.y < 0f && Cat.position.y < floor + 2 * globals.tileSize - 10, 100);
+			Input.SetAxis("Horizontal", 1);
+			Game.Frames(3);
+			Assert.True(Rcc.jump.wallStick);
+			Assert.Equal("sc_r_wall", Anim.CurrentClip.name);
+			Assert.True(Rcc.pubVel.y >= -Rcc.jump.wallSlideSpeed);
+			float x = Cat.position.x;
+			Input.SetAxis("Horizontal", 0);
+			Input.PressButton("Jump");
+			Game.Frames(1);
+			Input.ReleaseButton("Jump");
+			Game.Frames(10);
+			Assert.True(Cat.position.x < x - 50);
+			Assert.True(Cat.position.y > floor + 2 * globals.tileSize);
+			Assert.Empty(Engine.errors);
+		}
+
+		// Down crouches the cat (a lower collider) and it crawls at walking speed.
+		[Fact]
+		public void HoldingDownTheCatCrouchesAndCrawls()
+		{
+			EnterTut1();
+			Input.PressButton("Crouch");
+			Input.SetAxis("Vertical", -1);
+			Game.Until(() => Game.Find<NewAnimScript>("S-CatCC").isCrouching, 60);
+			Game.Frames(1);
+			Assert.Equal(60f, Game.Find<BoxCollider>("S-CatCC").size.y);
+			Input.SetAxis("Horizontal", 1);
+			Game.Frames(30);
+			Assert.Equal(CharacterState.WALKING, Rcc.state);
+			Assert.Equal(Rcc.movement.walkSpeed, Rcc.pubVel.x);
+			Assert.Equal("sc_r_crawl", Anim.CurrentClip.name);
+			Input.ReleaseButton("Crouch");
+			Input.SetAxis("Vertical", 0);
+			Game.Until(() => !Game.Find<NewAnimScript>("S-CatCC").isCrouching, 100);
+			Game.Frames(1);
+			Assert.Equal(96f, Game.Find<BoxCollider>("S-CatCC").size.y);
+			Assert.Empty(Engine.errors);
+		}
+
 		// Near someone, the jump button speaks to them instead.
 		[Fact]
 		public void JumpBesideTheCrowdStartsItsTalkInsteadOfAJump()
