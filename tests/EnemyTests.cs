@@ -233,6 +233,22 @@ namespace Tests
 			NoEnemyErrors();
 		}
 
+		// The decoy combo (bottom, down, top): the electron dances at it, the Z boson goes for it and breaks it.
+		[Fact]
+		public void ADecoyMakesTheElectronDanceAndTheZosonBreaksIt()
+		{
+			Enter("NUC1", (globals.enemyTypes.ELECTRON, 350), (globals.enemyTypes.ZOSON, 200));
+			ElectronScript electron = globals.electronArray[0].GetComponent<ElectronScript>();
+			Cat.GetComponentInChildren<QuarkCommander>().executeCombo("BDT");
+			Game.Until(() => globals.decoyOn, 100);
+			Game.Until(() => electron.currentState == electron.stateDANCE, 300);
+			ZosonScript zoson = globals.zosonArray[0].GetComponent<ZosonScript>();
+			Game.Until(() => zoson.attackingDecoy, 300);
+			Game.Until(() => zoson.currentState == "fight", 600);
+			Game.Until(() => !globals.decoyOn && globals.decoy == null, 100);
+			NoEnemyErrors();
+		}
+
 		[Fact]
 		public void AnAntiquarkStealsACloudQuarkOfItsColour()
 		{
