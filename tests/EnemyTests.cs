@@ -177,6 +177,19 @@ namespace Tests
 			NoEnemyErrors();
 		}
 
+		// A muon leaps up off the screen and comes down on the cloud: the cat beside it is hurt.
+		[Fact]
+		public void AMuonComesDownOnTheCloudAndHurtsTheCat()
+		{
+			Enter("NUC1", (globals.enemyTypes.MUON, 300));
+			FillCloud(1);
+			MuonScript muon = globals.muonArray[0].GetComponent<MuonScript>();
+			Game.Until(() => muon.attackStarted, 600);
+			Game.Until(() => globals.scHitPoints < 9, 600);
+			Assert.Equal(6, globals.scHitPoints);
+			NoEnemyErrors();
+		}
+
 		[Fact]
 		public void AMuonDiesOfThreeHitsAndTheNetCarriesItOff()
 		{
