@@ -190,6 +190,8 @@ namespace Tests
 			Hold("BBB");
 			StepIntoTheShaft(cat);
 			Press("BBB");
+			// three arcs, one a quark, from the cat to where the platform appears
+			Assert.Equal(3, Object.FindObjectsOfType<LineRenderer>().Length);
 			Game.Frames(20);
 			BaseScript platform = Object.FindObjectOfType<BaseScript>();
 			Assert.Equal("BBB", platform.tag);
