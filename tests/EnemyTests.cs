@@ -13,27 +13,17 @@ namespace Tests
 		// placed on the cat's start row at the given distances to its right, in pixels.
 		static void Enter(string zone, params (globals.enemyTypes type, float dx)[] enemies)
 		{
-			Game.Start("LQ_MENU");
-			Game.Frames(2);
-			GameCreationScript creation = new GameObject("Creation").AddComponent<GameCreationScript>();
-			globals.taskArray = new bool[globals.TASKfinishedGame];
-			globals.mCache = new MapCache();
-			MapStorageInfo info = creation.CreateMapStorageInfo(zone);
-			info.totalNumberOfEnemies = 0;
-			foreach ((globals.enemyTypes type, float dx) in enemies)
+			LevelTests.Enter(zone, true, info =>
 			{
-				info.eType[info.totalNumberOfEnemies] = type;
-				info.eVect[info.totalNumberOfEnemies] = new Vector2(info.sCatStartPositions[0].x + dx, info.sCatStartPositions[0].y);
-				info.totalNumberOfEnemies++;
-			}
-			globals.mapStorageInfos = new MapStorageInfo[] { info };
-			globals.currentMapStorageInfoIndex = 0;
-			globals.lastZone = "NEW";
-			globals.currentZone = zone;
-			globals.tileMapCreated = false;
-			globals.resetLQLevelValues();
-			Engine.LoadScene("LQ_SCENE");
-			Game.Frames(60);
+				info.totalNumberOfEnemies = 0;
+				foreach ((globals.enemyTypes type, float dx) in enemies)
+				{
+					info.eType[info.totalNumberOfEnemies] = type;
+					info.eVect[info.totalNumberOfEnemies] = new Vector2(info.sCatStartPositions[0].x + dx, info.sCatStartPositions[0].y);
+					info.totalNumberOfEnemies++;
+				}
+			});
+			Game.Frames(57);
 			// the camera has come to the cat: the game starts
 			globals.foundCatAtStart = true;
 			Game.Frames(60);

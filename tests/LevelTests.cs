@@ -8,8 +8,9 @@ namespace Tests
 {
 	public class LevelTests
 	{
-		// A new game at the menu, the zone's map storage info made by the game's own map creation, then LQ_SCENE.
-		internal static MapStorageInfo Enter(string zone, bool newGame = true)
+		// A new game at the menu, the zone's map storage info made by the game's own map creation (changed by the
+		// test where it says so), then LQ_SCENE.
+		internal static MapStorageInfo Enter(string zone, bool newGame = true, System.Action<MapStorageInfo> change = null)
 		{
 			if (newGame)
 			{
@@ -20,6 +21,7 @@ namespace Tests
 			globals.taskArray = new bool[globals.TASKfinishedGame];
 			globals.mCache = new MapCache();
 			MapStorageInfo info = creation.CreateMapStorageInfo(zone);
+			change?.Invoke(info);
 			globals.mapStorageInfos = new MapStorageInfo[] { info };
 			globals.currentMapStorageInfoIndex = 0;
 			globals.lastZone = "NEW";
