@@ -34,7 +34,7 @@ namespace Tests
 
 		static int Held(char letter) { return globals.quarkCount[Quark(letter)]; }
 
-		static void Tap(string button)
+		internal static void Tap(string button)
 		{
 			Input.PressButton(button);
 			Game.Frames(1);

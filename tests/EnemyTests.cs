@@ -11,10 +11,18 @@ namespace Tests
 	{
 		// A new game at the menu, then LQ_SCENE building the zone with the given enemies (instead of the map's own)
 		// placed on the cat's start row at the given distances to its right, in pixels.
-		static void Enter(string zone, params (globals.enemyTypes type, float dx)[] enemies)
+		static void Enter(string zone, params (globals.enemyTypes type, float dx)[] enemies) { Enter(zone, -1, enemies); }
+
+		// The same, with a breakable tile on the cat's start row the given number of tiles to its right.
+		static void Enter(string zone, int brick, params (globals.enemyTypes type, float dx)[] enemies)
 		{
 			LevelTests.Enter(zone, true, info =>
 			{
+				if (brick >= 0)
+				{
+					Vector2 start = info.sCatStartPositions[0] / globals.tileSize;
+					info.realMapLayout[(int)start.x + brick + (int)start.y * info.cellsAcross * globals.cellWidth] = "1";
+				}
 				info.totalNumberOfEnemies = 0;
 				foreach ((globals.enemyTypes type, float dx) in enemies)
 				{
@@ -227,6 +235,21 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AWosonRushingAtItsPairBreaksTheBrickBetweenThem()
+		{
+			Enter("NUC1", 4, (globals.enemyTypes.WOSON, 100), (globals.enemyTypes.WOSON, 380));
+			Vector2 start = globals.mapStorageInfos[0].sCatStartPositions[0] / globals.tileSize;
+			Vector2 at = new Vector2((int)start.x + 4, (int)start.y);
+			GameObject brick = Game.Find<TileCreationScript>("Level").map.tileArray[(int)at.x, (int)at.y];
+			Assert.Equal("breakableTile", brick.tag);
+			WosonScript woson = globals.wosonArray[0].GetComponent<WosonScript>();
+			Game.Until(() => woson.currentState == "fight", 600);
+			Assert.False(brick.activeSelf);
+			Assert.Contains(globals.mCache.tileTo, c => c.tileIndex == at && c.tileIs == (int)MapCacheType.REMOVE);
+			NoEnemyErrors();
+		}
+
+		[Fact]
 		public void TwoZosonsPairUpAndFightToTheirDeath()
 		{
 			Enter("NUC1", (globals.enemyTypes.ZOSON, 100), (globals.enemyTypes.ZOSON, 350));
@@ -262,6 +285,64 @@ namespace Tests
 			Game.Until(() => aq.GetComponent<AntiquarkScript>().isDead, 600);
 			Assert.Equal(new[] { 2, 2, 2, 1 }, new[] { globals.quarkCount[globals.BottomQ], globals.quarkCount[globals.DownQ], globals.quarkCount[globals.TopQ], globals.quarkCount[globals.UpQ] });
 			Game.Until(() => !aq, 100);
+			NoEnemyErrors();
+		}
+
+		[Fact]
+		public void AnAntiquarkTakesItsQuarkFromTheQueuedComboAndTheOthersGoBack()
+		{
+			Enter("NUC1", (globals.enemyTypes.AUQ, 250));
+			QuarkCommander qc = Cat.GetComponentInChildren<QuarkCommander>();
+			qc.addQuarkToCloud(globals.UpQ, Cat.transform.position);
+			qc.addQuarkToCloud(globals.DownQ, Cat.transform.position);
+			ComboTests.Tap("UpQuark");
+			ComboTests.Tap("DownQuark");
+			QuarkComboTracker qct = Game.Find<QuarkComboTracker>("GUI");
+			Assert.Equal(2, qct.quarkComboCount);
+			AntiquarkScript aq = globals.aqArray[0].GetComponent<AntiquarkScript>();
+			// the cat runs at it and stops close by
+			Input.SetAxis("Horizontal", 1);
+			Game.Until(() => aq.transform.position.x - Cat.transform.position.x < 100, 100);
+			Input.SetAxis("Horizontal", 0);
+			Game.Until(() => aq.isDead, 100);
+			Assert.Equal(0, qct.quarkComboCount);
+			Assert.Equal(0, globals.quarkCount[globals.UpQ]);
+			Assert.Equal(1, globals.quarkCount[globals.DownQ]);
+			NoEnemyErrors();
+		}
+
+		[Fact]
+		public void AnAntiquarkBurstsARunningComboThatHoldsItsQuark()
+		{
+			Enter("NUC1", (globals.enemyTypes.ATQ, 76));
+			QuarkCommander qc = Cat.GetComponentInChildren<QuarkCommander>();
+			for (int i = 0; i < 3; i++) qc.addQuarkToCloud(globals.TopQ, Cat.transform.position);
+			for (int i = 0; i < 3; i++) ComboTests.Tap("TopQuark");
+			Assert.Equal("TTT", globals.comboInUse);
+			AntiquarkScript aq = globals.aqArray[0].GetComponent<AntiquarkScript>();
+			Input.SetAxis("Horizontal", 1);
+			Game.Until(() => aq.isDead, 100);
+			Input.SetAxis("Horizontal", 0);
+			Assert.Null(globals.comboInUse);
+			// the bubble's pop gives back all but the stolen quark
+			Assert.Equal(globals.TopQ, UnityEngine.Object.FindObjectOfType<PopScript>().quarkStolen);
+			NoEnemyErrors();
+		}
+
+		[Fact]
+		public void TheCatAttackingAnAntiquarkHitsItAndKeepsItsCombo()
+		{
+			Enter("NUC1", (globals.enemyTypes.AUQ, 250));
+			Cat.GetComponentInChildren<QuarkCommander>().addQuarkToCloud(globals.UpQ, Cat.transform.position);
+			ComboTests.Tap("UpQuark");
+			AntiquarkScript aq = globals.aqArray[0].GetComponent<AntiquarkScript>();
+			Input.SetAxis("Horizontal", 1);
+			Input.PressButton("Attack");
+			Game.Until(() => aq.GetComponent<tk2dAnimatedSprite>().CurrentClip.name == "auq_hit", 100);
+			Input.ReleaseButton("Attack");
+			Input.SetAxis("Horizontal", 0);
+			Assert.False(aq.isDead);
+			Assert.Equal(1, Game.Find<QuarkComboTracker>("GUI").quarkComboCount);
 			NoEnemyErrors();
 		}
 
