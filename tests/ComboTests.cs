@@ -26,7 +26,7 @@ namespace Tests
 		}
 
 		// Quarks in the cat's cloud, put there as picking them up does.
-		static void Hold(string letters)
+		internal static void Hold(string letters)
 		{
 			QuarkCommander qc = Game.Find<QuarkCommander>("Character/S-CatCC");
 			foreach (char c in letters) qc.addQuarkToCloud(Quark(c), qc.transform.position);
@@ -34,7 +34,7 @@ namespace Tests
 
 		static int Held(char letter) { return globals.quarkCount[Quark(letter)]; }
 
-		internal static void Tap(string button)
+		static void Tap(string button)
 		{
 			Input.PressButton(button);
 			Game.Frames(1);
@@ -43,7 +43,7 @@ namespace Tests
 		}
 
 		// The quark buttons, one a letter.
-		static void Press(string letters)
+		internal static void Press(string letters)
 		{
 			foreach (char c in letters) Tap(c == 'B' ? "BottomQuark" : c == 'D' ? "DownQuark" : c == 'T' ? "TopQuark" : "UpQuark");
 		}

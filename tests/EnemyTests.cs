@@ -13,15 +13,16 @@ namespace Tests
 		// placed on the cat's start row at the given distances to its right, in pixels.
 		static void Enter(string zone, params (globals.enemyTypes type, float dx)[] enemies) { Enter(zone, -1, enemies); }
 
-		// The same, with a breakable tile on the cat's start row the given number of tiles to its right.
-		static void Enter(string zone, int brick, params (globals.enemyTypes type, float dx)[] enemies)
+		// The same, with a breakable tile on the cat's start row the given number of tiles to its right; returns that tile.
+		static Vector2 Enter(string zone, int brick, params (globals.enemyTypes type, float dx)[] enemies)
 		{
+			Vector2 at = Vector2.zero;
 			LevelTests.Enter(zone, true, info =>
 			{
 				if (brick >= 0)
 				{
-					Vector2 start = info.sCatStartPositions[0] / globals.tileSize;
-					info.realMapLayout[(int)start.x + brick + (int)start.y * info.cellsAcross * globals.cellWidth] = "1";
+					at = new Vector2((int)(info.sCatStartPositions[0].x / globals.tileSize) + brick, (int)(info.sCatStartPositions[0].y / globals.tileSize));
+					info.realMapLayout[(int)at.x + (int)at.y * info.cellsAcross * globals.cellWidth] = "1";
 				}
 				info.totalNumberOfEnemies = 0;
 				foreach ((globals.enemyTypes type, float dx) in enemies)
@@ -35,6 +36,7 @@ namespace Tests
 			// the camera has come to the cat: the game starts
 			globals.foundCatAtStart = true;
 			Game.Frames(60);
+			return at;
 		}
 
 		static GameObject Cat { get { return GameObject.Find("Character"); } }
@@ -237,9 +239,7 @@ namespace Tests
 		[Fact]
 		public void AWosonRushingAtItsPairBreaksTheBrickBetweenThem()
 		{
-			Enter("NUC1", 4, (globals.enemyTypes.WOSON, 100), (globals.enemyTypes.WOSON, 380));
-			Vector2 start = globals.mapStorageInfos[0].sCatStartPositions[0] / globals.tileSize;
-			Vector2 at = new Vector2((int)start.x + 4, (int)start.y);
+			Vector2 at = Enter("NUC1", 4, (globals.enemyTypes.WOSON, 100), (globals.enemyTypes.WOSON, 380));
 			GameObject brick = Game.Find<TileCreationScript>("Level").map.tileArray[(int)at.x, (int)at.y];
 			Assert.Equal("breakableTile", brick.tag);
 			WosonScript woson = globals.wosonArray[0].GetComponent<WosonScript>();
@@ -292,11 +292,8 @@ namespace Tests
 		public void AnAntiquarkTakesItsQuarkFromTheQueuedComboAndTheOthersGoBack()
 		{
 			Enter("NUC1", (globals.enemyTypes.AUQ, 250));
-			QuarkCommander qc = Cat.GetComponentInChildren<QuarkCommander>();
-			qc.addQuarkToCloud(globals.UpQ, Cat.transform.position);
-			qc.addQuarkToCloud(globals.DownQ, Cat.transform.position);
-			ComboTests.Tap("UpQuark");
-			ComboTests.Tap("DownQuark");
+			ComboTests.Hold("UD");
+			ComboTests.Press("UD");
 			QuarkComboTracker qct = Game.Find<QuarkComboTracker>("GUI");
 			Assert.Equal(2, qct.quarkComboCount);
 			AntiquarkScript aq = globals.aqArray[0].GetComponent<AntiquarkScript>();
@@ -315,9 +312,8 @@ namespace Tests
 		public void AnAntiquarkBurstsARunningComboThatHoldsItsQuark()
 		{
 			Enter("NUC1", (globals.enemyTypes.ATQ, 76));
-			QuarkCommander qc = Cat.GetComponentInChildren<QuarkCommander>();
-			for (int i = 0; i < 3; i++) qc.addQuarkToCloud(globals.TopQ, Cat.transform.position);
-			for (int i = 0; i < 3; i++) ComboTests.Tap("TopQuark");
+			ComboTests.Hold("TTT");
+			ComboTests.Press("TTT");
 			Assert.Equal("TTT", globals.comboInUse);
 			AntiquarkScript aq = globals.aqArray[0].GetComponent<AntiquarkScript>();
 			Input.SetAxis("Horizontal", 1);
@@ -333,8 +329,8 @@ namespace Tests
 		public void TheCatAttackingAnAntiquarkHitsItAndKeepsItsCombo()
 		{
 			Enter("NUC1", (globals.enemyTypes.AUQ, 250));
-			Cat.GetComponentInChildren<QuarkCommander>().addQuarkToCloud(globals.UpQ, Cat.transform.position);
-			ComboTests.Tap("UpQuark");
+			ComboTests.Hold("U");
+			ComboTests.Press("U");
 			AntiquarkScript aq = globals.aqArray[0].GetComponent<AntiquarkScript>();
 			Input.SetAxis("Horizontal", 1);
 			Input.PressButton("Attack");
