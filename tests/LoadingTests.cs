@@ -179,6 +179,7 @@ namespace Tests
 			NewGameLoading();
 			for (int i = globals.TASKUUU; i <= globals.TASKBDT; i++)
 				globals.taskArray[i] = true;
+			HashSet<string> shown = new HashSet<string>();
 			for (int run = 0; run < 30; run++)
 			{
 				globals.lastZone = globals.currentZone = "ZTG1";
@@ -186,7 +187,10 @@ namespace Tests
 				Engine.LoadScene("LQ_LOADING");
 				Game.Frames(3);
 				Assert.Equal("ZTG2", globals.currentZone);
+				shown.Add((string)QuarkTests.Private(GameObject.FindObjectOfType<LQLoading>(), "midText"));
 			}
+			string[] combos = { "UUU", "DDD", "TTT", "BBB", "DDU", "TTU", "BBU", "DDT", "BBD", "BBT", "DTU", "BDU", "BTU", "BDT" };
+			Assert.True(combos.Count(c => shown.Contains(Localization.Translate("tip_" + c))) > 2);
 			Assert.Empty(Engine.errors);
 		}
 

@@ -27,7 +27,7 @@ namespace Tests
 			return quark;
 		}
 
-		static object Private(object target, string field)
+		internal static object Private(object target, string field)
 		{
 			return target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
 		}

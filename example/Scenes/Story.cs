@@ -12,7 +12,7 @@ namespace Example
 			Obj("Main Camera", null, typeof(Camera)).tag = "MainCamera";
 		}
 
-		// The cat rides the W boson ("SC_Rodeo") with the Higgs trigger in front of it; the antistrange drifts among the strange quarks.
+		// The cat rides the W boson ("SC_Rodeo") with the Higgs trigger in front of it; the antistrange drifts among the strange quarks, from a far corner as it spawns after a restart.
 		[Scene("LQ_RODEO")]
 		static void LqRodeo()
 		{
@@ -32,7 +32,7 @@ namespace Example
 			rider.vignette = Obj("Vignette", sc.transform, typeof(tk2dSprite));
 
 			GameObject anti = Obj("Antistrange", null, typeof(tk2dAnimatedSprite), typeof(BoxCollider), typeof(AntistrangeScript));
-			anti.transform.position = new Vector3(4096, -4096, 0);
+			anti.transform.position = new Vector3(1024, -1024, 0);
 			anti.GetComponent<BoxCollider>().isTrigger = true;
 			anti.GetComponent<BoxCollider>().size = new Vector3(256, 256, 10);
 			AntistrangeScript antistrange = Wire(anti.GetComponent<AntistrangeScript>());

@@ -772,7 +772,7 @@ public class LQLoading : MonoBehaviour {
 			int spamTipIndex = UnityEngine.Random.Range (0,rotatorSpamLength+unlockedQuarks);
 			if(spamTipIndex>rotatorSpamLength)
 			{
-				unlockedQuarks-=rotatorSpamLength;
+				unlockedQuarks=spamTipIndex-rotatorSpamLength;
 				for(int i=globals.TASKUUU;i<=globals.TASKBDT;i++)
 				{
 					if(globals.taskArray[i])
