@@ -172,6 +172,20 @@ namespace Tests
 			Assert.Equal(tiles, saved.realMapLayout);
 		}
 
+		// A first start that only opened the menu saved a player with no zone yet: the next start begins a new game.
+		[Fact]
+		public void ASaveWithNoZoneYetStartsANewGame()
+		{
+			Game.Start("LQ_MENU");
+			Game.Frames(60);
+			Game.Restart();
+			EnterTheZoo();
+			Assert.Equal("LQ_CUTSCENE", LoadingHandsOver());
+			Assert.Equal("INTRO", globals.nextCutscene);
+			Assert.Equal("TUT1", globals.nextZone);
+			Assert.Empty(Engine.errors);
+		}
+
 		// Between zones the loading shows a tip; with every combo unlocked the tip may be any combo's, never past the list.
 		[Fact]
 		public void TheTipBetweenZonesStaysInItsList()

@@ -126,6 +126,8 @@ namespace Tests
 			Game.Until(() => Application.loadedLevelName == "LQ_LOADING", 300);
 			Assert.Equal("TUT1", globals.nextZone);
 			Assert.Equal("LQ_SCENE", globals.loadNextScene);
+			Game.Until(() => Application.loadedLevelName == "LQ_SCENE", 1000);
+			Assert.Empty(Engine.errors);
 		}
 
 		[Theory]

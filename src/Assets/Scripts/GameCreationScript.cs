@@ -338,6 +338,10 @@ public class GameCreationScript : MonoBehaviour
 
         globals.taskArray = new bool[globals.TASKfinishedGame];
 
+        if (globals.player == null)
+        {
+            globals.player = new CatInfo();
+        }
         globals.player.playerData.charmsInGame = globals.charmsInGame;
         globals.charmsEnough = globals.charmsInGame - 4; //2 for N4, 2 for 2N4
         globals.player.playerData.charmsEnough = globals.charmsEnough;

@@ -247,7 +247,7 @@ public class LQMenuNew : MonoBehaviour {
 
             globals.nextZone = globals.player.playerData.currentZone;
             globals.currentZone = globals.player.playerData.currentZone;
-            globals.lastZone = "SAVEGAME";
+            globals.lastZone = globals.currentZone.Equals("NEW") ? "NEW" : "SAVEGAME";
 
             globals.language = globals.player.playerData.language;
 
