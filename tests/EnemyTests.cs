@@ -174,6 +174,9 @@ namespace Tests
 			Assert.Equal(1, globals.player.playerData.STATelectronsCollected);
 			Assert.Equal(globals.enemyTypes.ELECTRON, Assert.Single(globals.mCache.cache).enemyType);
 			Assert.Equal(-1, globals.leptonsLoose);
+			// the net rises off the top of the map within a few seconds, pops and gives its three quarks back
+			int quarks = globals.totalNumberOfQuarks;
+			Game.Until(() => globals.totalNumberOfQuarks == quarks + 3, 250);
 			NoEnemyErrors();
 		}
 
