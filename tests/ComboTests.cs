@@ -88,6 +88,24 @@ namespace Tests
 			Assert.Empty(Engine.errors);
 		}
 
+		// Once it has come down on the flat floor at the zone's start, the bubble rolls along it as it is steered.
+		[Fact]
+		public void ABubbleRollsAlongTheFloorAsItIsSteered()
+		{
+			RaycastCharacterController cat = Play("TUT2");
+			Hold("TTT");
+			Press("TTT");
+			Transform bubble = cat.transform.parent;
+			Game.Frames(30);
+			Vector3 landed = bubble.position;
+			Input.SetAxis("Horizontal", 1);
+			Game.Frames(40);
+			Input.SetAxis("Horizontal", 0);
+			Assert.True(bubble.position.x > landed.x + 200, "the bubble stayed at x " + bubble.position.x);
+			Assert.Equal(landed.y, bubble.position.y);
+			Assert.Empty(Engine.errors);
+		}
+
 		[Fact]
 		public void TheLettersNameTheComboInTheOrderBDTUWhateverThePressOrder()
 		{

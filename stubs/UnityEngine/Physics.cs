@@ -259,15 +259,19 @@ namespace UnityEngine
 				if (!now.ContainsKey(p.Key) && p.Value[0].Live() && p.Value[1].Live()) Notify(p.Value[0], p.Value[1], false);
 		}
 
-		// A solid body of a moving rigidbody is put back out of each solid static collider it went into, along the shorter way.
+		// A solid body of a moving rigidbody is put back out of each solid static collider it went into, along the shorter way,
+		// the deepest first: a body sunk into a row of tiles is lifted by the tiles under it before the edge of the next
+		// one, just entered sideways, could push it back.
 		static void PushOut(Rigidbody rb, Collider body, Collider[] all, Rigidbody[] owner, Vector3[] lo, Vector3[] hi)
 		{
 			Bounds a = body.bounds;
+			List<int> into = new List<int>();
 			for (int j = 0; j < all.Length; j++)
+				if (owner[j] == null && !all[j].isTrigger && Overlap(a.min, a.max, lo[j], hi[j], -Touch) && !IsIgnored(body, all[j])) into.Add(j);
+			foreach (int j in into.OrderByDescending(k => (Math.Min(a.max.x, hi[k].x) - Math.Max(a.min.x, lo[k].x)) * (Math.Min(a.max.y, hi[k].y) - Math.Max(a.min.y, lo[k].y))).ToArray())
 			{
-				if (owner[j] != null || all[j].isTrigger) continue;
 				Vector3 alo = a.min, ahi = a.max, blo = lo[j], bhi = hi[j];
-				if (!Overlap(alo, ahi, blo, bhi, -Touch) || IsIgnored(body, all[j])) continue;
+				if (!Overlap(alo, ahi, blo, bhi, -Touch)) continue;
 				float ox = Math.Min(ahi.x - blo.x, bhi.x - alo.x), oy = Math.Min(ahi.y - blo.y, bhi.y - alo.y);
 				Vector3 v = rb.velocity;
 				if (ox < oy)
