@@ -402,5 +402,23 @@ namespace Tests
 			Game.Until(() => Anim.CurrentClip.name == "r_tiredtof", 60);
 			Assert.Empty(Engine.errors);
 		}
+
+		// The tutorial's prompts stand apart, each beside its lesson: running right, the cat finds the jump prompt
+		// shown at the foot of the ledge.
+		[Fact]
+		public void TheTutorialPromptsStandBesideTheirLessons()
+		{
+			EnterTut1();
+			Vector3[] places = Object.FindObjectsOfType<TutorialPrompt>().Select(p => p.transform.position).ToArray();
+			Assert.All(places, p => Assert.Single(places, q => Vector3.Distance(p, q) < 64));
+			Input.SetAxis("Horizontal", 1);
+			Game.Until(() => Cat.position.x > 1800, 200);
+			Input.SetAxis("Horizontal", 0);
+			GameObject jump = GameObject.Find("Tut1_W(Clone)");
+			Assert.InRange(Vector3.Distance(jump.transform.position, Cat.position), 0f, 400f);
+			Assert.True(jump.GetComponent<TutorialPrompt>().visible);
+			Assert.True(jump.GetComponent<tk2dSprite>().color.a > 0.5f);
+			Assert.Empty(Engine.errors);
+		}
 	}
 }
