@@ -281,6 +281,31 @@ namespace Tests
 			Assert.Empty(Engine.errors);
 		}
 
+		// A second dip before the first one's talk kills the cat; back at the save it has that talk (asked for here
+		// as the respawn begins), and the respawn's quip, which comes during the talk, does not cut into it.
+		[Fact]
+		public void AfterAPoisonDeathTheFirstPoisonTalkPlaysToItsEndAndTheCatMovesOn()
+		{
+			EnterTut1();
+			Game.Frames(10);
+			GameObject water = (GameObject)Object.Instantiate(Resources.Load("Tiles/ALL_DM/WATER1"), Cat.position + new Vector3(0, 16, 0), Quaternion.identity);
+			Game.Until(() => globals.poisonState == 2, 50);
+			water.transform.position = Cat.position + new Vector3(0, 16, 0);
+			Game.Until(() => globals.isDead, 100);
+			Object.Destroy(water);
+			Game.Until(() => !globals.isDead, 200);
+			globals.scDialogue = "POISON";
+			Game.Until(() => globals.scHitPoints == 9, 200);
+			Assert.True(globals.inConversation);
+			Game.Until(() => globals.canMove && !globals.inConversation, 2000);
+			Assert.True(globals.taskArray[globals.TASKfirstPoison]);
+			float x = Cat.position.x;
+			Input.SetAxis("Horizontal", 1);
+			Game.Frames(30);
+			Assert.True(Cat.position.x > x + 200);
+			Assert.Empty(Engine.errors);
+		}
+
 		[Fact]
 		public void TheCatsAttackHitsAnEnemyBesideItOnceTheButtonIsLetGo()
 		{

@@ -354,6 +354,10 @@ public class SCDialogue : MonoBehaviour {
 
 	void sayRandomPhrase(int bundleIndex){
 
+		if(myHandler.convoLength > 1){
+			return;
+		}
+
 		ConvoBundle bundle = convoBundles[bundleIndex];
 		int sL = bundle.segmentArray.Length;
 		int i = Random.Range(0, sL);
