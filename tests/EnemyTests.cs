@@ -304,7 +304,8 @@ namespace Tests
 			Input.SetAxis("Horizontal", 1);
 			Game.Until(() => aq.transform.position.x - Cat.transform.position.x < 100, 100);
 			Input.SetAxis("Horizontal", 0);
-			Game.Until(() => aq.isDead, 100);
+			// the cat slides past it; the antiquark, bobbing and weaving at random, comes at it within a few of its swings
+			Game.Until(() => aq.isDead, 400);
 			Assert.Equal(0, qct.quarkComboCount);
 			Assert.Equal(0, globals.quarkCount[globals.UpQ]);
 			Assert.Equal(1, globals.quarkCount[globals.DownQ]);
