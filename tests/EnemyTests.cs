@@ -320,9 +320,11 @@ namespace Tests
 			ComboTests.Press("TTT");
 			Assert.Equal("TTT", globals.comboInUse);
 			AntiquarkScript aq = globals.aqArray[0].GetComponent<AntiquarkScript>();
+			// the bubble rolls at it and is let go close by, before it rolls past
 			Input.SetAxis("Horizontal", 1);
-			Game.Until(() => aq.isDead, 100);
+			Game.Until(() => aq.transform.position.x - Cat.transform.position.x < 100, 100);
 			Input.SetAxis("Horizontal", 0);
+			Game.Until(() => aq.isDead, 100);
 			Assert.Null(globals.comboInUse);
 			// the bubble's pop gives back all but the stolen quark
 			Assert.Equal(globals.TopQ, UnityEngine.Object.FindObjectOfType<PopScript>().quarkStolen);
