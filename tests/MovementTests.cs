@@ -445,5 +445,26 @@ namespace Tests
 			Assert.True(jump.GetComponent<tk2dSprite>().color.a > 0.5f);
 			Assert.Empty(Engine.errors);
 		}
+
+		// Past the gluon, steps climb to the Down lesson's checkpoint: running and jumping, the cat goes up them into
+		// it, and it shows its card.
+		[Fact]
+		public void TheCatJumpsUpTheStepsIntoTheDownLessonsCheckpoint()
+		{
+			EnterTut1();
+			Cat.position = new Vector3(13100, Cat.position.y, 0);
+			Input.SetAxis("Horizontal", 1);
+			for (int i = 0; i < 12 && !globals.taskArray[globals.TASKtutDown]; i++)
+			{
+				Input.PressButton("Jump");
+				Game.Frames(18);
+				Input.ReleaseButton("Jump");
+				Game.Frames(22);
+			}
+			Assert.True(globals.taskArray[globals.TASKtutDown]);
+			Assert.True(globals.paused);
+			Assert.InRange(Cat.position.y, -720f, -300f);
+			Assert.Empty(Engine.errors);
+		}
 	}
 }
