@@ -67,6 +67,9 @@ namespace Tests
 		public void TopQuarksPickedUpMakeABubbleAndComeBackWhenItBursts()
 		{
 			RaycastCharacterController cat = Play("TUT2");
+			// the tops lie on the floor below the start ledge (and past its lesson card): the cat is set down before them
+			cat.transform.position = new Vector3(1000, -2976, 0);
+			Game.Frames(5);
 			GameObject[] tops = globals.quarksArray.Take(globals.totalNumberOfQuarks).Where(q => q != null && q.tag == "QT" && q.transform.position.x < 2000).ToArray();
 			Input.SetAxis("Horizontal", 1);
 			Game.Until(() => Held('T') == tops.Length, 400);

@@ -444,6 +444,12 @@ namespace Tests
 			Assert.True(jump.GetComponent<TutorialPrompt>().visible);
 			Assert.True(jump.GetComponent<tk2dSprite>().color.a > 0.5f);
 			Assert.Empty(Engine.errors);
+
+			// TUT2's fourteen prompts stand apart too
+			Enter("TUT2");
+			places = Object.FindObjectsOfType<TutorialPrompt>().Select(p => p.transform.position).ToArray();
+			Assert.Equal(14, places.Length);
+			Assert.All(places, p => Assert.Single(places, q => Vector3.Distance(p, q) < 64));
 		}
 	}
 }

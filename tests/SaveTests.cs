@@ -101,12 +101,22 @@ namespace Tests
 			Assert.Equal("TUT2", Saved().currentZone);
 		}
 
+		// The first lesson of TUT2 stands on the start ledge: the cat, set down on the ledge a little before it, runs into it.
 		[Fact]
 		public void ATutorialCheckpointShowsItsLessonUntilAKeyIsPressed()
 		{
 			LevelTests.Enter("TUT2");
+			globals.loadedAllLevels = true;
+			Game.Until(() => globals.gameStarted, 300);
 			GameObject info = globals.checkpointArray.First(c => c != null && c.GetComponent<CheckpointScript>().tutorialTask == globals.TASKtutTop);
-			Reach(info);
+			Transform cat = GameObject.Find("Character").transform;
+			cat.position = new Vector3(info.transform.position.x - 320, -608, 0);
+			Game.Frames(5);
+			Assert.False(globals.taskArray[globals.TASKtutTop]);
+			Input.SetAxis("Horizontal", 1);
+			Game.Until(() => globals.paused, 100);
+			Input.SetAxis("Horizontal", 0);
+			Assert.Equal(-608f, cat.position.y);
 			Assert.True(globals.paused);
 			Assert.True(globals.taskArray[globals.TASKtutTop]);
 			Assert.True(Saved().tasks[globals.TASKtutTop]);
