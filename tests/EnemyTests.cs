@@ -384,9 +384,10 @@ namespace Tests
 		{
 			Enter("ZOO");
 			FirstAntiquark fa = UnityEngine.Object.FindObjectOfType<FirstAntiquark>();
-			Cat.transform.position = fa.transform.position + new Vector3(-100, 0, 0);
+			// beside it on its step of the stairs down from the ZTQ1 door, then back up on the raised part by that door
+			Cat.transform.position = fa.transform.position + new Vector3(64, 0, 0);
 			Game.Until(() => fa.convoDone[0] && !globals.inConversation, 600);
-			Cat.transform.position = fa.transform.position + new Vector3(600, 0, 0);
+			Cat.transform.position = new Vector3(fa.transform.position.x + 600, globals.player.playerData.levelStartPosition.y, 0);
 			Game.Frames(20);
 			Assert.Equal(0, fa.convoIndex);
 			Assert.DoesNotContain(Engine.errors, e => e.StackTrace.Contains("FirstAntiquark."));

@@ -191,6 +191,32 @@ namespace Tests
 			Assert.All(globals.zosonArray.Take(globals.totalNumberOfZosons), z => Assert.Same(z, globals.enemiesArray[z.GetComponent<ZosonScript>().myEnemyIndex]));
 		}
 
+		// The zoo's left part is reached only through a gap in a wall (x 3616-3680, above the landing at y -928), where
+		// TileMap puts the boson blockage until the gluon charm: walking left there the cat is stopped by it, with the
+		// charm it walks on through.
+		[Fact]
+		public void TheBosonBlockageClosesTheZoosLeftPartUntilTheGluonCharm()
+		{
+			Transform cat = WalkLeftAtTheGap(false);
+			Bounds blockage = Object.FindObjectsOfType<BoxCollider>().Single(b => b.name == "BosonBlockage(Clone)" && b.bounds.center.x == 3800).bounds;
+			Assert.InRange(cat.position.x - blockage.max.x, 0, 40);
+			Assert.InRange(cat.position.y, blockage.min.y, blockage.max.y);
+			Assert.True(WalkLeftAtTheGap(true).position.x < 3400);
+		}
+
+		// The cat put on the landing right of the gap, then left held for 80 frames: it stays on the landing's height.
+		static Transform WalkLeftAtTheGap(bool charm)
+		{
+			Enter("ZOO", true, info => globals.taskArray[globals.TASKcharmGLUany] = charm);
+			Transform cat = GameObject.Find("Character").transform;
+			cat.position = new Vector3(4010, -928, 0);
+			Input.SetAxis("Horizontal", -1);
+			Game.Frames(80);
+			Input.SetAxis("Horizontal", 0);
+			Assert.Equal(-928f, cat.position.y);
+			return cat;
+		}
+
 		// The zone's borders (floor, roof and the side walls turned a quarter) close the map in on every side.
 		[Fact]
 		public void BordersCloseTheZoneIn()
