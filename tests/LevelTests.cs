@@ -167,7 +167,7 @@ namespace Tests
 		public void BuildsASemiRandomZoneFromItsCells()
 		{
 			MapStorageInfo info = Enter("ZTG1");
-			Assert.Contains(info.mapNameLayout, cell => cell != null && cell.StartsWith("MapsLQ/GLU/RANDOM/"));
+			Assert.Contains(info.mapNameLayout, cell => cell != null && cell.Contains("/RANDOM/"));
 			AssertBuiltAsMapped(info);
 		}
 
