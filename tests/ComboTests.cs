@@ -9,7 +9,7 @@ namespace Tests
 	public class ComboTests
 	{
 		// A zone as the game builds it, once the camera has found the cat and the cat stands.
-		static RaycastCharacterController Play(string zone)
+		internal static RaycastCharacterController Play(string zone)
 		{
 			LevelTests.Enter(zone);
 			// as LQ_LOADING leaves it when it hands over

@@ -107,11 +107,8 @@ namespace Tests
 		[Fact]
 		public void ATutorialCheckpointShowsItsLessonUntilAKeyIsPressed()
 		{
-			LevelTests.Enter("TUT2");
-			globals.loadedAllLevels = true;
-			Game.Until(() => globals.gameStarted, 300);
+			Transform cat = ComboTests.Play("TUT2").transform;
 			GameObject info = globals.checkpointArray.First(c => c != null && c.GetComponent<CheckpointScript>().tutorialTask == globals.TASKtutTop);
-			Transform cat = GameObject.Find("Character").transform;
 			cat.position = new Vector3(info.transform.position.x - 320, -608, 0);
 			Game.Frames(5);
 			Assert.False(globals.taskArray[globals.TASKtutTop]);
