@@ -193,7 +193,7 @@ namespace Tests
 
 		// The zoo's left part is reached only through a gap in a wall (x 3616-3680, above the landing at y -928), where
 		// TileMap puts the boson blockage until the gluon charm: walking left there the cat is stopped by it, with the
-		// charm it walks on through.
+		// charm it walks on through. The wall above the blockage is as wide as it, so the cat can't climb over.
 		[Fact]
 		public void TheBosonBlockageClosesTheZoosLeftPartUntilTheGluonCharm()
 		{
@@ -201,6 +201,18 @@ namespace Tests
 			Bounds blockage = Object.FindObjectsOfType<BoxCollider>().Single(b => b.name == "BosonBlockage(Clone)" && b.bounds.center.x == 3800).bounds;
 			Assert.InRange(cat.position.x - blockage.max.x, 0, 40);
 			Assert.InRange(cat.position.y, blockage.min.y, blockage.max.y);
+			// jumping at it, the cat climbs its side but never gets over it, nor out of the camera's view
+			Transform camera = GameObject.Find("Camera").transform;
+			Input.SetAxis("Horizontal", -1);
+			for (int frame = 0; frame < 300; frame++)
+			{
+				if (frame % 24 == 0) Input.PressButton("Jump");
+				if (frame % 24 == 18) Input.ReleaseButton("Jump");
+				Game.Frames(1);
+				Assert.InRange(cat.position.x, Mathf.Max(blockage.max.x, camera.position.x), camera.position.x + 1280);
+			}
+			Input.SetAxis("Horizontal", 0);
+			Assert.True(cat.position.y > blockage.max.y);
 			Assert.True(WalkLeftAtTheGap(true).position.x < 3400);
 		}
 
