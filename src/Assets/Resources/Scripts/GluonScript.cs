@@ -391,6 +391,7 @@ public class GluonScript : MonoBehaviour
 		else if (!ceiling && !floor)
 		{
 			// we don't have a floor or ceiling close to us, we'll assume the one we spawned on is correct
+			realPosition = transform.position;
 		}
 		else
 		{
