@@ -135,7 +135,7 @@ public class NetScript : Platform {
 				}
 			} else {
 				//go towards the destination - fun random flying!
-				Vector3 movement = destination;
+				Vector3 movement = globals.thisIsTheBox ? destination - transform.position : destination;
                 movement.z = 0;
 				if (liftingDone) {
 					if (movement.x < 0) {
