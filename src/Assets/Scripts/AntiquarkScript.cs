@@ -299,6 +299,7 @@ public class AntiquarkScript : MonoBehaviour
 		// Determine here before every update so the character
 		// doesn't move until the quark has moved
 		
+		attackQueue = false;
 		if (globals.comboInQueue)
 		{
 			if (qct.quarkCombo[2] == quarkType || qct.quarkCombo[1] == quarkType || qct.quarkCombo[0] == quarkType)
