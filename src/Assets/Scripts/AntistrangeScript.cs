@@ -477,7 +477,7 @@ public class AntistrangeScript : MonoBehaviour
 				coat.rigidbody.AddForce(new Vector3(5, 5, 0));
 			}
 
-			hitawayPosition = (transform.position - scObject.transform.position).normalized * 2048;
+			hitawayPosition = transform.position + (transform.position - scObject.transform.position).normalized * 2048;
 
 			getRunawayPosition();
 			anim.Play(prefix + "hit");
