@@ -146,11 +146,13 @@ public class Tally : MonoBehaviour {
 				ONES.Stop ();			
 								
 				int tensValue = (loose % 100) / 10;
+				TENS.color = Color.white;
 				TENS.PlayFromFrame(tensValue);
 				TENS.Stop ();
 							
 				if(loose > 99)
 				{
+					HUNS.color = Color.white;
 					HUNS.PlayFromFrame(1);
 					HUNS.Stop ();
 				} else {
