@@ -327,7 +327,7 @@ public class WosonScript : MonoBehaviour {
 						
 						if (Mathf.Abs(distanceToTile) < lowDistance) {
 							lowTile = hit.transform.gameObject;
-							lowDistance = distanceToTile;
+							lowDistance = Mathf.Abs(distanceToTile);
 						}
 					} else {
 						Debug.Log("GOT A HIGHTILE");
@@ -335,7 +335,7 @@ public class WosonScript : MonoBehaviour {
 						
 						if (Mathf.Abs(distanceToTile) < highDistance) {
 							highTile = hit.transform.gameObject;
-							highDistance = distanceToTile;
+							highDistance = Mathf.Abs(distanceToTile);
 						}
 					}
 				}
