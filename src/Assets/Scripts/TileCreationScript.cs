@@ -283,7 +283,7 @@ public class TileCreationScript : MonoBehaviour {
 			return myDrill;
 		} else if (map.tileArray[xTile,yTile-1] == null) {
 			return myDrill + new Vector3 (0.0f, (float)globals.tileSize, 0.0f);
-		} else if (map.tileArray[xTile, yTile - 2] == null) {
+		} else if (yTile > 1 && map.tileArray[xTile, yTile - 2] == null) {
 			return myDrill + new Vector3 (0.0f, (float)(2 * globals.tileSize), 0.0f);
 		}
 		return Vector3.zero;
