@@ -2352,9 +2352,11 @@ public class TileMap : Component {
 	Vector3 randomBlankTile()
 	{
 		float randomX = UnityEngine.Random.Range (0, globals.mapWidth);
-		while(tileArray[(int)randomX, globals.mapHeight-1]!=null)
+		int columnsChecked = 0;
+		while(tileArray[(int)randomX, globals.mapHeight-1]!=null && columnsChecked < globals.mapWidth)
 		{
-			randomX = UnityEngine.Random.Range (0, globals.mapWidth);
+			randomX = ((int)randomX + 1) % globals.mapWidth;
+			columnsChecked++;
 		}
 		Vector3 tempVector = new Vector3 (randomX * globals.tileSize + UnityEngine.Random.Range (0, globals.tileSize), -globals.tileSize * globals.mapHeight, 0);
 		return tempVector;
@@ -2815,7 +2817,7 @@ public class TileMap : Component {
 			globals.aqArray[globals.totalNumberOfAQs].GetComponent<AntiquarkScript>().myAQIndex=globals.totalNumberOfAQs;
 			globals.totalNumberOfAQs++;
 		}
-		else if(eType==globals.enemyTypes.EMPTY)
+		else if(eType==globals.enemyTypes.ABQ)
 		{
 			globals.enemiesArray[globals.totalNumberOfEnemies] = (GameObject)GameObject.Instantiate(pool_enemy_ABQ, vect, Quaternion.identity);
 			globals.aqArray[globals.totalNumberOfAQs] = globals.enemiesArray[globals.totalNumberOfEnemies];
