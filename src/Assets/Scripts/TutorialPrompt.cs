@@ -58,6 +58,10 @@ public class TutorialPrompt : MonoBehaviour
 			colorShift();
 			bobAndWeave();
 		}
+		else
+		{
+			sprite.color = Color.clear;
+		}
 	}
 
 	void checkVisible()
