@@ -547,6 +547,7 @@ public class UIQuarkCount : MonoBehaviour
 		bobAndWeave();
 		if( speedPromptLeft || speedPromptRight )
 		{
+			if( speedPromptTimer >= 1f ) { speedPromptTimer = -1f; }
 			if( speedPromptTimer < 0f ) { speedPromptTimer += Time.deltaTime; }
 		}
 		else
