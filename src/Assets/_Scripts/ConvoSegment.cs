@@ -33,12 +33,12 @@ public class ConvoSegment : Component
 		}
 		if (action.Equals("TALK"))
 		{
-			if (animation == null)
+			if (animation_ == null)
 			{
 				animation = "talk";
 			}
 		}
-		else if (action.Equals("WALK") && animation == null)
+		else if (action.Equals("WALK") && animation_ == null)
 		{
 			animation = "walk";
 		}
