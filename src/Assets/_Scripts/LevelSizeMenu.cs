@@ -113,7 +113,7 @@ public class LevelSizeMenu : MonoBehaviour
 		placeImageAtCenter (black, screenCenter);
 
 		GUI.matrix = Matrix4x4.identity;
-		GUI.BeginGroup (new Rect (Screen.width/2 - globals.artW*ratio/2, 0, globals.artW, globals.artH));
+		GUI.BeginGroup (new Rect (Screen.width/2 - globals.artW*ratio/2, 0, globals.artW*ratio, globals.artH*ratio));
 
 
 
