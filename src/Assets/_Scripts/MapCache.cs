@@ -137,6 +137,7 @@ public class MapCache : Component
 					{
 						Vector3 pos = map.tileArray[x,y].transform.position;
 						Debug.Log ("Destroying what was in (" + x + "," + y + ")");
+						Object.Destroy(map.tileArray[x,y]);
 						int tileChoice = Random.Range(0,8);
 						GameObject tileType = map.pool_SquareTile8;
 						if(tileChoice==1)
