@@ -75,7 +75,7 @@ public class NucleusDoor : MonoBehaviour
 				charmsLeftInHand = charmsCarry;
 			}
 			charmsStillNotInHand = charmsYouCantDeliver -  charmsLeftInHand;
-			if(charmsLeftInHand == charmsCarry && charmsStillNotInHand == 0)
+			if(charmsLeftInHand == charmsCarry && charmsStillNotInHand <= 0)
 			{
 				doorCanBeOpened = true;
 				globals.taskArray[globals.TASKcharmEnough] = true;
