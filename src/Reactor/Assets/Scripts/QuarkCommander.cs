@@ -167,7 +167,7 @@ public class QuarkCommander : MonoBehaviour {
                 chanceMod = 2;
             if (Random.Range(0, chanceMod) == 0)
             {
-                int chosenCheckpoint = Random.Range(0, lastChecked);
+                int chosenCheckpoint = lastChecked;
                 Vector3 spawnPos = globals.checkpointArray[chosenCheckpoint].transform.position;
                 tileMap.spawnCollectibleQuark(qType, new Vector3(spawnPos.x + Random.Range(-64, 64), spawnPos.y + 96f, 0), false);
                 UnityEngine.Debug.Log("spawned q " + (globals.totalNumberOfQuarks-1));
@@ -643,7 +643,8 @@ public class QuarkCommander : MonoBehaviour {
 		}
 		else
 		{
-			direction = RCC.pubVel.x/Mathf.Abs(RCC.pubVel.x);
+			if (RCC.pubVel.x != 0f)
+				direction = RCC.pubVel.x/Mathf.Abs(RCC.pubVel.x);
 			StartCoroutine(createCombo("DTU", new Vector3(direction*1000f, 1000f, 0f)));
 			globals.makeDTU = false;
 			globals.comboInQueue = false;
