@@ -143,10 +143,13 @@ public class NewNewAnimScript : MonoBehaviour {
 		if(isTurning){
 			isTurning = false;
 		}
+		gettingUp = false;
+		jumpedToF = false;
 	}
 	
 	// Update is called once per frame
 	void Update () {
+		newUpdate();
 		
 		if(isTurning){
 			return;
