@@ -1044,21 +1044,21 @@ public class QuarkComboTracker : MonoBehaviour {
 			}
 			
 			int tempIndex = pauseComboIndex;
-			if(pauseSelectable[0]){
+			if(pauseComboIndex >= 0){
 				if(Input.GetKeyDown(KeyCode.UpArrow) || Input.GetKeyDown (KeyCode.LeftArrow)){
 					if(tempIndex > 0){
 						do{
 							tempIndex--;
 						}while(!pauseSelectable[tempIndex] && tempIndex > 0);
 					}
-					updatePauseTextures(tempIndex);
+					if(pauseSelectable[tempIndex]){ updatePauseTextures(tempIndex); }
 				} else if(Input.GetKeyDown(KeyCode.DownArrow) || Input.GetKeyDown (KeyCode.RightArrow)){
 					if(tempIndex < 13){
 						do{
 							tempIndex++;
 						}while(!pauseSelectable[tempIndex] && tempIndex < 13);
 					}
-					updatePauseTextures(tempIndex);
+					if(pauseSelectable[tempIndex]){ updatePauseTextures(tempIndex); }
 				}
 			}
 			
@@ -2168,6 +2168,8 @@ public class QuarkComboTracker : MonoBehaviour {
  					Debug.Log("-----------------------------END GAME LOAD NEXT--------");
 					if(globals.isDead ){
 						endedGame = false;
+						fadeOut += Time.deltaTime;
+						return;
 					} else {
 						globals.isDead = false;
 						StartCoroutine("loadNextLevel");
