@@ -303,7 +303,7 @@ public class EndGame_Tut : MonoBehaviour
 		GUI.color = new Color(1f,1f,1f,1f);
 		
 		// Begin artboard
-		GUI.BeginGroup(new Rect(Screen.width/2-((globals.artW*adjustment)/2),0,globals.artW,globals.artH));
+		GUI.BeginGroup(new Rect(Screen.width/2-((globals.artW*adjustment)/2),0,globals.artW*adjustment,globals.artH*adjustment));
 
 
 		

@@ -567,7 +567,7 @@ public class EntryMenu : MonoBehaviour
 		GUI.color = new Color(1,1,1,1);
 		
  		
-		GUI.BeginGroup(new Rect(Screen.width/2-artW*ratio/2,0, artW, artH));
+		GUI.BeginGroup(new Rect(Screen.width/2-artW*ratio/2,0, artW*ratio, artH*ratio));
 		
 		if(!tweenStarted)
 		{

@@ -491,7 +491,7 @@ public class EndGame : MonoBehaviour {
 			GUI.color = new Color(1,1,1,1);
 		}
 
-		GUI.BeginGroup (new Rect (Screen.width/2-globals.artW*ratio/2, 0, globals.artW, globals.artH));
+		GUI.BeginGroup (new Rect (Screen.width/2-globals.artW*ratio/2, 0, globals.artW*ratio, globals.artH*ratio));
 		if (!wonGame) {
 
 			//DEADY DEADDERS

@@ -603,7 +603,7 @@ public class LQMenuNew : MonoBehaviour {
 	
 	    if(fadeTime > logo1Time && fadeTime < logo3Time){
 	    //================================- LOGOS -============================
-	    	GUI.BeginGroup (new Rect(Screen.width/2 - ((artW*artRatio)/2), 0, artW, artH));
+	    	GUI.BeginGroup (new Rect(Screen.width/2 - ((artW*artRatio)/2), 0, artW*artRatio, artH*artRatio));
 
             GUIUtility.ScaleAroundPivot (new Vector2(spiralScale/artRatio, spiralScale/artRatio), new Vector2(screenCenter.x*artRatio, screenCenter.y*artRatio));
             GUIUtility.RotateAroundPivot(spiralAngle, new Vector2(screenCenter.x*artRatio, screenCenter.y*artRatio));
@@ -622,7 +622,7 @@ public class LQMenuNew : MonoBehaviour {
 	    } else if(fadeTime > logo3Time){
 
             //=====================- MAIN MENU ELEMENTS -============================ 
-            GUI.BeginGroup (new Rect(Screen.width - artW*artRatio, 0, artW, artH));
+            GUI.BeginGroup (new Rect(Screen.width - artW*artRatio, 0, artW*artRatio, artH*artRatio));
 
             // Background animals and elements
             placeImageAtCorner(bg, NE, 0, 0);
@@ -695,7 +695,7 @@ public class LQMenuNew : MonoBehaviour {
 
         if(optionSlide < 1) {
             float bobF = 0f, bobA = 0f;
-            GUI.BeginGroup (new Rect(0 - (optionSlide*880), 0, 880*artRatio, artH));
+            GUI.BeginGroup (new Rect(0 - (optionSlide*880), 0, 880*artRatio, artH*artRatio));
 
             placeImageAtCenter(options_bg, new Vector2(880/2, 1536/2), bobF, bobA);
             placeImageAtCenter(options_header, new Vector2(880/2, 208), bobF, bobA);

@@ -100,7 +100,7 @@ public class LoadingLogo : MonoBehaviour {
 		placeImageAtCenter (black, screenCenter);
 		
 		GUI.matrix = Matrix4x4.identity;
-		GUI.BeginGroup (new Rect (Screen.width/2 - artW*ratio/2, 0, artW, artH));
+		GUI.BeginGroup (new Rect (Screen.width/2 - artW*ratio/2, 0, artW*ratio, artH*ratio));
 		if (logoOn) {
 			
 			GUIUtility.ScaleAroundPivot (new Vector2 (spiralScale, spiralScale), new Vector2 (screenCenter.x * ratio, screenCenter.y * ratio));

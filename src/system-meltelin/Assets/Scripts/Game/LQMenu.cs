@@ -437,7 +437,7 @@ public class LQMenu : MonoBehaviour {
 		GUI.DrawTexture(new Rect(Screen.width/2 - Screen.width * 0.75f,Screen.height/2 - Screen.height * 0.75f,Screen.width * 2,Screen.height * 2),spotlight,ScaleMode.ScaleAndCrop);
 		GUI.color = new Color(1,1,1,1);
 		
-		GUI.BeginGroup(new Rect(Screen.width/2 - (artW * ratio) / 2,0,artW,artH));
+		GUI.BeginGroup(new Rect(Screen.width/2 - (artW * ratio) / 2,0,artW*ratio,artH*ratio));
 		
 		if (!tweenStarted) {
 			tweenomatic("tweenBox", 1, 0, false, true);
