@@ -364,6 +364,7 @@ public class SuperElectronScript : MonoBehaviour
 					isAlert = true;
 					isAttacking = true;
 					doneAttacking = false;
+					attackCount = 0;
 					globals.scDialogue = "SURPRISEATTACK";
 					GameObject.Find("Character").GetComponentInChildren<QuarkCommander>().cancelAutoCombos(globals.NoQ);
 					GameObject.Find("GUI").GetComponentInChildren<QuarkComboTracker>().cancelCombo(false, globals.NoQ);
