@@ -336,6 +336,21 @@ namespace Tests
 			Assert.Empty(Engine.errors);
 		}
 
+		// From a standstill the grenade waits for a direction, and goes the way the cat is pushed.
+		[Fact]
+		public void AGrenadeFromAStandstillGoesTheWayTheCatIsPushed()
+		{
+			RaycastCharacterController cat = Play("TUTQUARK");
+			Hold("DTU");
+			Press("DTU");
+			Assert.Null(Object.FindObjectOfType<GrenadeScript>());
+			Input.SetAxis("Horizontal", -1);
+			Game.Until(() => Object.FindObjectOfType<GrenadeScript>() != null, 60);
+			Input.SetAxis("Horizontal", 0);
+			Assert.True(Object.FindObjectOfType<GrenadeScript>().target.x < cat.transform.position.x);
+			Assert.Empty(Engine.errors);
+		}
+
 		[Fact]
 		public void ANetCatchesAnElectronThenATrapSnapsIt()
 		{

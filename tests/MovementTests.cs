@@ -425,6 +425,8 @@ namespace Tests
 			Assert.False(globals.canMove);
 			Game.Until(() => Anim.CurrentClip.name == "r_downspringup", 60);
 			Game.Until(() => Anim.CurrentClip.name == "r_tiredtof", 60);
+			// standing again, it idles
+			Game.Until(() => Anim.CurrentClip.name == "r_bored" || Anim.CurrentClip.name.StartsWith("r_idle"), 100);
 			Assert.Empty(Engine.errors);
 		}
 

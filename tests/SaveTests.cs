@@ -247,6 +247,23 @@ namespace Tests
 			Assert.Equal(1f, Time.timeScale);
 		}
 
+		// The arrow keys go through the unlocked combos on the pause screen, passing over a locked one.
+		[Fact]
+		public void PauseArrowsPickTheUnlockedCombos()
+		{
+			LevelTests.Enter("TUT2");
+			for (int i = 1; i < 14; i++) globals.taskArray[globals.TASKUUU + i] = true;
+			globals.taskArray[globals.TASKUUU] = false;
+			Pause();
+			QuarkComboTracker qct = Game.Find<QuarkComboTracker>("GUI");
+			for (int i = 0; i < 13; i++) Tap(KeyCode.DownArrow);
+			Assert.Equal("PAUSE_COMBO_BDT", qct.QUARK_TIPIMAGE.name);
+			for (int i = 0; i < 13; i++) Tap(KeyCode.UpArrow);
+			Assert.Equal("PAUSE_COMBO_DDD", qct.QUARK_TIPIMAGE.name);
+			Tap(KeyCode.DownArrow);
+			Assert.Equal("PAUSE_COMBO_TTT", qct.QUARK_TIPIMAGE.name);
+		}
+
 		[Fact]
 		public void PauseResetPutsTheCatBackAtTheCheckpoint()
 		{
