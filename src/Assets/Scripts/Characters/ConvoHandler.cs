@@ -515,14 +515,14 @@ public class ConvoHandler : MonoBehaviour
 
 	private void checkIfOnScreen()
 	{
-		Vector3 vector = scObject.transform.position - realPosition;
-		isOnScreen = (vector.magnitude <= globals.OverrideScreenWidth);
+		Vector3 toCat = scObject.transform.position - realPosition;
+		isOnScreen = (toCat.magnitude <= globals.OverrideScreenWidth);
 	}
 
 	private void checkIfInRange()
 	{
-		Vector3 vector = scObject.transform.position - realPosition;
-		scInRange = (Mathf.Abs(vector.x) <= scRange && Mathf.Abs(vector.y) < 75f);
+		Vector3 toCat = scObject.transform.position - realPosition;
+		scInRange = (Mathf.Abs(toCat.x) <= scRange && Mathf.Abs(toCat.y) < 75f);
 	}
 
 	private void handleConversation()
@@ -865,10 +865,9 @@ public class ConvoHandler : MonoBehaviour
 	{
 		if (mySegment.animation != null)
 		{
-			int num = int.Parse(mySegment.animation);
-			bool resetAfter = mySegment.resetAfter;
-			globals.taskArray[num] = resetAfter;
-			Debug.Log("task number " + num + " is now " + resetAfter);
+			int taskIndex = int.Parse(mySegment.animation);
+			globals.taskArray[taskIndex] = mySegment.resetAfter;
+			Debug.Log("task number " + taskIndex + " is now " + mySegment.resetAfter);
 			GameObject.Find("Level").GetComponent<TileCreationScript>().updateTaskDetails();
 			globals.player.saveTasksOnly();
 			Debug.Log("SAVED PLAYER DATA from ConvoHandler");
@@ -903,16 +902,16 @@ public class ConvoHandler : MonoBehaviour
 	private void waitAction(ConvoSegment mySegment)
 	{
 		segmentInProgress = true;
-		int num;
+		int waitSeconds;
 		if (mySegment.soundFile != null)
 		{
-			num = int.Parse(mySegment.soundFile);
+			waitSeconds = int.Parse(mySegment.soundFile);
 		}
 		else
 		{
-			num = 1;
+			waitSeconds = 1;
 		}
-		segmentTimer = num;
+		segmentTimer = waitSeconds;
 	}
 
 	private void walkAction(ConvoSegment mySegment)
@@ -920,16 +919,16 @@ public class ConvoHandler : MonoBehaviour
 		segmentInProgress = true;
 		scInPosition = false;
 		walking = true;
-		int num;
+		int walkDistance;
 		if (mySegment.soundFile != null)
 		{
-			num = int.Parse(mySegment.soundFile);
+			walkDistance = int.Parse(mySegment.soundFile);
 		}
 		else
 		{
-			num = 0;
+			walkDistance = 0;
 		}
-		walkDestination = base.gameObject.transform.position.x + num;
+		walkDestination = base.gameObject.transform.position.x + walkDistance;
 		Debug.Log(string.Concat(new object[]
 		{
 			"gameObjectX=",
@@ -1020,12 +1019,12 @@ public class ConvoHandler : MonoBehaviour
 		segmentInProgress = true;
 		if (mySegment.resetAfter)
 		{
-			int num = 0;
+			int xOffset = 0;
 			if (mySegment.soundFile != null)
 			{
-				num = int.Parse(mySegment.soundFile);
+				xOffset = int.Parse(mySegment.soundFile);
 			}
-			globals.convoCameraCenter = new Vector2((float)num + (base.transform.position.x - scObject.transform.position.x) / 2f, (base.transform.position.y - scObject.transform.position.y) / 2f);
+			globals.convoCameraCenter = new Vector2((float)xOffset + (base.transform.position.x - scObject.transform.position.x) / 2f, (base.transform.position.y - scObject.transform.position.y) / 2f);
 		}
 		else
 		{
@@ -1037,7 +1036,7 @@ public class ConvoHandler : MonoBehaviour
 	private void talkAction(ConvoSegment mySegment)
 	{
 		segmentInProgress = true;
-		string text = soundFolder;
+		string voiceFolder = soundFolder;
 		if (mySegment.prefix.Equals(scPrefix, StringComparison.Ordinal))
 		{
 			if (convoLength == 1)
@@ -1053,7 +1052,7 @@ public class ConvoHandler : MonoBehaviour
 				scResetAfter = mySegment.resetAfter;
 				scAnim.animationCompleteDelegate = null;
 			}
-			text = "sc";
+			voiceFolder = "sc";
 			scTalking = true;
 		}
 		else
@@ -1075,7 +1074,7 @@ public class ConvoHandler : MonoBehaviour
 			myAnim.animationCompleteDelegate = null;
 			scTalking = false;
 		}
-		voicePlayer.clip = (Resources.Load("Sound/Conversations/" + text + "/" + mySegment.soundFile) as AudioClip);
+		voicePlayer.clip = (Resources.Load("Sound/Conversations/" + voiceFolder + "/" + mySegment.soundFile) as AudioClip);
 		voicePlayer.volume = globals.voiceLevel;
 		voicePlayer.Play();
 		if (voicePlayer.clip == null)
@@ -1120,36 +1119,36 @@ public class ConvoHandler : MonoBehaviour
 				dialogueScale = 1f;
 			}
 			textBobAndWeave();
-			int num = 1;
+			int flipY = 1;
 			if (globals.currentZone.Equals("BOS4") || globals.currentZone.Equals("BOS5"))
 			{
-				num = -1;
+				flipY = -1;
 			}
-			int num2 = 1;
+			int flipX = 1;
 			float x = scObject.transform.position.x - base.transform.position.x;
-			float num3;
-			bool flag = false;
+			float speakerScreenX;
+			bool bubbleOnRight = false;
 			if (scTalking)
 			{
-				num = 1;
-				num3 = Camera.main.WorldToScreenPoint(scObject.transform.position).x;
+				flipY = 1;
+				speakerScreenX = Camera.main.WorldToScreenPoint(scObject.transform.position).x;
 				if (scOnRight)
 				{
-					flag = true;
+					bubbleOnRight = true;
 				}
 			}
 			else
 			{
-				num3 = Camera.main.WorldToScreenPoint(base.transform.position).x;
+				speakerScreenX = Camera.main.WorldToScreenPoint(base.transform.position).x;
 				if (!scOnRight)
 				{
-					flag = true;
+					bubbleOnRight = true;
 				}
 			}
 			setupGUI();
 			Rect rect;
 			Rect rect2;
-			if (flag)
+			if (bubbleOnRight)
 			{
 				rect = new Rect(rightBubbleRect.x, Mathf.Floor(rightBubbleRect.y + bobPosition.y), rightBubbleRect.width, rightBubbleRect.height);
 				rect2 = new Rect(rightLabelRect.x, Mathf.Floor(rightLabelRect.y + bobPosition.y), rightLabelRect.width, rightLabelRect.height);
@@ -1160,23 +1159,23 @@ public class ConvoHandler : MonoBehaviour
 				rect2 = new Rect(leftLabelRect.x, Mathf.Floor(leftLabelRect.y + bobPosition.y), leftLabelRect.width, leftLabelRect.height);
 			}
 			Texture2D texture2D = this.topBubble;
-			if (num3 > rect.x + rect.width)
+			if (speakerScreenX > rect.x + rect.width)
 			{
 				texture2D = this.topBubble;
 			}
-			else if (num3 > rect.x + rect.width / 2f)
+			else if (speakerScreenX > rect.x + rect.width / 2f)
 			{
 				texture2D = this.topBubbleShort;
 			}
-			else if (num3 > rect.x)
+			else if (speakerScreenX > rect.x)
 			{
 				texture2D = this.topBubbleShort;
-				num2 = -1;
+				flipX = -1;
 			}
 			else
 			{
 				texture2D = this.topBubble;
-				num2 = -1;
+				flipX = -1;
 			}
 			if (scTalking)
 			{
@@ -1186,7 +1185,7 @@ public class ConvoHandler : MonoBehaviour
 			{
 				GUI.color = myColor;
 			}
-			GUIUtility.ScaleAroundPivot(new Vector2((float)num2 * dialogueScale, (float)num * dialogueScale), new Vector2(rect.x + (float)texture2D.width * artRatio / 2f, rect.y + (float)(texture2D.height / 2) * artRatio));
+			GUIUtility.ScaleAroundPivot(new Vector2((float)flipX * dialogueScale, (float)flipY * dialogueScale), new Vector2(rect.x + (float)texture2D.width * artRatio / 2f, rect.y + (float)(texture2D.height / 2) * artRatio));
 			GUI.DrawTexture(rect, texture2D, ScaleMode.ScaleToFit);
 			GUI.color = Color.white;
 			GUI.matrix = Matrix4x4.identity;
@@ -1197,53 +1196,53 @@ public class ConvoHandler : MonoBehaviour
 		else if (showChoices)
 		{
 			float artRatio2 = globals.getArtRatio();
-			float num4 = 0f;
-			float num5 = 0f;
-			float num6 = 0f;
-			float num7 = 0f;
+			float upChoiceScale = 0f;
+			float leftChoiceScale = 0f;
+			float rightChoiceScale = 0f;
+			float downChoiceScale = 0f;
 			textBobAndWeave();
 			dialogueScale += Time.deltaTime;
 			if (dialogueScale < 0.1f)
 			{
-				num4 = dialogueScale * 2.5f;
-				num5 = 0f;
-				num6 = 0f;
-				num7 = 0f;
+				upChoiceScale = dialogueScale * 2.5f;
+				leftChoiceScale = 0f;
+				rightChoiceScale = 0f;
+				downChoiceScale = 0f;
 			}
 			else if (dialogueScale < 0.2f)
 			{
-				num4 = dialogueScale * 2.5f;
-				num5 = (dialogueScale - 0.1f) * 2.5f;
-				num6 = 0f;
-				num7 = 0f;
+				upChoiceScale = dialogueScale * 2.5f;
+				leftChoiceScale = (dialogueScale - 0.1f) * 2.5f;
+				rightChoiceScale = 0f;
+				downChoiceScale = 0f;
 			}
 			else if (dialogueScale < 0.3f)
 			{
-				num4 = 1f;
-				num5 = (dialogueScale - 0.1f) * 2.5f;
-				num6 = (dialogueScale - 0.2f) * 2.5f;
-				num7 = 0f;
+				upChoiceScale = 1f;
+				leftChoiceScale = (dialogueScale - 0.1f) * 2.5f;
+				rightChoiceScale = (dialogueScale - 0.2f) * 2.5f;
+				downChoiceScale = 0f;
 			}
 			else if (dialogueScale < 0.4f)
 			{
-				num4 = 1f;
-				num5 = 1f;
-				num6 = (dialogueScale - 0.2f) * 2.5f;
-				num7 = (dialogueScale - 0.3f) * 2.5f;
+				upChoiceScale = 1f;
+				leftChoiceScale = 1f;
+				rightChoiceScale = (dialogueScale - 0.2f) * 2.5f;
+				downChoiceScale = (dialogueScale - 0.3f) * 2.5f;
 			}
 			else if (dialogueScale < 0.5f)
 			{
-				num4 = 1f;
-				num5 = 1f;
-				num6 = 1f;
-				num7 = (dialogueScale - 0.4f) * 2.5f;
+				upChoiceScale = 1f;
+				leftChoiceScale = 1f;
+				rightChoiceScale = 1f;
+				downChoiceScale = (dialogueScale - 0.4f) * 2.5f;
 			}
 			else
 			{
-				num4 = 1f;
-				num5 = 1f;
-				num6 = 1f;
-				num7 = 1f;
+				upChoiceScale = 1f;
+				leftChoiceScale = 1f;
+				rightChoiceScale = 1f;
+				downChoiceScale = 1f;
 			}
 			Rect rect3;
 			if (scOnRight)
@@ -1255,7 +1254,7 @@ public class ConvoHandler : MonoBehaviour
 				rect3 = new Rect(leftBubbleRect.x, leftBubbleRect.y, leftBubbleRect.width, leftBubbleRect.height / 2f);
 			}
 			Vector3 v = Camera.main.WorldToScreenPoint(scObject.transform.position) + new Vector3(0f, 256f * artRatio2, 0f);
-			bool flag2 = false;
+			bool twoChoiceLayout = false;
 			if (nextChoiceText.Length == 2)
 			{
 				if (nextChoiceText[0] != null && nextChoiceText[1] != null)
@@ -1272,32 +1271,32 @@ public class ConvoHandler : MonoBehaviour
 						nextChoiceIndex[0],
 						nextChoiceIndex[1]
 					};
-					flag2 = true;
+					twoChoiceLayout = true;
 				}
 			}
 			else if (nextChoiceText.Length >= 3)
 			{
-				int num8 = 0;
+				int choiceCount = 0;
 				if (nextChoiceText[0] != null)
 				{
-					num8++;
+					choiceCount++;
 				}
 				if (nextChoiceText[1] != null)
 				{
-					num8++;
+					choiceCount++;
 				}
 				if (nextChoiceText[2] != null)
 				{
-					num8++;
+					choiceCount++;
 				}
 				if (nextChoiceText.Length == 4 && nextChoiceText[3] != null)
 				{
-					num8++;
+					choiceCount++;
 				}
-				if (num8 == 2)
+				if (choiceCount == 2)
 				{
-					string[] array = new string[5];
-					int[] array2 = new int[]
+					string[] paddedChoiceText = new string[5];
+					int[] paddedChoiceIndex = new int[]
 					{
 						-1,
 						-1,
@@ -1305,29 +1304,29 @@ public class ConvoHandler : MonoBehaviour
 						-1,
 						-1
 					};
-					int num9 = 1;
+					int slot = 1;
 					for (int i = 0; i < nextChoiceText.Length; i++)
 					{
 						if (nextChoiceText[i] != null)
 						{
-							array[num9] = nextChoiceText[i];
-							array2[num9] = nextChoiceIndex[i];
-							num9++;
+							paddedChoiceText[slot] = nextChoiceText[i];
+							paddedChoiceIndex[slot] = nextChoiceIndex[i];
+							slot++;
 						}
 					}
-					if (num9 == 3)
+					if (slot == 3)
 					{
-						flag2 = true;
-						nextChoiceText = array;
-						nextChoiceIndex = array2;
+						twoChoiceLayout = true;
+						nextChoiceText = paddedChoiceText;
+						nextChoiceIndex = paddedChoiceIndex;
 					}
 				}
 			}
-			if (nextChoiceText.Length > 0 && nextChoiceText[0] != null && num7 > 0f)
+			if (nextChoiceText.Length > 0 && nextChoiceText[0] != null && downChoiceScale > 0f)
 			{
 				Texture2D image = qBubble1;
 				Rect position = new Rect(v.x - rect3.width / 2f, rect3.y + rect3.height * 1.4f + bobPosition.y / 2f, rect3.width, rect3.height);
-				GUIUtility.ScaleAroundPivot(new Vector2(num7, num7), v);
+				GUIUtility.ScaleAroundPivot(new Vector2(downChoiceScale, downChoiceScale), v);
 				GUI.color = choiceColor;
 				GUI.DrawTexture(position, image, ScaleMode.ScaleToFit);
 				GUI.color = Color.white;
@@ -1347,16 +1346,16 @@ public class ConvoHandler : MonoBehaviour
 				GUI.color = Color.white;
 				GUI.matrix = Matrix4x4.identity;
 			}
-			if (nextChoiceText.Length > 1 && nextChoiceText[1] != null && num6 > 0f)
+			if (nextChoiceText.Length > 1 && nextChoiceText[1] != null && rightChoiceScale > 0f)
 			{
 				Texture2D texture2D = qBubble3;
-				if (flag2)
+				if (twoChoiceLayout)
 				{
 					rect3.y = rect3.y + rect3.height * 0.5f;
 					texture2D = qBubble3b;
 				}
 				Rect position2 = new Rect(v.x + 20f * artRatio2, rect3.y + rect3.height * 0.6f - bobPosition.y / 3f, rect3.width, rect3.height);
-				GUIUtility.ScaleAroundPivot(new Vector2(num6, num6), v);
+				GUIUtility.ScaleAroundPivot(new Vector2(rightChoiceScale, rightChoiceScale), v);
 				GUI.color = choiceColor;
 				GUI.DrawTexture(position2, texture2D, ScaleMode.ScaleToFit);
 				GUI.color = Color.white;
@@ -1376,15 +1375,15 @@ public class ConvoHandler : MonoBehaviour
 				GUI.color = Color.white;
 				GUI.matrix = Matrix4x4.identity;
 			}
-			if (nextChoiceText.Length > 2 && nextChoiceText[2] != null && num5 > 0f)
+			if (nextChoiceText.Length > 2 && nextChoiceText[2] != null && leftChoiceScale > 0f)
 			{
 				Texture2D image2 = qBubble2;
-				if (flag2)
+				if (twoChoiceLayout)
 				{
 					image2 = qBubble2b;
 				}
 				Rect position3 = new Rect(v.x - rect3.width - 20f * artRatio2, rect3.y + rect3.height * 0.6f + 30f * artRatio2 + bobPosition.y / 2f, rect3.width, rect3.height);
-				GUIUtility.ScaleAroundPivot(new Vector2(num5, num5), v);
+				GUIUtility.ScaleAroundPivot(new Vector2(leftChoiceScale, leftChoiceScale), v);
 				GUI.color = choiceColor;
 				GUI.DrawTexture(position3, image2, ScaleMode.ScaleToFit);
 				GUI.color = Color.white;
@@ -1404,11 +1403,11 @@ public class ConvoHandler : MonoBehaviour
 				GUI.color = Color.white;
 				GUI.matrix = Matrix4x4.identity;
 			}
-			if (nextChoiceText.Length > 3 && nextChoiceText[3] != null && num4 > 0f)
+			if (nextChoiceText.Length > 3 && nextChoiceText[3] != null && upChoiceScale > 0f)
 			{
 				Texture2D image3 = qBubble4;
 				Rect position4 = new Rect(v.x - rect3.width / 2f, rect3.y - rect3.height * 0.2f - bobPosition.y / 3f, rect3.width, rect3.height);
-				GUIUtility.ScaleAroundPivot(new Vector2(num4, num4), v);
+				GUIUtility.ScaleAroundPivot(new Vector2(upChoiceScale, upChoiceScale), v);
 				GUI.color = choiceColor;
 				GUI.DrawTexture(position4, image3, ScaleMode.ScaleToFit);
 				GUI.color = Color.white;
@@ -1438,38 +1437,38 @@ public class ConvoHandler : MonoBehaviour
 				whateverText = Localization.Translate("WHATEVER");
 				playFX("Sound/StingFast");
 			}
-			float num10 = 0f;
-			float num11 = 0.05f;
+			float whateverAlpha = 0f;
+			float whateverScale = 0.05f;
 			whateverTimer += Time.deltaTime;
 			if (whateverTimer < 0.5f)
 			{
-				num10 = whateverTimer * 2f;
-				num11 = 1f - (1f - num10) * (1f - num10) * (1f - num10);
+				whateverAlpha = whateverTimer * 2f;
+				whateverScale = 1f - (1f - whateverAlpha) * (1f - whateverAlpha) * (1f - whateverAlpha);
 			}
 			else if (whateverTimer < 2.5f)
 			{
-				num10 = 1f;
-				num11 = 1f + (whateverTimer - 0.5f) / 2f * 0.05f;
+				whateverAlpha = 1f;
+				whateverScale = 1f + (whateverTimer - 0.5f) / 2f * 0.05f;
 			}
 			else if (whateverTimer < 3f)
 			{
-				num10 = (3f - whateverTimer) * 2f;
-				num11 = 2.05f - (1f - (1f - num10) * (1f - num10) * (1f - num10));
+				whateverAlpha = (3f - whateverTimer) * 2f;
+				whateverScale = 2.05f - (1f - (1f - whateverAlpha) * (1f - whateverAlpha) * (1f - whateverAlpha));
 			}
 			else
 			{
 				playWhatever = false;
 			}
-			GUI.color = new Color(0f, 0f, 0f, num10);
+			GUI.color = new Color(0f, 0f, 0f, whateverAlpha);
 			GUI.Box(new Rect(0f, (float)((Screen.height - Screen.width) / 2), (float)Screen.width, (float)Screen.width), ".");
 			GUI.Box(new Rect(0f, (float)((Screen.height - Screen.width) / 2), (float)Screen.width, (float)Screen.width), ".");
 			GUI.Box(new Rect(0f, (float)((Screen.height - Screen.width) / 2), (float)Screen.width, (float)Screen.width), ".");
 			GUI.Box(new Rect(0f, (float)((Screen.height - Screen.width) / 2), (float)Screen.width, (float)Screen.width), ".");
-			GUI.color = new Color(1f, 1f, 1f, num10);
-			GUIUtility.ScaleAroundPivot(new Vector2(num11, num11), new Vector2((float)(Screen.width / 2), (float)(Screen.height / 2)));
+			GUI.color = new Color(1f, 1f, 1f, whateverAlpha);
+			GUIUtility.ScaleAroundPivot(new Vector2(whateverScale, whateverScale), new Vector2((float)(Screen.width / 2), (float)(Screen.height / 2)));
 			GUI.DrawTexture(new Rect(0f, (float)((Screen.height - Screen.width) / 2), (float)Screen.width, (float)Screen.width), whateverSpiral);
 			GUI.matrix = Matrix4x4.identity;
-			GUI.DrawTexture(new Rect(-40f, ((float)(Screen.height / 2) - (float)(Screen.width / 8)) * num11, (float)(Screen.width + 80), (float)((Screen.width + 80) / 4)), whateverWeinberg);
+			GUI.DrawTexture(new Rect(-40f, ((float)(Screen.height / 2) - (float)(Screen.width / 8)) * whateverScale, (float)(Screen.width + 80), (float)((Screen.width + 80) / 4)), whateverWeinberg);
 			GUI.color = Color.white;
 			GUIStyle gUIStyle = new GUIStyle();
 			gUIStyle.alignment = TextAnchor.MiddleCenter;
@@ -1477,7 +1476,7 @@ public class ConvoHandler : MonoBehaviour
 			gUIStyle.fontSize = (int)(128f * globals.getArtRatio());
 			gUIStyle.wordWrap = true;
 			Rect position5 = new Rect(50f, (float)(Screen.height / 8), (float)(Screen.width - 100), (float)(Screen.height / 4));
-			gUIStyle.normal.textColor = new Color(1f, 1f, 1f, num10);
+			gUIStyle.normal.textColor = new Color(1f, 1f, 1f, whateverAlpha);
 			GUI.Label(position5, whateverText, gUIStyle);
 		}
 	}
@@ -1617,8 +1616,8 @@ public class ConvoHandler : MonoBehaviour
 				if (currentState.Equals("f", StringComparison.Ordinal))
 				{
 					idlePlaying = true;
-					int num = UnityEngine.Random.Range(0, idles) + 1;
-					string name = prefix + "idle" + num.ToString();
+					int idleNumber = UnityEngine.Random.Range(0, idles) + 1;
+					string name = prefix + "idle" + idleNumber.ToString();
 					myAnim.Play(name);
 					myAnim.animationCompleteDelegate = new tk2dAnimatedSprite.AnimationCompleteDelegate(doneIdle);
 				}
@@ -1645,19 +1644,19 @@ public class ConvoHandler : MonoBehaviour
 	{
 		if (!transitionPlaying && currentState != nextState)
 		{
-			string text = currentState + "to" + nextState;
-			bool flag = false;
+			string transitionName = currentState + "to" + nextState;
+			bool hasTransition = false;
 			for (int i = 0; i < myTransitions.Length; i++)
 			{
-				if (text.Equals(myTransitions[i]))
+				if (transitionName.Equals(myTransitions[i]))
 				{
-					flag = true;
+					hasTransition = true;
 					i = myTransitions.Length;
 				}
 			}
-			if (flag)
+			if (hasTransition)
 			{
-				currentState = text;
+				currentState = transitionName;
 				transitionPlaying = true;
 				myAnim.Play(prefix + currentState);
 				myAnim.animationCompleteDelegate = new tk2dAnimatedSprite.AnimationCompleteDelegate(doneTransition);
@@ -1687,10 +1686,6 @@ public class ConvoHandler : MonoBehaviour
 
 	public void setupBobAndWeave(bool bobber)
 	{
-		float num = 6f;
-		float num2 = 2f;
-		float num3 = 1f;
-		float num4 = 5f;
 		if (bobSpeed < 0f)
 		{
 			bobAngle = 0f;
@@ -1702,10 +1697,10 @@ public class ConvoHandler : MonoBehaviour
 		}
 		else
 		{
-			bobSpeed = num;
-			bobAmplitude = num2;
-			weaveSpeed = num3;
-			weaveAmplitude = num4;
+			bobSpeed = 6f;
+			bobAmplitude = 2f;
+			weaveSpeed = 1f;
+			weaveAmplitude = 5f;
 		}
 		bob = bobber;
 	}
@@ -2175,8 +2170,8 @@ public class ConvoHandler : MonoBehaviour
 		{
 			if (FrankTimer < 6.5f)
 			{
-				float num = FrankTimer - 5.5f;
-				base.transform.position = positionBeforeJump + new Vector3(636f - num, 1000f - num * 1000f, -3f);
+				float frankProgress = FrankTimer - 5.5f;
+				base.transform.position = positionBeforeJump + new Vector3(636f - frankProgress, 1000f - frankProgress * 1000f, -3f);
 				base.gameObject.GetComponent<tk2dAnimatedSprite>().color = Color.white;
 				FrankMuon.GetComponent<tk2dAnimatedSprite>().color = Color.white;
 				if (!FrankMuon.GetComponent<tk2dAnimatedSprite>().IsPlaying("mon_attackend"))
@@ -2210,8 +2205,8 @@ public class ConvoHandler : MonoBehaviour
 				{
 					FrankMuon.GetComponent<tk2dAnimatedSprite>().Play("mon_attackend");
 				}
-				float num2 = FrankTimer - 7.5f;
-				float d = num2 * num2 * num2;
+				float frankProgress = FrankTimer - 7.5f;
+				float d = frankProgress * frankProgress * frankProgress;
 				base.transform.position += new Vector3(d * 200f, d * 1000f, -3f);
 				base.transform.localRotation = Quaternion.AngleAxis(-15f, Vector3.forward);
 				return;
@@ -2229,10 +2224,10 @@ public class ConvoHandler : MonoBehaviour
 		{
 			if (FrankTimer < 3f)
 			{
-				float num3 = FrankTimer - 2f;
+				float frankProgress = FrankTimer - 2f;
 				base.gameObject.GetComponent<tk2dAnimatedSprite>().color = Color.white;
 				FrankMuon.GetComponent<tk2dAnimatedSprite>().color = Color.white;
-				FrankMuon.transform.localPosition = new Vector3(-64f - num3, 1000f - num3 * 1000f, -3f);
+				FrankMuon.transform.localPosition = new Vector3(-64f - frankProgress, 1000f - frankProgress * 1000f, -3f);
 				if (!FrankMuon.GetComponent<tk2dAnimatedSprite>().IsPlaying("mon_attackend"))
 				{
 					FrankMuon.GetComponent<tk2dAnimatedSprite>().Play("mon_attackend");
@@ -2262,8 +2257,8 @@ public class ConvoHandler : MonoBehaviour
 				{
 					FrankMuon.GetComponent<tk2dAnimatedSprite>().Play("mon_attackend");
 				}
-				float num4 = FrankTimer - 4f;
-				float d2 = num4 * num4 * num4;
+				float frankProgress = FrankTimer - 4f;
+				float d2 = frankProgress * frankProgress * frankProgress;
 				base.transform.position += new Vector3(d2 * 200f, d2 * 1000f, -3f);
 				base.transform.localRotation = Quaternion.AngleAxis(-15f, Vector3.forward);
 				return;
@@ -2344,9 +2339,9 @@ public class ConvoHandler : MonoBehaviour
 		}
 		else if (GluonStealTimer >= 0.85f && GluonStealTimer < 1f)
 		{
-			float num = (GluonStealTimer - 0.85f) / 0.15f;
+			float neckProgress = (GluonStealTimer - 0.85f) / 0.15f;
 			GluonNeck.transform.localRotation = Quaternion.AngleAxis(30f, Vector3.forward);
-			GluonNeck.transform.localScale = new Vector3(0.5f, num * num * 0.3f, 1f);
+			GluonNeck.transform.localScale = new Vector3(0.5f, neckProgress * neckProgress * 0.3f, 1f);
 			return;
 		}
 		else if (GluonStealTimer >= 1f && GluonStealTimer < 1.15f)
@@ -2358,16 +2353,16 @@ public class ConvoHandler : MonoBehaviour
 				UnityEngine.Object.Destroy(BurtonCharm);
 				BurtonCharm = null;
 			}
-			float num2 = (GluonStealTimer - 1f) / 0.15f;
+			float neckProgress = (GluonStealTimer - 1f) / 0.15f;
 			GluonNeck.transform.localRotation = Quaternion.AngleAxis(30f, Vector3.forward);
-			GluonNeck.transform.localScale = new Vector3(0.5f, 0.3f - num2 * num2 * 0.3f, 1f);
+			GluonNeck.transform.localScale = new Vector3(0.5f, 0.3f - neckProgress * neckProgress * 0.3f, 1f);
 			return;
 		}
 		else if (GluonStealTimer >= 1.15f && GluonStealTimer < 1.35f)
 		{
-			float num3 = (GluonStealTimer - 1.15f) / 0.2f;
+			float neckProgress = (GluonStealTimer - 1.15f) / 0.2f;
 			GluonNeck.transform.localRotation = Quaternion.AngleAxis(-45f, Vector3.forward);
-			GluonNeck.transform.localScale = new Vector3(0.5f, num3 * num3, 1f);
+			GluonNeck.transform.localScale = new Vector3(0.5f, neckProgress * neckProgress, 1f);
 			return;
 		}
 		else if (GluonStealTimer >= 1.35f && GluonStealTimer < 1.55f)
@@ -2378,8 +2373,8 @@ public class ConvoHandler : MonoBehaviour
 				GluonNeck.transform.localRotation = Quaternion.AngleAxis(0f, Vector3.forward);
 				BurtonGluon.transform.localRotation = Quaternion.AngleAxis(-45f, Vector3.forward);
 			}
-			float num4 = (GluonStealTimer - 1.3f) / 0.2f;
-			BurtonGluon.transform.position += new Vector3(400f * num4 * num4, 400f * num4 * num4, 0f);
+			float jumpProgress = (GluonStealTimer - 1.3f) / 0.2f;
+			BurtonGluon.transform.position += new Vector3(400f * jumpProgress * jumpProgress, 400f * jumpProgress * jumpProgress, 0f);
 			return;
 		}
 		else
@@ -2491,12 +2486,12 @@ public class ConvoHandler : MonoBehaviour
 	private void hackSCCharmGone()
 	{
 		SCCharmGoneTimer += Time.deltaTime * 2f;
-		bool flag = true;
+		bool allCharmsGone = true;
 		for (int i = 0; i < numberOfCharms; i++)
 		{
 			if (SCCharm[i] != null)
 			{
-				flag = false;
+				allCharmsGone = false;
 				if (SCCharmGoneTimer < 1f)
 				{
 					if (!anticharmAnim[i].IsPlaying("acq_dead"))
@@ -2508,10 +2503,10 @@ public class ConvoHandler : MonoBehaviour
 						charmAnim[i].Play("DIE");
 						playFX("Sound/charmBloop2");
 					}
-					float num = SCCharmGoneTimer * SCCharmGoneTimer;
-					float num2 = 1f - num;
-					SCCharm[i].transform.position = scObject.transform.position + middlePosition[i] + new Vector3(num2 * 32f * Mathf.Cos(num * 1000f), 0f, 0f);
-					SCAntiCharm[i].transform.position = scObject.transform.position + middlePosition[i] - new Vector3(num2 * 32f * Mathf.Cos(num * 1000f), 0f, 0f);
+					float goneSquared = SCCharmGoneTimer * SCCharmGoneTimer;
+					float shake = 1f - goneSquared;
+					SCCharm[i].transform.position = scObject.transform.position + middlePosition[i] + new Vector3(shake * 32f * Mathf.Cos(goneSquared * 1000f), 0f, 0f);
+					SCAntiCharm[i].transform.position = scObject.transform.position + middlePosition[i] - new Vector3(shake * 32f * Mathf.Cos(goneSquared * 1000f), 0f, 0f);
 				}
 				else
 				{
@@ -2534,7 +2529,7 @@ public class ConvoHandler : MonoBehaviour
 				}
 			}
 		}
-		if (flag)
+		if (allCharmsGone)
 		{
 			playSCCharm = false;
 			playSCCharmGone = false;
@@ -2569,28 +2564,28 @@ public class ConvoHandler : MonoBehaviour
 
 	private void hackPlayPromptAD()
 	{
-		tk2dSprite component = GameObject.Find("Tut1_A(Clone)").GetComponent<tk2dSprite>();
-		tk2dSprite component2 = GameObject.Find("Tut1_D(Clone)").GetComponent<tk2dSprite>();
-		float num = component.color.a;
+		tk2dSprite promptA = GameObject.Find("Tut1_A(Clone)").GetComponent<tk2dSprite>();
+		tk2dSprite promptD = GameObject.Find("Tut1_D(Clone)").GetComponent<tk2dSprite>();
+		float num = promptA.color.a;
 		if (num < 1f)
 		{
 			num += Time.deltaTime;
-			component.color = new Color(1f, 1f, 1f, num);
-			component2.color = new Color(1f, 1f, 1f, num);
+			promptA.color = new Color(1f, 1f, 1f, num);
+			promptD.color = new Color(1f, 1f, 1f, num);
 			return;
 		}
 		playPromptAD = false;
-		TutorialPrompt component3 = GameObject.Find("Tut1_A(Clone)").GetComponent<TutorialPrompt>();
-		TutorialPrompt component4 = GameObject.Find("Tut1_D(Clone)").GetComponent<TutorialPrompt>();
-		component3.firstPrompt = false;
-		component4.firstPrompt = false;
+		TutorialPrompt promptAScript = GameObject.Find("Tut1_A(Clone)").GetComponent<TutorialPrompt>();
+		TutorialPrompt promptDScript = GameObject.Find("Tut1_D(Clone)").GetComponent<TutorialPrompt>();
+		promptAScript.firstPrompt = false;
+		promptDScript.firstPrompt = false;
 	}
 
 	private void hackStopRunning()
 	{
-		MobileInput componentInChildren = GameObject.Find("Character").GetComponentInChildren<MobileInput>();
-		componentInChildren.forceRunAtEnd = false;
-		componentInChildren.disableReset = true;
+		MobileInput catInput = GameObject.Find("Character").GetComponentInChildren<MobileInput>();
+		catInput.forceRunAtEnd = false;
+		catInput.disableReset = true;
 		globals.player.saveData(false);
 	}
 
