@@ -35,39 +35,39 @@ public class Crowd : MonoBehaviour
 		myAnim = GetComponent<tk2dAnimatedSprite>();
 		myHandler.myAnim = myAnim;
 		myHandler.scRange = 800f;
-		string text = "crowd_";
-		string prefix_ = "sc_r_";
+		string crowdPrefix = "crowd_";
+		string catPrefix = "sc_r_";
 		ConvoSegment[] segmentArray = new ConvoSegment[31]
 		{
 			new ConvoSegment(null, "HACK", "CantSkip", resetAfter_: true, null, null),
 			new ConvoSegment(null, "HACK", "SCFall", resetAfter_: true, null, null),
-			new ConvoSegment(prefix_, "ANIM", "talktothink", resetAfter_: false, null, null),
-			new ConvoSegment(prefix_, "TALK", "talkthink", resetAfter_: false, "SC0201", "Huh. The Particle Zoo, eh? Sounds like a great day out..."),
+			new ConvoSegment(catPrefix, "ANIM", "talktothink", resetAfter_: false, null, null),
+			new ConvoSegment(catPrefix, "TALK", "talkthink", resetAfter_: false, "SC0201", "Huh. The Particle Zoo, eh? Sounds like a great day out..."),
 			new ConvoSegment(null, "HACK", "Crowd1", resetAfter_: true, "Crowd1", null),
-			new ConvoSegment(prefix_, "ANIM", "thinktotalk", resetAfter_: true, null, null),
-			new ConvoSegment(prefix_, "ANIM", "talktoscared", resetAfter_: false, null, null),
-			new ConvoSegment(text, "TALK", "crazyeyes", resetAfter_: false, "CR6001", "IT'S HORRIBLE!"),
-			new ConvoSegment(prefix_, "ANIM", "scaredtotalk", resetAfter_: false, null, null),
-			new ConvoSegment(text, "ANIM", "soccer", resetAfter_: false, null, null),
+			new ConvoSegment(catPrefix, "ANIM", "thinktotalk", resetAfter_: true, null, null),
+			new ConvoSegment(catPrefix, "ANIM", "talktoscared", resetAfter_: false, null, null),
+			new ConvoSegment(crowdPrefix, "TALK", "crazyeyes", resetAfter_: false, "CR6001", "IT'S HORRIBLE!"),
+			new ConvoSegment(catPrefix, "ANIM", "scaredtotalk", resetAfter_: false, null, null),
+			new ConvoSegment(crowdPrefix, "ANIM", "soccer", resetAfter_: false, null, null),
 			new ConvoSegment(null, "HACK", "Crowd2", resetAfter_: true, "Crowd2", null),
-			new ConvoSegment(prefix_, "ANIM", "ftocrouch", resetAfter_: false, null, null),
-			new ConvoSegment(prefix_, "ANIM", "crouch", resetAfter_: false, null, null),
-			new ConvoSegment(text, "TALK", "soccer", resetAfter_: false, "CR6002", "IT'S BEDLAM!"),
-			new ConvoSegment(text, "ANIM", "triangle", resetAfter_: false, null, null),
+			new ConvoSegment(catPrefix, "ANIM", "ftocrouch", resetAfter_: false, null, null),
+			new ConvoSegment(catPrefix, "ANIM", "crouch", resetAfter_: false, null, null),
+			new ConvoSegment(crowdPrefix, "TALK", "soccer", resetAfter_: false, "CR6002", "IT'S BEDLAM!"),
+			new ConvoSegment(crowdPrefix, "ANIM", "triangle", resetAfter_: false, null, null),
 			new ConvoSegment(null, "HACK", "Crowd3", resetAfter_: true, "Crowd3", null),
-			new ConvoSegment(prefix_, "ANIM", "crouchtof", resetAfter_: false, null, null),
-			new ConvoSegment(prefix_, "ANIM", "talktonervous", resetAfter_: false, null, null),
-			new ConvoSegment(text, "TALK", "triangle", resetAfter_: false, "CR6003", "IT'S ILLOGICAL!!"),
-			new ConvoSegment(prefix_, "ANIM", "nervoustotalk", resetAfter_: false, null, null),
-			new ConvoSegment(text, "ANIM", "purse", resetAfter_: false, null, null),
+			new ConvoSegment(catPrefix, "ANIM", "crouchtof", resetAfter_: false, null, null),
+			new ConvoSegment(catPrefix, "ANIM", "talktonervous", resetAfter_: false, null, null),
+			new ConvoSegment(crowdPrefix, "TALK", "triangle", resetAfter_: false, "CR6003", "IT'S ILLOGICAL!!"),
+			new ConvoSegment(catPrefix, "ANIM", "nervoustotalk", resetAfter_: false, null, null),
+			new ConvoSegment(crowdPrefix, "ANIM", "purse", resetAfter_: false, null, null),
 			new ConvoSegment(null, "HACK", "Crowd4", resetAfter_: true, "Crowd4", null),
-			new ConvoSegment(prefix_, "ANIM", "talkfaceeww", resetAfter_: false, null, null),
-			new ConvoSegment(text, "TALK", "purse", resetAfter_: false, "CR6005", "IT'S FLAMING YELLOW LEPTOMONIUM!!!"),
-			new ConvoSegment(prefix_, "ANIM", "idle1", resetAfter_: true, null, null),
+			new ConvoSegment(catPrefix, "ANIM", "talkfaceeww", resetAfter_: false, null, null),
+			new ConvoSegment(crowdPrefix, "TALK", "purse", resetAfter_: false, "CR6005", "IT'S FLAMING YELLOW LEPTOMONIUM!!!"),
+			new ConvoSegment(catPrefix, "ANIM", "idle1", resetAfter_: true, null, null),
 			new ConvoSegment(null, "HACK", "CrowdOff", resetAfter_: true, "CrowdOff", null),
-			new ConvoSegment(prefix_, "ANIM", "talktosplay", resetAfter_: false, null, null),
-			new ConvoSegment(prefix_, "TALK", "talksplay", resetAfter_: false, "SC0301", "Like I said, a great day out."),
-			new ConvoSegment(prefix_, "ANIM", "splaytotalk", resetAfter_: true, null, null),
+			new ConvoSegment(catPrefix, "ANIM", "talktosplay", resetAfter_: false, null, null),
+			new ConvoSegment(catPrefix, "TALK", "talksplay", resetAfter_: false, "SC0301", "Like I said, a great day out."),
+			new ConvoSegment(catPrefix, "ANIM", "splaytotalk", resetAfter_: true, null, null),
 			new ConvoSegment(null, "HACK", "promptAD", resetAfter_: true, "promptAD", null),
 			new ConvoSegment(null, "DONE", null, resetAfter_: true, null, null)
 		};
