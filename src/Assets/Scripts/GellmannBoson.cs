@@ -41,7 +41,7 @@ public class GellmannBoson : MonoBehaviour {
 
         myAnim.FlipX();
 
-        string NEW = "gellmann_";
+        string GN = "gellmann_";
         
         string SC = "sc_r_";
 
@@ -53,7 +53,7 @@ public class GellmannBoson : MonoBehaviour {
 
             new ConvoSegment(SC,    "FACE", "right",            false,      null,                   null),
             new ConvoSegment(SC,    "ANIM", "talktoscared",     false,      null,                   null),
-            new ConvoSegment(NEW,   "TALK", "talkgrunt",        false,      "GE0901",               "HHHGGNNGAAAAGAGAGA!!!"),
+            new ConvoSegment(GN,    "TALK", "talkgrunt",        false,      "GE0901",               "HHHGGNNGAAAAGAGAGA!!!"),
             new ConvoSegment(SC,    "ANIM", "scaredtotalk",     false,      null,                   null),
 
             new ConvoSegment(SC,    "FACE", "right",            false,      null,                   null),
@@ -65,7 +65,7 @@ public class GellmannBoson : MonoBehaviour {
             new ConvoSegment(SC,    "ANIM", "splaytotalk",      true,       null,                   null),
             new ConvoSegment(SC,    "ANIM", "talkfacescowl",    false,      null,                   null),
 
-            new ConvoSegment(NEW,   "TALK", "talkgrunt",        false,      "GE1002",               "HRRRRRBGGGNNUH!!!"),
+            new ConvoSegment(GN,    "TALK", "talkgrunt",        false,      "GE1002",               "HRRRRRBGGGNNUH!!!"),
 
             new ConvoSegment(SC,    "TALK", "talkaction",       true,       "SC1003",               "Alright, time to make the donuts..."),
             new ConvoSegment(SC,    "ANIM", "ftocrouch",        false,      null,                   null),
@@ -80,22 +80,22 @@ public class GellmannBoson : MonoBehaviour {
             new ConvoSegment(SC,    "TALK", "shout",            false,      "SC1004",               "AVAST! WHAT SAY YE, FOUL CREATURE OF THE INFINITESIMAL REALM?"),
             new ConvoSegment(SC,    "ANIM", "shouttotalk",      false,      null,                   null),
             new ConvoSegment(SC,    "ANIM", "bounce",           false,      null,                   null),
-            new ConvoSegment(NEW,   "TALK", "talkgrunt",        false,      "GE1203c",              "HRRRRHHGHGUHUHUH!!!"),
-            new ConvoSegment(NEW,   "ANIM", "straintof",        false,      null,                   null),
+            new ConvoSegment(GN,    "TALK", "talkgrunt",        false,      "GE1203c",              "HRRRRHHGHGUHUHUH!!!"),
+            new ConvoSegment(GN,    "ANIM", "straintof",        false,      null,                   null),
 
-            new ConvoSegment(NEW,   "TALK", "talk",             false,      "GE1003",               "HRMMM- Eh?"),
+            new ConvoSegment(GN,    "TALK", "talk",             false,      "GE1003",               "HRMMM- Eh?"),
 
-            new ConvoSegment(NEW,   "FACE", null,               false,      null,                   null),
-            new ConvoSegment(NEW,   "TALK", "talk",             false,      "GE1004",               "Name’s Gellmann. I work here."),
-            new ConvoSegment(NEW,   "ANIM", "salute",           false,      null,                   null),
+            new ConvoSegment(GN,    "FACE", null,               false,      null,                   null),
+            new ConvoSegment(GN,    "TALK", "talk",             false,      "GE1004",               "Name’s Gellmann. I work here."),
+            new ConvoSegment(GN,    "ANIM", "salute",           false,      null,                   null),
 
             new ConvoSegment(SC,    "ANIM", "talktonervous",    false,      null,                   null),
             new ConvoSegment(SC,    "TALK", "talknervous",      false,      "SC1005",               "Oh, right. Sorry."),
             new ConvoSegment(SC,    "ANIM", "nervoustotalk",    true,       null,                   null),
 
-            new ConvoSegment(NEW,   "FACE", null,               true,       null,                   null),
-            new ConvoSegment(NEW,   "ANIM", "ftostrain",        false,      null,                   null),
-            new ConvoSegment(NEW,   "ANIM", "talkgrunt",        false,      null,                   null),
+            new ConvoSegment(GN,    "FACE", null,               true,       null,                   null),
+            new ConvoSegment(GN,    "ANIM", "ftostrain",        false,      null,                   null),
+            new ConvoSegment(GN,    "ANIM", "talkgrunt",        false,      null,                   null),
 
             new ConvoSegment(null,  "DONE", null,               true,       null,                   null),
         };
@@ -105,30 +105,30 @@ public class GellmannBoson : MonoBehaviour {
             new ConvoSegment(SC,    "TALK", "talksplay",        false,      "SC1006",               "Are your fingers caught under that or something?"),
             new ConvoSegment(SC,    "ANIM", "splaytotalk",      true,       null,                   null),
 
-            new ConvoSegment(NEW,   "TALK", "talkstrain",       false,      "GE1005a",              "No, I’m trying to -"),
-            new ConvoSegment(NEW,   "TALK", "talkgrunt",        false,      "GE1005b",              "-HRRRRMMMMF-"),
-            new ConvoSegment(NEW,   "TALK", "talkstrain",       false,      "GE1005c",              "...shift this Boson back to its enclosure before it –"),
-            new ConvoSegment(NEW,   "TALK", "talkgrunt",        false,      "GE1005d",              "-GRRRRFFFLUFLFUF-"),
-            new ConvoSegment(NEW,   "TALK", "talkstrain",       false,      "GE1005e",              "...wakes up."),
-            new ConvoSegment(NEW,   "ANIM", "straintof",        false,      null,                   null),
+            new ConvoSegment(GN,    "TALK", "talkstrain",       false,      "GE1005a",              "No, I’m trying to -"),
+            new ConvoSegment(GN,    "TALK", "talkgrunt",        false,      "GE1005b",              "-HRRRRMMMMF-"),
+            new ConvoSegment(GN,    "TALK", "talkstrain",       false,      "GE1005c",              "...shift this Boson back to its enclosure before it –"),
+            new ConvoSegment(GN,    "TALK", "talkgrunt",        false,      "GE1005d",              "-GRRRRFFFLUFLFUF-"),
+            new ConvoSegment(GN,    "TALK", "talkstrain",       false,      "GE1005e",              "...wakes up."),
+            new ConvoSegment(GN,    "ANIM", "straintof",        false,      null,                   null),
 
-            new ConvoSegment(NEW,   "FACE", null,               false,      null,                   null),
-            new ConvoSegment(NEW,   "TALK", "talkangry",        true,       "GE1006",               "What about you, soldier? You here for the cleanup, or are you just here to look pretty? "),
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1007",               "Don’t say both."),
+            new ConvoSegment(GN,    "FACE", null,               false,      null,                   null),
+            new ConvoSegment(GN,    "TALK", "talkangry",        true,       "GE1006",               "What about you, soldier? You here for the cleanup, or are you just here to look pretty? "),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1007",               "Don’t say both."),
 
             new ConvoSegment(SC,    "TALK", "talk",             true,       "SC1007",               "Wasn’t going to."),
 
-            new ConvoSegment(NEW,   "ANIM", "ftoside",          false,      null,                   null),
-            new ConvoSegment(NEW,   "TALK", "talkside",         false,      "GE1008",               "Don’t lie..."),
-            new ConvoSegment(NEW,   "ANIM", "sidetof",          false,      null,                   null),
+            new ConvoSegment(GN,    "ANIM", "ftoside",          false,      null,                   null),
+            new ConvoSegment(GN,    "TALK", "talkside",         false,      "GE1008",               "Don’t lie..."),
+            new ConvoSegment(GN,    "ANIM", "sidetof",          false,      null,                   null),
 
             new ConvoSegment(SC,    "ANIM", "talktonervous",    false,      null,                   null),
             new ConvoSegment(SC,    "TALK", "talknervous",      false,      "SC1008",               "Okay I was."),
             new ConvoSegment(SC,    "ANIM", "nervoustotalk",    false,      null,                   null),
 
-            new ConvoSegment(NEW,   "FACE", "right",            true,       null,                   null),
-            new ConvoSegment(NEW,   "ANIM", "ftostrain",        false,      null,                   null),
-            new ConvoSegment(NEW,   "ANIM", "talkgrunt",        false,      null,                   null),
+            new ConvoSegment(GN,    "FACE", "right",            true,       null,                   null),
+            new ConvoSegment(GN,    "ANIM", "ftostrain",        false,      null,                   null),
+            new ConvoSegment(GN,    "ANIM", "talkgrunt",        false,      null,                   null),
 
             new ConvoSegment(null,  "DONE", null,               true,       null,                   null),
         };
@@ -136,29 +136,29 @@ public class GellmannBoson : MonoBehaviour {
         ConvoSegment[] NEW_introduce_segmentArray = new ConvoSegment[] {    
             new ConvoSegment(SC,    "TALK", "talkaction",       true,       "SC1009",               "Name’s Schrödinger's Cat. I was told to report to the Nucleus. "),
 
-            new ConvoSegment(NEW,   "ANIM", "straintof",        false,      null,                   null),
-            new ConvoSegment(NEW,   "FACE", null,               false,      null,                   null),
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1009",               "Reinforcements! Excellent."),
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1010",               "Zweig’s handling the Nucleus situation for the moment."),
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1011",               "In the meantime, all other zoo personnel are on rogue particle retrieval duty. "),
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1012",               "That, or they’ve been eaten."),
-            new ConvoSegment(NEW,   "FACE", null,               true,       null,                   null),
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1013",               "When the rest of your team gets here, I suggest we split into three groups..."),
+            new ConvoSegment(GN,    "ANIM", "straintof",        false,      null,                   null),
+            new ConvoSegment(GN,    "FACE", null,               false,      null,                   null),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1009",               "Reinforcements! Excellent."),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1010",               "Zweig’s handling the Nucleus situation for the moment."),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1011",               "In the meantime, all other zoo personnel are on rogue particle retrieval duty. "),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1012",               "That, or they’ve been eaten."),
+            new ConvoSegment(GN,    "FACE", null,               true,       null,                   null),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1013",               "When the rest of your team gets here, I suggest we split into three groups..."),
 
             new ConvoSegment(SC,    "ANIM", "talktosplay",      false,      null,                   null),
             new ConvoSegment(SC,    "TALK", "talksplay",        true,       "SC1010",               "Uh... team?"),
             new ConvoSegment(SC,    "ANIM", "splaytotalk",      false,      null,                   null),
 
-            new ConvoSegment(NEW,   "FACE", null,               false,      null,                   null),
+            new ConvoSegment(GN,    "FACE", null,               false,      null,                   null),
             new ConvoSegment(SC,    "ANIM", "talktonervous",    false,      null,                   null),
             new ConvoSegment(SC,    "ANIM", "talkfacenervous",  false,      null,                   null),
-            new ConvoSegment(NEW,   "TALK", "talkangry",        true,       "GE1014",               "Seriously? You’re it?"),
+            new ConvoSegment(GN,    "TALK", "talkangry",        true,       "GE1014",               "Seriously? You’re it?"),
             new ConvoSegment(SC,    "ANIM", "nervoustotalk",    false,      null,                   null),
 
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1015",               "Holy Higgs, this is going to be a long day."),
-            new ConvoSegment(NEW,   "FACE", "right",            true,       null,                   null),
-            new ConvoSegment(NEW,   "ANIM", "ftostrain",        false,      null,                   null),
-            new ConvoSegment(NEW,   "ANIM", "talkgrunt",        false,      null,                   null),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1015",               "Holy Higgs, this is going to be a long day."),
+            new ConvoSegment(GN,    "FACE", "right",            true,       null,                   null),
+            new ConvoSegment(GN,    "ANIM", "ftostrain",        false,      null,                   null),
+            new ConvoSegment(GN,    "ANIM", "talkgrunt",        false,      null,                   null),
 
             new ConvoSegment(null,  "DONE", null,               true,       null,                   null),
         };
@@ -170,33 +170,33 @@ public class GellmannBoson : MonoBehaviour {
             new ConvoSegment(SC,    "TALK", "talkthink",        false,      "SC1011",               "Can you bring me up to speed on the situation?"),
             new ConvoSegment(SC,    "ANIM", "thinktotalk",      true,       null,                   null),
 
-            new ConvoSegment(NEW,   "ANIM", "straintof",        false,      null,                   null),
-            new ConvoSegment(NEW,   "FACE", null,               false,      null,                   null),
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1016",               "Report! at O-point-O-O-O-O-O-O-800 hours, the entire Particle Zoo lost containment."),
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1017",               "Any and every creature in this Higgs-forsaken place took the liberty to run rampant and unchecked."),
-            new ConvoSegment(NEW,   "ANIM", "ftoside",          false,      null,                   null),
-            new ConvoSegment(NEW,   "TALK", "talkside",         false,      "GE1018",               "Check that: not EVERY creature..."),
-            new ConvoSegment(NEW,   "TALK", "talkside",         false,      "GE1019",               "Strange is still safely inside the inner Nucleus, thank Higgs, with Charm Field in effect."),
-            new ConvoSegment(NEW,   "ANIM", "sidetof",          true,       null,                   null),
+            new ConvoSegment(GN,    "ANIM", "straintof",        false,      null,                   null),
+            new ConvoSegment(GN,    "FACE", null,               false,      null,                   null),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1016",               "Report! at O-point-O-O-O-O-O-O-800 hours, the entire Particle Zoo lost containment."),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1017",               "Any and every creature in this Higgs-forsaken place took the liberty to run rampant and unchecked."),
+            new ConvoSegment(GN,    "ANIM", "ftoside",          false,      null,                   null),
+            new ConvoSegment(GN,    "TALK", "talkside",         false,      "GE1018",               "Check that: not EVERY creature..."),
+            new ConvoSegment(GN,    "TALK", "talkside",         false,      "GE1019",               "Strange is still safely inside the inner Nucleus, thank Higgs, with Charm Field in effect."),
+            new ConvoSegment(GN,    "ANIM", "sidetof",          true,       null,                   null),
 
             new ConvoSegment(SC,    "ANIM", "talktosplay",      false,      null,                   null),
             new ConvoSegment(SC,    "TALK", "talksplay",        false,      "SC1012",               "I have no idea what you just said."),
             new ConvoSegment(SC,    "ANIM", "splaytotalk",      true,       null,                   null),
 
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1020",               "With Strange contained, immediate priority is to return all rogue particles to their respective enclosures to lift quarantine."),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1020",               "With Strange contained, immediate priority is to return all rogue particles to their respective enclosures to lift quarantine."),
             new ConvoSegment(SC,    "TALK", "talk",             true,       "SC1101",               "Hey, don’t you mean quarkantine? Hee heh!"),
             new ConvoSegment(SC,    "ANIM", "talkfaceyay",      false,      null,                   null),
-            new ConvoSegment(NEW,   "ANIM", "ftoside",          false,      null,                   null),
+            new ConvoSegment(GN,    "ANIM", "ftoside",          false,      null,                   null),
 
-            new ConvoSegment(NEW,   "WAIT", null,               false,      null,                   null),
+            new ConvoSegment(GN,    "WAIT", null,               false,      null,                   null),
             new ConvoSegment(SC,    "ANIM", "talkfaceeww",      false,      null,                   null),
 
-            new ConvoSegment(NEW,   "WAIT", null,               false,      null,                   null),
+            new ConvoSegment(GN,    "WAIT", null,               false,      null,                   null),
             new ConvoSegment(SC,    "ANIM", "talktonervous",    false,      null,                   null),
             new ConvoSegment(SC,    "TALK", "talknervous",      false,      "SC1103",               "Sorry, these particle jokes are all new to me."),
             new ConvoSegment(SC,    "ANIM", "nervoustotalk",    true,       null,                   null),
 
-            new ConvoSegment(NEW,   "ANIM", "sidetof",          false,      null,                   null),
+            new ConvoSegment(GN,    "ANIM", "sidetof",          false,      null,                   null),
 
             new ConvoSegment(null,  "DONE", null,               true,       null,                   null),
         };
@@ -208,37 +208,37 @@ public class GellmannBoson : MonoBehaviour {
 
             new ConvoSegment(SC,    "TALK", "talk",             true,       "SC1104",               "What can you tell me about these rogue particles?"),
 
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1102",               "They’re sneaky, nasty, ravenous, curious, stubborn and dumb."),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1102",               "They’re sneaky, nasty, ravenous, curious, stubborn and dumb."),
 
             new ConvoSegment(SC,    "ANIM", "talktosplay",      false,      null,                   null),
             new ConvoSegment(SC,    "TALK", "talksplay",        false,      "SC1105",               "Can you be more specific?"),
             new ConvoSegment(SC,    "ANIM", "talktoscared",     false,      null,                   null),
 
-            new ConvoSegment(NEW,   "TALK", "talkangry",        false,      "GE1103",               "Listen, soldier, I’ve only got nine hands. I don’t have time to hold yours when there’s an entire zoo gone AWOL."),
-            new ConvoSegment(NEW,   "TALK", "talkangry",        true,       "GE1104",               "You see those numbers behind you?"),
+            new ConvoSegment(GN,    "TALK", "talkangry",        false,      "GE1103",               "Listen, soldier, I’ve only got nine hands. I don’t have time to hold yours when there’s an entire zoo gone AWOL."),
+            new ConvoSegment(GN,    "TALK", "talkangry",        true,       "GE1104",               "You see those numbers behind you?"),
 
             new ConvoSegment(null,  "SPOT", "350",              true,       "350",                  null),
             new ConvoSegment(SC,    "ANIM", "scaredtotalk",     true,       null,                   null),
-            new ConvoSegment(NEW,   "ANIM", "point",            false,      null,                   null),
+            new ConvoSegment(GN,    "ANIM", "point",            false,      null,                   null),
             new ConvoSegment(SC,    "ANIM", "talktonervous",    false,      null,                   null),
 
             new ConvoSegment(SC,    "TALK", "talknervous",      true,       "SC1106",               "Sure do."),
             new ConvoSegment(SC,    "ANIM", "talkfacenervous",  false,      null,                   null),
 
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1105",               "That’s how many nasties are still loose out there."),
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1106",               "If you see one of them, you take them out any way you can, you hear me?"),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1105",               "That’s how many nasties are still loose out there."),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1106",               "If you see one of them, you take them out any way you can, you hear me?"),
             new ConvoSegment(SC,    "ANIM", "nervoustotalk",    true,       null,                   null),
             
             new ConvoSegment(null,  "SPOT", null,               true,       null,                   null),
 
             new ConvoSegment(SC,    "TALK", "talkaction",       true,       "SC1107",               "Loud and clear."),
 
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1107",               "Once they're out, you send them back to their respective enclosures."),
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1108",               "Numbers go down, lights turn green, and we all get to go home."),
-            new ConvoSegment(NEW,   "TALK", "talkangry",        true,       "GE1109",               "Now get to work."),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1107",               "Once they're out, you send them back to their respective enclosures."),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1108",               "Numbers go down, lights turn green, and we all get to go home."),
+            new ConvoSegment(GN,    "TALK", "talkangry",        true,       "GE1109",               "Now get to work."),
 
-            new ConvoSegment(NEW,   "ANIM", "salute",           false,      null,                   null),
-            new ConvoSegment(NEW,   "FACE", null,               true,       null,                   null),
+            new ConvoSegment(GN,    "ANIM", "salute",           false,      null,                   null),
+            new ConvoSegment(GN,    "FACE", null,               true,       null,                   null),
 
             new ConvoSegment(null,  "DONE", null,               true,       null,                   null),
         };
@@ -247,8 +247,8 @@ public class GellmannBoson : MonoBehaviour {
             new ConvoSegment(null,  "HACK", "CantSkip",         true,       null,                   null),
 
             new ConvoSegment(SC,    "TALK", "talk",             true,       "SC1108",               "How do I take them out?"),
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1110",               "Skill, stealth, studying behavioural patterns, throw something at them, or a good swift kick to the chops."),
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1111",               "Take your pick, slick."),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1110",               "Skill, stealth, studying behavioural patterns, throw something at them, or a good swift kick to the chops."),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1111",               "Take your pick, slick."),
 
             new ConvoSegment(null,  "HACK", "GellmannOff",      true,       null,                   null),
             new ConvoSegment(null,  "DONE", null,               true,       null,                   null),
@@ -259,22 +259,22 @@ public class GellmannBoson : MonoBehaviour {
 
             new ConvoSegment(SC,    "TALK", "talk",             true,       "SC1109",               "How do I send them back to their zones? "),
 
-            new ConvoSegment(NEW,   "FACE", null,               false,      null,                   null),
+            new ConvoSegment(GN,    "FACE", null,               false,      null,                   null),
             new ConvoSegment(SC,    "ANIM", "talktoscared",     false,      null,                   null),
-            new ConvoSegment(NEW,   "TALK", "talkangry",        true,       "GE1112",               "HOLY HIGGS, MAN! Use your RESOURCES!"),
+            new ConvoSegment(GN,    "TALK", "talkangry",        true,       "GE1112",               "HOLY HIGGS, MAN! Use your RESOURCES!"),
             new ConvoSegment(SC,    "ANIM", "scaredtotalk",     true,       null,                   null),
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1113",               "You’re going to need something PROTECTIVE, like an outer shell..."),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1113",               "You’re going to need something PROTECTIVE, like an outer shell..."),
             new ConvoSegment(SC,    "TALK", "talkaction",       true,       "SC1110",               "Protective, check."),
-            new ConvoSegment(NEW,   "ANIM", "ftoside",          false,      null,                   null),
-            new ConvoSegment(NEW,   "TALK", "talkside",         false,      "GE1114",               "...and you’re going to need to make the outer shell pretty SOLID..."),
-            new ConvoSegment(NEW,   "ANIM", "sidetof",          true,       null,                   null),
+            new ConvoSegment(GN,    "ANIM", "ftoside",          false,      null,                   null),
+            new ConvoSegment(GN,    "TALK", "talkside",         false,      "GE1114",               "...and you’re going to need to make the outer shell pretty SOLID..."),
+            new ConvoSegment(GN,    "ANIM", "sidetof",          true,       null,                   null),
             new ConvoSegment(SC,    "TALK", "talkaction",       true,       "SC1111",               "Solid, gotcha."),
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1115",               "...then find a way to TRANSPORT it where it needs to go."),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1115",               "...then find a way to TRANSPORT it where it needs to go."),
 
             new ConvoSegment(SC,    "ANIM", "talktosplay",      false,      null,                   null),
             new ConvoSegment(SC,    "TALK", "talksplay",        false,      "SC1112",               "So a solid, protective, mobile... thingamajig?"),
             new ConvoSegment(SC,    "ANIM", "splaytotalk",      true,       null,                   null),
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1116",               "That’s what I said."),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1116",               "That’s what I said."),
 
             new ConvoSegment(null,  "HACK", "GellmannOff",      true,       null,                   null),
 
@@ -285,12 +285,12 @@ public class GellmannBoson : MonoBehaviour {
             new ConvoSegment(null,  "HACK", "GellmannResources", true,      "Sound/ELEVATOR",       null),
             new ConvoSegment(null,  "HACK", "GellmannOff",      true,       null,                   null),
 
-            new ConvoSegment(NEW,   "FACE", null,               true,       null,                   null),
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1117",               "I hope we understand each other."),
+            new ConvoSegment(GN,    "FACE", null,               true,       null,                   null),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1117",               "I hope we understand each other."),
             new ConvoSegment(SC,    "TALK", "talk",             true,       "SC1114",               "I think we do."),
-            new ConvoSegment(NEW,   "ANIM", "ftoside",          false,      null,                   null),
-            new ConvoSegment(NEW,   "TALK", "talkside",         false,      "GE1207",               "Why don’t you try to dispatch this big fella for me?"),
-            new ConvoSegment(NEW,   "ANIM", "sidetof",          false,      null,                   null),
+            new ConvoSegment(GN,    "ANIM", "ftoside",          false,      null,                   null),
+            new ConvoSegment(GN,    "TALK", "talkside",         false,      "GE1207",               "Why don’t you try to dispatch this big fella for me?"),
+            new ConvoSegment(GN,    "ANIM", "sidetof",          false,      null,                   null),
 
             new ConvoSegment(null,  "DONE", null,               true,       null,                   null),
         };
@@ -298,26 +298,26 @@ public class GellmannBoson : MonoBehaviour {
         ConvoSegment[] NEW_letsgo_segmentArray = new ConvoSegment[] {
             new ConvoSegment(SC,    "TALK", "talkkick",         true,       "SC1115",               "Let’s do this like Brutus."),
 
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1118",               "Who is Brutus?"),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1118",               "Who is Brutus?"),
             new ConvoSegment(SC,    "ANIM", "talktosplay",      false,      null,                   null),
             new ConvoSegment(SC,    "TALK", "talksplay",        false,      "SC1116",               "Um... a man who did things, I guess."),
             new ConvoSegment(SC,    "ANIM", "splaytotalk",      true,       null,                   null),
 
-            new ConvoSegment(NEW,   "FACE", null,               false,      null,                   null),
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1119",               "Remember: Take 'em out, then fly 'em home. Got it?"),
+            new ConvoSegment(GN,    "FACE", null,               false,      null,                   null),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1119",               "Remember: Take 'em out, then fly 'em home. Got it?"),
 
             new ConvoSegment(SC,    "TALK", "talkkick",         true,       "SC1117",               "Got it. It’s on like Donkey Kong."),
 
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1201",               "What’s a Donkey Kong?"),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1201",               "What’s a Donkey Kong?"),
 
             new ConvoSegment(SC,    "TALK", "ftotired",         true,       "SC1201",               "Never mind."),
             new ConvoSegment(SC,    "ANIM", "tiredtof",         true,       null,                   null),
 
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1202",               "Deeee-smissed!"),
-            new ConvoSegment(NEW,   "ANIM", "salute",           true,       null,                   null),
-            new ConvoSegment(NEW,   "FACE", null,               true,       null,                   null),
-            new ConvoSegment(NEW,   "ANIM", "ftostrain",        true,       null,                   null),
-            new ConvoSegment(NEW,   "ANIM", "talkgrunt",        false,      null,                   null),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1202",               "Deeee-smissed!"),
+            new ConvoSegment(GN,    "ANIM", "salute",           true,       null,                   null),
+            new ConvoSegment(GN,    "FACE", null,               true,       null,                   null),
+            new ConvoSegment(GN,    "ANIM", "ftostrain",        true,       null,                   null),
+            new ConvoSegment(GN,    "ANIM", "talkgrunt",        false,      null,                   null),
 
             new ConvoSegment(SC,    "ANIM", "talkaction",       true,       null,                   null),
 
@@ -333,13 +333,13 @@ public class GellmannBoson : MonoBehaviour {
             new ConvoSegment(SC,    "SPOT", null,               true,       null,                   null),
 
             new ConvoSegment(SC,    "TALK", "talk",             true,       "SC1202",               "So how do I get rid of these rogues again?"),
-            new ConvoSegment(NEW,   "ANIM", "straintof",        false,      null,                   null),
-            new ConvoSegment(NEW,   "FACE", null,               false,      null,                   null),
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1204",               "Listen, BOTTOM line, it’s got to be solid..."),
+            new ConvoSegment(GN,    "ANIM", "straintof",        false,      null,                   null),
+            new ConvoSegment(GN,    "FACE", null,               false,      null,                   null),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1204",               "Listen, BOTTOM line, it’s got to be solid..."),
             new ConvoSegment(null,  "HACK", "GellmannSolid",    true,       "Sound/ELEVATOR",       null),
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1205",               "...UPwardly mobile..."),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1205",               "...UPwardly mobile..."),
             new ConvoSegment(null,  "HACK", "GellmannMobile",   true,       "Sound/ELEVATOR",       null),
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1206",               "...and TOP it off with a protective outer shell."),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1206",               "...and TOP it off with a protective outer shell."),
             new ConvoSegment(null,  "HACK", "GellmannProtective", true,     "Sound/ELEVATOR",       null),
 
             new ConvoSegment(SC,    "ANIM", "talktothink",      false,      null,                   null),
@@ -347,47 +347,47 @@ public class GellmannBoson : MonoBehaviour {
             new ConvoSegment(SC,    "ANIM", "thinktotalk",      true,       null,                   null),
 
             new ConvoSegment(null,  "HACK", "GellmannOff",      true,       null,                   null),
-            new ConvoSegment(NEW,   "FACE", null,               true,       null,                   null),
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1207",               "Why don’t you try to dispatch this big fella for me?"),
+            new ConvoSegment(GN,    "FACE", null,               true,       null,                   null),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1207",               "Why don’t you try to dispatch this big fella for me?"),
 
             new ConvoSegment(null,  "DONE", null,               true,       null,                   null),
         };
 
         // T-shirt Cannon
         ConvoSegment[] NEW_TShirtGun_segmentArray = new ConvoSegment[] {
-            new ConvoSegment(NEW,   "TALK", "talkstrain",       true,       "GE1203a",              "HRUHUHGHUHGUHAGHFHG!!!"),
+            new ConvoSegment(GN,    "TALK", "talkstrain",       true,       "GE1203a",              "HRUHUHGHUHGUHAGHFHG!!!"),
             new ConvoSegment(null,  "DONE", null,               true,       null,                   null),
         };
 
         ConvoSegment[] NEW_ACBCrystalGun_segmentArray = new ConvoSegment[] {
-            new ConvoSegment(NEW,   "TALK", "talkstrain",       true,       "GE1203b",              "HMURGMURGMURGLE!!!"),
+            new ConvoSegment(GN,    "TALK", "talkstrain",       true,       "GE1203b",              "HMURGMURGMURGLE!!!"),
             new ConvoSegment(null,  "DONE", null,               true,       null,                   null),
         };
 
         ConvoSegment[] NEW_FlugPuggleGun_segmentArray = new ConvoSegment[] {
-            new ConvoSegment(NEW,   "TALK", "talkstrain",       true,       "GE1203c",              "HURFDERFDERFDERF!!!"),
+            new ConvoSegment(GN,    "TALK", "talkstrain",       true,       "GE1203c",              "HURFDERFDERFDERF!!!"),
             new ConvoSegment(null,  "DONE", null,               true,       null,                   null),
         };
 
         ConvoSegment[] NEW_nogluonsleft_segmentArray = new ConvoSegment[] {
             new ConvoSegment(SC,    "WALK", "walk",             true,       "340",                  null),
             new ConvoSegment(SC,    "WALK", "walk",             true,       "340",                  null),
-            new ConvoSegment(NEW,   "WAIT", null,               false,      null,                   null),
-            new ConvoSegment(NEW,   "WAIT", null,               false,      null,                   null),
+            new ConvoSegment(GN,    "WAIT", null,               false,      null,                   null),
+            new ConvoSegment(GN,    "WAIT", null,               false,      null,                   null),
 
             new ConvoSegment(SC,    "FACE", "right",            false,      null,                   null),
-            new ConvoSegment(NEW,   "FACE", "right",            false,      null,                   null),
+            new ConvoSegment(GN,    "FACE", "right",            false,      null,                   null),
 
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1208",               "Solid, Protective, Mobile. I like the way you think."),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1208",               "Solid, Protective, Mobile. I like the way you think."),
             new ConvoSegment(SC,    "TALK", "talkaction",       true,       "SC1204",               "Ha, and thinking is one of my least developed qualities. "),
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1209",               "Is that a fact?"),
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1210",               "Listen, why don’t you take the rest of this section?"),
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1211",               "Mostly gluons left around here anyhow. Basically harmless."),
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1211b",              "Heh, unless you're a quark."),
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1212",               "Deeee-smissed!"),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1209",               "Is that a fact?"),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1210",               "Listen, why don’t you take the rest of this section?"),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1211",               "Mostly gluons left around here anyhow. Basically harmless."),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1211b",              "Heh, unless you're a quark."),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1212",               "Deeee-smissed!"),
 
-            new ConvoSegment(NEW,   "ANIM", "salute",           true,       null,                   null),
-            new ConvoSegment(NEW,   "FACE", "right",            false,      null,                   null),
+            new ConvoSegment(GN,    "ANIM", "salute",           true,       null,                   null),
+            new ConvoSegment(GN,    "FACE", "right",            false,      null,                   null),
 
             new ConvoSegment(null,  "TASK", globals.TASKusedNet.ToString(),   true,   null,   null),
 
@@ -395,8 +395,8 @@ public class GellmannBoson : MonoBehaviour {
         };
 
         ConvoSegment[] NEW_PhysXOnly_segmentArray = new ConvoSegment[] {
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1212",               "Deeee-smissed!"),
-            new ConvoSegment(NEW,   "ANIM", "salute",           true,       null,                   null),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1212",               "Deeee-smissed!"),
+            new ConvoSegment(GN,    "ANIM", "salute",           true,       null,                   null),
 
             new ConvoSegment(null,  "DONE", null,               true,       null,                   null),
         };
@@ -404,25 +404,25 @@ public class GellmannBoson : MonoBehaviour {
         ConvoSegment[] NEW_generalchatter_segmentArray = new ConvoSegment[] {
             new ConvoSegment(SC,    "SPOT", null,               true,       null,                   null),
 
-            new ConvoSegment(NEW,   "TALK", "talkgrunt",        false,      "GE1301",               "HRRRHRHRHR! HHRHRMMMMGHHG!! HHUHRHURHR!!!"),
+            new ConvoSegment(GN,    "TALK", "talkgrunt",        false,      "GE1301",               "HRRRHRHRHR! HHRHRMMMMGHHG!! HHUHRHURHR!!!"),
 
             new ConvoSegment(SC,    "TALK", "talk",             true,       "SC1301",               "Hey there, Gellmann! "),
 
-            new ConvoSegment(NEW,   "ANIM", "straintof",        false,      null,                   null),
-            new ConvoSegment(NEW,   "FACE", null,               false,      null,                   null),
+            new ConvoSegment(GN,    "ANIM", "straintof",        false,      null,                   null),
+            new ConvoSegment(GN,    "FACE", null,               false,      null,                   null),
             new ConvoSegment(SC,    "ANIM", "talktoscared",     false,      null,                   null),
 
-            new ConvoSegment(NEW,   "TALK", "talkangry",        true,       "GE1302",               "HRRRM! How many times... It’s Zweig, for Higgs sake!"),
+            new ConvoSegment(GN,    "TALK", "talkangry",        true,       "GE1302",               "HRRRM! How many times... It’s Zweig, for Higgs sake!"),
 
             new ConvoSegment(SC,    "ANIM", "scaredtotalk",     false,      null,                   null),
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1303",               "Cornflower, remember?"),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1303",               "Cornflower, remember?"),
             new ConvoSegment(SC,    "ANIM", "talktonervous",    false,      null,                   null),
 
             new ConvoSegment(SC,    "TALK", "talknervous",      true,       "SC1302",               "Oh, right. Cornflower. Sorry."),
 
             new ConvoSegment(SC,    "ANIM", "nervoustotalk",    false,      null,                   null),
             new ConvoSegment(SC,    "TALK", "talk",             true,       "SC1303",               "Need a hand with the heavy lifting again?"),
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1304",               "Fall in, soldier. You remember how?"),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1304",               "Fall in, soldier. You remember how?"),
 
             new ConvoSegment(null,  "DONE", null,               true,       null,                   null),
         };
@@ -430,11 +430,11 @@ public class GellmannBoson : MonoBehaviour {
         ConvoSegment[] NEW_second_yes_segmentArray = new ConvoSegment[] {
             new ConvoSegment(SC,    "TALK", "talk",             true,       "SC1304",               "Yep."),
 
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1305",               "As you were, then. Higgsspeed!"),
-            new ConvoSegment(NEW,   "ANIM", "salute",           true,       null,                   null),
-            new ConvoSegment(NEW,   "FACE", null,               true,       null,                   null),
-            new ConvoSegment(NEW,   "ANIM", "ftostrain",        true,       null,                   null),
-            new ConvoSegment(NEW,   "ANIM", "talkgrunt",        true,       null,                   null),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1305",               "As you were, then. Higgsspeed!"),
+            new ConvoSegment(GN,    "ANIM", "salute",           true,       null,                   null),
+            new ConvoSegment(GN,    "FACE", null,               true,       null,                   null),
+            new ConvoSegment(GN,    "ANIM", "ftostrain",        true,       null,                   null),
+            new ConvoSegment(GN,    "ANIM", "talkgrunt",        true,       null,                   null),
 
             new ConvoSegment(null,  "DONE", null,               true,       null,                   null),
         };
@@ -442,18 +442,18 @@ public class GellmannBoson : MonoBehaviour {
         ConvoSegment[] NEW_second_no_segmentArray = new ConvoSegment[] {
             new ConvoSegment(SC,    "TALK", "talk",             true,       "SC1305",               "Not really."),
 
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1306",               "What do you need to know?"),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1306",               "What do you need to know?"),
             
             new ConvoSegment(null,  "DONE", null,               true,       null,                   null),
         };
 
         ConvoSegment[] NEW_leaving_segmentArray = new ConvoSegment[] {
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1307",               "That’s one less Boson to worry about."),
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1308",               "I’m off to the Lepton Jungle. Or the coffee machine, if it’s on the way.  "),
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1309",               "As you were!"),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1307",               "That’s one less Boson to worry about."),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1308",               "I’m off to the Lepton Jungle. Or the coffee machine, if it’s on the way.  "),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1309",               "As you were!"),
 
-            new ConvoSegment(NEW,   "ANIM", "salute",           true,       null,                   null),
-            new ConvoSegment(NEW,   "WALK", "walk",             true,       "-1024",                null),
+            new ConvoSegment(GN,    "ANIM", "salute",           true,       null,                   null),
+            new ConvoSegment(GN,    "WALK", "walk",             true,       "-1024",                null),
 
             new ConvoSegment(null,  "DONE", null,               true,       null,                   null),
         };
@@ -461,11 +461,11 @@ public class GellmannBoson : MonoBehaviour {
         ConvoSegment[] NEW_gellmann_segmentArray = new ConvoSegment[] {
             new ConvoSegment(SC,    "WALK", "walk",             true,       "340",                  null),
             new ConvoSegment(SC,    "WALK", "walk",             true,       "340",                  null),
-            new ConvoSegment(NEW,   "WAIT", null,               false,      null,                   null),
+            new ConvoSegment(GN,    "WAIT", null,               false,      null,                   null),
             new ConvoSegment(SC,    "FACE", "right",            false,      null,                   null),
             new ConvoSegment(SC,    "SPOT", null,               true,       null,                   null),
 
-            new ConvoSegment(NEW,   "TALK", "talkgrunt",        true,       "GE1310",               "HRRRHRHRHR! HMMMMRRURH!"),
+            new ConvoSegment(GN,    "TALK", "talkgrunt",        true,       "GE1310",               "HRRRHRHRHR! HMMMMRRURH!"),
 
             new ConvoSegment(SC,    "TALK", "talk",             true,       "SC1306",               "Hey there, uh..."),
 
@@ -477,22 +477,22 @@ public class GellmannBoson : MonoBehaviour {
             new ConvoSegment(SC,    "TALK", "talksplay",        false,      "SC1307",               "...Gellmann?"),
             new ConvoSegment(SC,    "ANIM", "splaytotalk",      true,       null,                   null),
 
-            new ConvoSegment(NEW,   "ANIM", "straintof",        false,      null,                   null),
-            new ConvoSegment(NEW,   "FACE", null,               false,      null,                   null),
+            new ConvoSegment(GN,    "ANIM", "straintof",        false,      null,                   null),
+            new ConvoSegment(GN,    "FACE", null,               false,      null,                   null),
             new ConvoSegment(SC,    "ANIM", "talktoscared",     false,      null,                   null),
 
-            new ConvoSegment(NEW,   "TALK", "talkangry",        true,       "GE1311",               "Oh, for Higgs sake! IT’S! ZWEEEEEIG-GUH!"),
-            new ConvoSegment(NEW,   "TALK", "talkangry",        true,       "GE1312",               "Do I look flippin' CORNFLOWER to you?"),
+            new ConvoSegment(GN,    "TALK", "talkangry",        true,       "GE1311",               "Oh, for Higgs sake! IT’S! ZWEEEEEIG-GUH!"),
+            new ConvoSegment(GN,    "TALK", "talkangry",        true,       "GE1312",               "Do I look flippin' CORNFLOWER to you?"),
 
             new ConvoSegment(SC,    "ANIM", "scaredtotalk",     false,      null,                   null),
             new ConvoSegment(SC,    "ANIM", "talktosplay",      false,      null,                   null),
             new ConvoSegment(SC,    "TALK", "talksplay",        true,       "SC1308",               "No, sorry, you’re right. You’re totally azure, should have seen it."),
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1313",               "Sheesh. Cornflower. As if."),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1313",               "Sheesh. Cornflower. As if."),
             new ConvoSegment(SC,    "ANIM", "splaytotalk",      false,      null,                   null),
             new ConvoSegment(SC,    "TALK", "talk",             true,       "SC1309",               "Won’t happen again."),
 
             new ConvoSegment(SC,    "TALK", "talk",             true,       "SC1303",               "Need a hand with the heavy lifting again?"),
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1304",               "Fall in, soldier. You remember how?"),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1304",               "Fall in, soldier. You remember how?"),
 
             new ConvoSegment(null,  "DONE", null,               true,       null,                   null),
         };
@@ -502,39 +502,39 @@ public class GellmannBoson : MonoBehaviour {
             new ConvoSegment(SC,    "TALK", "talksplay",        true,       "SC1311",               "...Zweig?"),
             new ConvoSegment(SC,    "ANIM", "splaytotalk",      false,      null,                   null),
 
-            new ConvoSegment(NEW,   "ANIM", "straintof",        false,      null,                   null),
-            new ConvoSegment(NEW,   "FACE", null,               false,      null,                   null),
+            new ConvoSegment(GN,    "ANIM", "straintof",        false,      null,                   null),
+            new ConvoSegment(GN,    "FACE", null,               false,      null,                   null),
             new ConvoSegment(SC,    "ANIM", "talktoscared",     false,      null,                   null),
 
-            new ConvoSegment(NEW,   "TALK", "talkangry",        true,       "GE1314",               "Oh, for Higgs sake! GELLMANNNNN-NUH!"),
+            new ConvoSegment(GN,    "TALK", "talkangry",        true,       "GE1314",               "Oh, for Higgs sake! GELLMANNNNN-NUH!"),
 
             new ConvoSegment(SC,    "ANIM", "scaredtotalk",     false,      null,                   null),
             new ConvoSegment(SC,    "ANIM", "talktosplay",      false,      null,                   null),
             new ConvoSegment(SC,    "TALK", "talksplay",        true,       "SC1312",               "Aw man, look, sorry..."),
 
-            new ConvoSegment(NEW,   "ANIM", "ftoside",          false,      null,                   null),
-            new ConvoSegment(NEW,   "TALK", "talkside",         false,      "GE1315",               "Nah, just messin’ with yuh. It’s Zweig."),
-            new ConvoSegment(NEW,   "ANIM", "sidetof",          false,      null,                   null),
+            new ConvoSegment(GN,    "ANIM", "ftoside",          false,      null,                   null),
+            new ConvoSegment(GN,    "TALK", "talkside",         false,      "GE1315",               "Nah, just messin’ with yuh. It’s Zweig."),
+            new ConvoSegment(GN,    "ANIM", "sidetof",          false,      null,                   null),
 
             new ConvoSegment(SC,    "TALK", "talk",             true,       "SC1313",               "Ahhh, thought there was a distinct azureness about you."),
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1316",               "You remembered!"),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1316",               "You remembered!"),
             new ConvoSegment(SC,    "TALK", "talk",             true,       "SC1303",               "Need a hand with the heavy lifting again?"),
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1304",               "Fall in, soldier. You remember how?"),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1304",               "Fall in, soldier. You remember how?"),
 
             new ConvoSegment(null,  "DONE", null,               true,       null,                   null),
         };
 
         ConvoSegment[] NEW_grenade_segmentArray = new ConvoSegment[] {
             new ConvoSegment(SC,    "FACE", "right",            false,      null,                   null),
-            new ConvoSegment(NEW,   "ANIM", "straintof",        false,      null,                   null),
-            new ConvoSegment(NEW,   "FACE", "right",            false,      null,                   null),
-            new ConvoSegment(NEW,   "TALK", "talkangry",        false,      "GE1616b",              "HEY! What the...?!"),
+            new ConvoSegment(GN,    "ANIM", "straintof",        false,      null,                   null),
+            new ConvoSegment(GN,    "FACE", "right",            false,      null,                   null),
+            new ConvoSegment(GN,    "TALK", "talkangry",        false,      "GE1616b",              "HEY! What the...?!"),
 
             new ConvoSegment(SC,    "ANIM", "talktosplay",      false,      null,                   null),
             new ConvoSegment(SC,    "TALK", "talksplay",        true,       "SC1312",               "Aw man, look, sorry..."),
 
-            new ConvoSegment(NEW,   "ANIM", "ftoside",          false,      null,                   null),
-            new ConvoSegment(NEW,   "FACE", "left",             true,       null,                   null),
+            new ConvoSegment(GN,    "ANIM", "ftoside",          false,      null,                   null),
+            new ConvoSegment(GN,    "FACE", "left",             true,       null,                   null),
 
             new ConvoSegment(null,  "DONE", null,               true,       null,                   null)
         };
@@ -557,35 +557,35 @@ public class GellmannBoson : MonoBehaviour {
 
             new ConvoSegment(SC,    "WALK", "walk",             false,      "340",                  null),
             new ConvoSegment(SC,    "TALK", "talksad",          true,       "SC0902",               "Look, I'd kinda like to get on with things if it's all the same to you."),
-            new ConvoSegment(NEW,   "FACE", "right",            false,      null,                   null),
+            new ConvoSegment(GN,    "FACE", "right",            false,      null,                   null),
             new ConvoSegment(SC,    "ANIM", "talktoscared",     false,      null,                   null),
 
-            new ConvoSegment(NEW,   "TALK", "talkangry",        true,       "GE3603",               "YOU DON’T GET IT DO YOU?!"),
-            new ConvoSegment(NEW,   "ANIM", "angryloop",        false,      null,                   null),
+            new ConvoSegment(GN,    "TALK", "talkangry",        true,       "GE3603",               "YOU DON’T GET IT DO YOU?!"),
+            new ConvoSegment(GN,    "ANIM", "angryloop",        false,      null,                   null),
 
-            new ConvoSegment(NEW,   "TALK", "talkangry",        true,       "GE1104",               "You see those numbers behind you?"),
+            new ConvoSegment(GN,    "TALK", "talkangry",        true,       "GE1104",               "You see those numbers behind you?"),
 
             new ConvoSegment(SC,    "ANIM", "scaredtotalk",     true,       null,                   null),
             new ConvoSegment(null,  "SPOT", "350",              true,       "350",                  null),
             new ConvoSegment(SC,    "ANIM", "scaredtotalk",     true,       null,                   null),
-            new ConvoSegment(NEW,   "ANIM", "point",            false,      null,                   null),
+            new ConvoSegment(GN,    "ANIM", "point",            false,      null,                   null),
             new ConvoSegment(SC,    "ANIM", "talktonervous",    false,      null,                   null),
             new ConvoSegment(SC,    "ANIM", "talkfacenervous",  false,      null,                   null),
 
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1105",               "That’s how many nasties are still loose out there."),
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1106",               "If you see one of them, you take them out any way you can, you hear me?"),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1105",               "That’s how many nasties are still loose out there."),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1106",               "If you see one of them, you take them out any way you can, you hear me?"),
             new ConvoSegment(SC,    "ANIM", "nervoustotalk",    true,       null,                   null),
             
             new ConvoSegment(null,  "SPOT", null,               true,       null,                   null),
 
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1107",               "Once they're out, you send them back to their respective enclosures."),
-            new ConvoSegment(NEW,   "TALK", "talkangry",        true,       "GE1109",               "Now get to work."),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1107",               "Once they're out, you send them back to their respective enclosures."),
+            new ConvoSegment(GN,    "TALK", "talkangry",        true,       "GE1109",               "Now get to work."),
             new ConvoSegment(SC,    "ANIM", "talktosplay",      false,      null,                   null),
             new ConvoSegment(SC,    "TALK", "talksplay",        false,      "SC4712",               "I... okay?"),
             new ConvoSegment(SC,    "ANIM", "splaytotalk",      true,       null,                   null),
 
-            new ConvoSegment(NEW,   "FACE", null,               true,       null,                   null),
-            new ConvoSegment(NEW,   "TALK", "talk",             true,       "GE1207",               "Why don’t you try to dispatch this big fella for me?"),
+            new ConvoSegment(GN,    "FACE", null,               true,       null,                   null),
+            new ConvoSegment(GN,    "TALK", "talk",             true,       "GE1207",               "Why don’t you try to dispatch this big fella for me?"),
 
             new ConvoSegment(null,  "DONE", null,               true,       null,                   null),
         };
