@@ -240,21 +240,21 @@ public class CloudQuarkScript : MonoBehaviour
                     this.finalDestroy();
                 }
             }
-            float num = 360f * this.flipTime / this.maxFlipTime;
-            base.transform.localRotation = Quaternion.AngleAxis(num, Vector3.forward);
-            float num2 = globals.quarkScale + 0.2f * Mathf.Sin(num);
-            base.transform.localScale = new Vector3(num2, num2, 1f);
+            float flipAngle = 360f * this.flipTime / this.maxFlipTime;
+            base.transform.localRotation = Quaternion.AngleAxis(flipAngle, Vector3.forward);
+            float flipScale = globals.quarkScale + 0.2f * Mathf.Sin(flipAngle);
+            base.transform.localScale = new Vector3(flipScale, flipScale, 1f);
             return;
         }
         if (this.destroyMe)
         {
             this.anim.Play("ZIP");
-            Vector3 position2 = GameObject.Find("Character").transform.position;
+            Vector3 catPosition = GameObject.Find("Character").transform.position;
             if (this.destroyCount <= 0)
             {
                 this.destroyCount = 1;
             }
-            Vector3 position3 = (position2 + new Vector3(0f, 32f, 0f) - base.transform.position) / (float)this.destroyCount + base.transform.position;
+            Vector3 position3 = (catPosition + new Vector3(0f, 32f, 0f) - base.transform.position) / (float)this.destroyCount + base.transform.position;
             base.transform.position = position3;
             this.destroyCount--;
             if (this.destroyCount <= 0)
@@ -287,8 +287,8 @@ public class CloudQuarkScript : MonoBehaviour
 
     private void doShine()
     {
-        float num = 1f;
-        float num2 = 0.5f;
+        float shineAlpha = 1f;
+        float scoreAlpha = 0.5f;
         if (this.shineScale >= 1f)
         {
             this.destroyShine();
@@ -301,25 +301,25 @@ public class CloudQuarkScript : MonoBehaviour
         this.shineScale += Time.deltaTime * 1.5f;
         if (this.shineScale > 0.5f)
         {
-            num = 1f - (this.shineScale * 2f - 1f);
-            num2 = 1f - this.shineScale;
+            shineAlpha = 1f - (this.shineScale * 2f - 1f);
+            scoreAlpha = 1f - this.shineScale;
         }
         if (this.Shine != null)
         {
             this.Shine.transform.localScale = new Vector3(this.shineScale, this.shineScale, 1f);
-            this.Shine.GetComponent<tk2dSprite>().color = new Color(1f, 1f, 1f, num);
+            this.Shine.GetComponent<tk2dSprite>().color = new Color(1f, 1f, 1f, shineAlpha);
         }
         if (this.ScoreOnes != null)
         {
             this.ScoreOnes.transform.localScale = new Vector3(this.shineScale / 6f, this.shineScale / 6f, 1f);
             this.ScoreOnes.transform.localPosition = new Vector3(base.transform.localPosition.x + this.onesAdjust * this.shineScale / 6f, base.transform.localPosition.y + this.shineScale * 128f, -10f);
-            this.scoreOnesFrames.color = new Color(this.scoreOnesFrames.color.r, this.scoreOnesFrames.color.g, this.scoreOnesFrames.color.b, num2 * 2f);
+            this.scoreOnesFrames.color = new Color(this.scoreOnesFrames.color.r, this.scoreOnesFrames.color.g, this.scoreOnesFrames.color.b, scoreAlpha * 2f);
         }
         if (this.ScoreTens != null)
         {
             this.ScoreTens.transform.localScale = new Vector3(this.shineScale / 6f, this.shineScale / 6f, 1f);
             this.ScoreTens.transform.localPosition = new Vector3(base.transform.localPosition.x + this.tensAdjust * this.shineScale / 6f, base.transform.localPosition.y + this.shineScale * 128f, -10f);
-            this.scoreTensFrames.color = new Color(this.scoreTensFrames.color.r, this.scoreTensFrames.color.g, this.scoreTensFrames.color.b, num2 * 2f);
+            this.scoreTensFrames.color = new Color(this.scoreTensFrames.color.r, this.scoreTensFrames.color.g, this.scoreTensFrames.color.b, scoreAlpha * 2f);
         }
     }
 
@@ -328,14 +328,14 @@ public class CloudQuarkScript : MonoBehaviour
         this.bobAngle += this.bobSpeed * Time.deltaTime * this.scareFactor;
         this.weaveAngle += this.weaveSpeed * Time.deltaTime * this.scareFactor;
         this.bobPosition = new Vector3(this.scareFactor * this.weaveAmplitude * Mathf.Sin(this.weaveAngle), this.scareFactor * this.bobAmplitude * Mathf.Sin(this.bobAngle), 0f);
-        float num = Mathf.Sin(this.weaveAngle) * 10f;
-        base.transform.localRotation = Quaternion.AngleAxis(num, Vector3.forward);
+        float tiltAngle = Mathf.Sin(this.weaveAngle) * 10f;
+        base.transform.localRotation = Quaternion.AngleAxis(tiltAngle, Vector3.forward);
     }
 
     private void move(Vector3 myPos)
     {
-        bool flag = myPos.Equals(this.checkpointPosition);
-        if (flag)
+        bool toCheckpoint = myPos.Equals(this.checkpointPosition);
+        if (toCheckpoint)
         {
             this.target = new Vector3(myPos.x, myPos.y, myPos.z);
             this.maxDistanceFromCenter = 32f;
@@ -344,23 +344,23 @@ public class CloudQuarkScript : MonoBehaviour
         {
             this.target = new Vector3(myPos.x + this.offsetX, myPos.y + this.offsetY, myPos.z);
         }
-        float num = Vector3.Distance(this.target, base.transform.position);
-        if (num > this.maxDistanceFromCenter)
+        float distance = Vector3.Distance(this.target, base.transform.position);
+        if (distance > this.maxDistanceFromCenter)
         {
             this.movementVector = this.target - base.transform.position;
             this.movementVector.Normalize();
-            float num2 = (float)this.quarkMoveSpeedMax * (num - this.maxDistanceFromCenter) / this.maxDistanceFromCenter;
-            if (flag)
+            float speed = (float)this.quarkMoveSpeedMax * (distance - this.maxDistanceFromCenter) / this.maxDistanceFromCenter;
+            if (toCheckpoint)
             {
-                num2 += this.checkpointMoveSpeed;
+                speed += this.checkpointMoveSpeed;
                 this.bobAmplitude *= 0.5f;
                 this.weaveAmplitude *= 0.5f;
             }
             if (globals.isDead)
             {
-                num2 = this.floatMoveSpeed * (float)this.quarkMoveSpeedMax;
+                speed = this.floatMoveSpeed * (float)this.quarkMoveSpeedMax;
             }
-            this.realPosition += this.movementVector * num2 * Time.deltaTime;
+            this.realPosition += this.movementVector * speed * Time.deltaTime;
             if (this.movementVector.x < 0f)
             {
                 base.transform.localScale = new Vector3(-Mathf.Abs(base.transform.localScale.x), base.transform.localScale.y, base.transform.localScale.z);
@@ -372,7 +372,7 @@ public class CloudQuarkScript : MonoBehaviour
         }
         else
         {
-            if (flag)
+            if (toCheckpoint)
             {
                 this.destroyMe = true;
                 UnityEngine.Object.Instantiate(Resources.Load("BurstEffect"), base.transform.position, Quaternion.identity);

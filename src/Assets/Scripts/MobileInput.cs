@@ -50,7 +50,7 @@ public class MobileInput : RaycastCharacterInput
 	public bool viewingMap = false;
 	public Vector2 touchPos;
 
-    public Vector3 stwpSCp;
+    public Vector3 scPosition;
 
     public UIQuarkCount uiqc;
     public QuarkCommander qc;
@@ -559,7 +559,7 @@ public class MobileInput : RaycastCharacterInput
 
 			{
                 scVel = rcc.pubVel; 
-				stwpSCp = transform.position;
+				scPosition = transform.position;
 				jumpButtonHeld = false;
 				jumpButtonDown = false;
 				

@@ -348,15 +348,15 @@ public class SuperElectronScript : MonoBehaviour
 		if(col.transform.tag.Equals("Player"))
 		{
 			if(!isAttacking) {
-				bool isSafeZone = false;
+				bool canAttack = false;
 				if(quarkColor==globals.NoQ)
 				{
-					isSafeZone = true;
+					canAttack = true;
 				}else if(globals.quarkCount[quarkColor] > 0)
 				{
-					isSafeZone = true;
+					canAttack = true;
 				}
-				if(isSafeZone)
+				if(canAttack)
 				{
 					stealQuarks = new int[]{globals.quarkCount[0],globals.quarkCount[1],globals.quarkCount[2],globals.quarkCount[3]};
 					

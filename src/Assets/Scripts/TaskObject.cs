@@ -43,13 +43,13 @@ public class TaskObject : MonoBehaviour
 		if (col.collider.tag.Equals("Player"))
 		{
 			anim.Play("FOUND");
-			AudioSource _soundGen = GameObject.Find("FXPlayer").GetComponent<AudioSource>();
-			_soundGen.volume = globals.soundLevel;
-			AudioClip _loc1 = (AudioClip)Resources.Load("Sound/Effects/Sound/Bongo_2");
-			AudioClip _loc2 = (AudioClip)Resources.Load("Sound/Effects/Quark/Happy_11");
-			_soundGen.pitch = Mathf.Pow(1.05946f,(float)Random.Range(0,7));
-			_soundGen.PlayOneShot(_loc1);
-			_soundGen.PlayOneShot(_loc2);
+			AudioSource fxPlayer = GameObject.Find("FXPlayer").GetComponent<AudioSource>();
+			fxPlayer.volume = globals.soundLevel;
+			AudioClip bongoClip = (AudioClip)Resources.Load("Sound/Effects/Sound/Bongo_2");
+			AudioClip happyClip = (AudioClip)Resources.Load("Sound/Effects/Quark/Happy_11");
+			fxPlayer.pitch = Mathf.Pow(1.05946f,(float)Random.Range(0,7));
+			fxPlayer.PlayOneShot(bongoClip);
+			fxPlayer.PlayOneShot(happyClip);
 
 			if (myTaskIndex == globals.TASKcharmQPOND)
 			{

@@ -703,17 +703,17 @@ public class ZosonScript : MonoBehaviour {
 				deadAlpha+=Time.deltaTime*4.0f;
 				if(deadAlpha>1){ deadAlpha = 1;}
 				deadEffect.transform.localScale = new Vector3(deadAlpha*boomX*1.1f,deadAlpha*boomX*1.1f,1);
-				Vector3 dIPadjut1 = deadEffect.transform.localPosition;
-				dIPadjut1.y = deadY + (boomY*deadAlpha*1.1f);
-				deadEffect.transform.localPosition = dIPadjut1;
+				Vector3 deadEffectPosition = deadEffect.transform.localPosition;
+				deadEffectPosition.y = deadY + (boomY*deadAlpha*1.1f);
+				deadEffect.transform.localPosition = deadEffectPosition;
 				deadEffect.GetComponent<tk2dAnimatedSprite>().color = new Color(1,1,1,deadAlpha);
 				
 			}
 			else if(deadEffect.transform.localScale.x != boomX){
 				deadEffect.transform.localScale = new Vector3(boomX,boomX,1);
-				Vector3 dIPadjut1 = deadEffect.transform.localPosition; 
-				dIPadjut1.y = deadY + boomY;
-				deadEffect.transform.localPosition = dIPadjut1;
+				Vector3 deadEffectPosition = deadEffect.transform.localPosition; 
+				deadEffectPosition.y = deadY + boomY;
+				deadEffect.transform.localPosition = deadEffectPosition;
 			}
 		}
 	}
