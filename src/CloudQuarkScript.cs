@@ -254,8 +254,7 @@ public class CloudQuarkScript : MonoBehaviour
             {
                 this.destroyCount = 1;
             }
-            Vector3 position3 = (catPosition + new Vector3(0f, 32f, 0f) - base.transform.position) / (float)this.destroyCount + base.transform.position;
-            base.transform.position = position3;
+            base.transform.position = (catPosition + new Vector3(0f, 32f, 0f) - base.transform.position) / (float)this.destroyCount + base.transform.position;
             this.destroyCount--;
             if (this.destroyCount <= 0)
             {

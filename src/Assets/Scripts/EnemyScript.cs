@@ -374,23 +374,23 @@ public class EnemyScript : MonoBehaviour {
 	{
 		if(enemyType == globals.enemyTypes.ELECTRON)
 		{
-			return (bool)this.gameObject.GetComponent<ElectronScript>().isCaught;
+			return this.gameObject.GetComponent<ElectronScript>().isCaught;
 		}
 		else if(enemyType == globals.enemyTypes.MUON)
 		{
-			return (bool)this.gameObject.GetComponent<MuonScript>().isCaught;
+			return this.gameObject.GetComponent<MuonScript>().isCaught;
 		}
 		else if(enemyType == globals.enemyTypes.GLUON)
 		{
-			return (bool)this.gameObject.GetComponent<GluonScript>().isCaught;
+			return this.gameObject.GetComponent<GluonScript>().isCaught;
 		}
 		else if(enemyType == globals.enemyTypes.WOSON)
 		{
-			return (bool)this.gameObject.GetComponent<WosonScript>().isCaught;
+			return this.gameObject.GetComponent<WosonScript>().isCaught;
 		}
 		else if(enemyType == globals.enemyTypes.ZOSON)
 		{
-			return (bool)this.gameObject.GetComponent<ZosonScript>().isCaught;
+			return this.gameObject.GetComponent<ZosonScript>().isCaught;
 		}
 		else
 		{

@@ -154,7 +154,7 @@ public class MapCache : Component
 							tileType = map.pool_SquareTile6;
 						if(tileChoice==7)
 							tileType = map.pool_SquareTile7;
-						map.tileArray[x,y] = (GameObject)(Object)Object.Instantiate(tileType, pos, Quaternion.identity);
+						map.tileArray[x,y] = (GameObject)Object.Instantiate(tileType, pos, Quaternion.identity);
 						map.tileArray[x,y].SetActive(true);
 						map.tileArray[x,y].GetComponent<IndividualTile>().xPos = x;
 						map.tileArray[x,y].GetComponent<IndividualTile>().yPos = y;

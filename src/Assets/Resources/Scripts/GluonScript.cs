@@ -487,7 +487,7 @@ public class GluonScript : MonoBehaviour
 			{
 				foundWall = true;
 				IndividualTile tile = hit.collider.gameObject.GetComponent<IndividualTile>();
-				if ((bool)tile)
+				if (tile)
 				{
 					int type = tile.type;
 													

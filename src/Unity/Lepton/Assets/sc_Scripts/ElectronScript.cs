@@ -881,7 +881,7 @@ public class ElectronScript : MonoBehaviour
 	void handleHit() {
 		rigidbody.useGravity = true;
 		isDead = true;
-		((EnemyScript) gameObject.GetComponent<EnemyScript>()).isDead = true;
+		gameObject.GetComponent<EnemyScript>().isDead = true;
 	}
 	
 	void handleDead() {
@@ -890,7 +890,7 @@ public class ElectronScript : MonoBehaviour
 		if (deadEffect == null) {
 			rigidbody.useGravity = true;
 			isDead = true;
-			((EnemyScript) gameObject.GetComponent<EnemyScript>()).isDead = true;
+			gameObject.GetComponent<EnemyScript>().isDead = true;
 			
 			deadEffect = (GameObject) Instantiate(Resources.Load("Effects/DeadEffect"), transform.position, Quaternion.identity);
 			deadEffect.transform.localScale = new Vector3(0.01f, 0.01f, 1);
@@ -939,7 +939,7 @@ public class ElectronScript : MonoBehaviour
 		nextState = stateDEAD;
 		rigidbody.useGravity = true;
 		isDead = true;
-		((EnemyScript) gameObject.GetComponent<EnemyScript>()).isDead = true;
+		gameObject.GetComponent<EnemyScript>().isDead = true;
 	}
 	public void wasHit(int power) {
 		Debug.Log("Am I Being Hit?");
@@ -955,7 +955,7 @@ public class ElectronScript : MonoBehaviour
 		playFX("DIE");
 		rigidbody.useGravity = true;
 		isDead = true;
-		((EnemyScript) gameObject.GetComponent<EnemyScript>()).isDead = true;
+		gameObject.GetComponent<EnemyScript>().isDead = true;
 	}
 
 	bool scIsBeingSneaky() {
