@@ -295,7 +295,7 @@ public class LQMenuNew : MonoBehaviour {
         
         globals.taskArray = null;
         globals.taskArray = new bool[globals.TASKfinishedGame];
-        globals.quarkCount = new int[4];
+        globals.quarkCount = new int[(int)globals.qTypes.TOTAL];
         
         globals.player.clearAllPlayerData();
 

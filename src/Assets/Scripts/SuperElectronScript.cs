@@ -278,7 +278,7 @@ public class SuperElectronScript : MonoBehaviour
 				}
 			}else {
 				sprite.Play(allAttacks[UnityEngine.Random.Range(0,4)]);
-				for(int j=0; j<4; j++)
+				for(int j=0; j<(int)globals.qTypes.TOTAL; j++)
 				{
 					for(int i=0; i<stealQuarks[j]/10+1; i++)
 					{
@@ -358,7 +358,7 @@ public class SuperElectronScript : MonoBehaviour
 				}
 				if(canAttack)
 				{
-					stealQuarks = new int[]{globals.quarkCount[0],globals.quarkCount[1],globals.quarkCount[2],globals.quarkCount[3]};
+					stealQuarks = new int[]{globals.quarkCount[globals.BottomQ],globals.quarkCount[globals.DownQ],globals.quarkCount[globals.TopQ],globals.quarkCount[globals.UpQ]};
 					
 					isAwake = true;//obviously awake if there is a threat
 					isAlert = true;

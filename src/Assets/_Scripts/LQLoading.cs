@@ -75,7 +75,7 @@ public class LQLoading : MonoBehaviour {
 			{
 				//coming from levels without gravity so no quarks!
 				globals.quarksRespawnAfterUse = false;
-				globals.quarkCount = new int[4];
+				globals.quarkCount = new int[(int)globals.qTypes.TOTAL];
 				Debug.Log ("QUARKS DO NOT RESPAWN");
 			}
 			else

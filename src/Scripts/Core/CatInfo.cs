@@ -48,7 +48,7 @@ public class CatInfo {
 		playerData.position = new Vector3(catPos.x, catPos.y, 0);
 		
 		if(quarkZero){
-		playerData.quarks = new int[4];
+		playerData.quarks = new int[(int)globals.qTypes.TOTAL];
 		}
 
 		savePlayerDataToMemory();
@@ -61,11 +61,11 @@ public class CatInfo {
 		getPlayerDataFromGame();
 
 		if(quarkZero){
-		playerData.quarks = new int[4];
+		playerData.quarks = new int[(int)globals.qTypes.TOTAL];
 		}
 		
 		if(!globals.taskArray[globals.TASKusedNet]){
-		playerData.quarksProm = new int[4];
+		playerData.quarksProm = new int[(int)globals.qTypes.TOTAL];
 		}
 		savePlayerDataToMemory();
 	}
@@ -139,10 +139,10 @@ public class CatInfo {
 					if(globals.nextZone.Equals("ZTQ1") || globals.nextZone.Equals("LEP4") || globals.nextZone.Equals("BOS5") || globals.nextZone.Equals("NUC2")){
 						globals.quarkCount = new int[(int)globals.qTypes.TOTAL];
 					}
-					playerData.quarksProm[0] += globals.quarkCount[0];
-					playerData.quarksProm[1] += globals.quarkCount[1];
-					playerData.quarksProm[2] += globals.quarkCount[2];
-					playerData.quarksProm[3] += globals.quarkCount[3];
+					playerData.quarksProm[globals.BottomQ] += globals.quarkCount[globals.BottomQ];
+					playerData.quarksProm[globals.DownQ] += globals.quarkCount[globals.DownQ];
+					playerData.quarksProm[globals.TopQ] += globals.quarkCount[globals.TopQ];
+					playerData.quarksProm[globals.UpQ] += globals.quarkCount[globals.UpQ];
 					playerData.quarks = copyContentsOfIntArray(playerData.quarksProm);
 				} else {
 					Debug.Log("To an enclosure "+globals.nextZone);
@@ -160,13 +160,13 @@ public class CatInfo {
 		
 		globals.quarkCount = copyContentsOfIntArray(playerData.quarks);
 		
-		Debug.Log ("Prom Bottom="+playerData.quarksProm[0]);
-		Debug.Log ("Bottom="+playerData.quarks[0]);
-		Debug.Log ("Qcount="+globals.quarkCount[0]);
+		Debug.Log ("Prom Bottom="+playerData.quarksProm[globals.BottomQ]);
+		Debug.Log ("Bottom="+playerData.quarks[globals.BottomQ]);
+		Debug.Log ("Qcount="+globals.quarkCount[globals.BottomQ]);
 		
-		Debug.Log ("Saving player data, copy task array. task0=" + globals.taskArray[0] + " task30=" + globals.taskArray[30] + " task71=" + globals.taskArray[71]);
+		Debug.Log ("Saving player data, copy task array. task0=" + globals.taskArray[globals.TASKtutUp] + " task30=" + globals.taskArray[globals.TASKcharmZOO] + " task71=" + globals.taskArray[globals.TASKgotHiggsHair]);
 		playerData.tasks = copyContentsOfBoolArray(globals.taskArray);
-		Debug.Log ("Saving player data, copy task array. task0=" + playerData.tasks[0] + " task30=" + playerData.tasks[30] + " task71=" + playerData.tasks[71]);
+		Debug.Log ("Saving player data, copy task array. task0=" + playerData.tasks[globals.TASKtutUp] + " task30=" + playerData.tasks[globals.TASKcharmZOO] + " task71=" + playerData.tasks[globals.TASKgotHiggsHair]);
 		
 		playerData.gluonsLoose = globals.gluonsLoose;
 		playerData.leptonsLoose = globals.leptonsLoose;
@@ -231,9 +231,9 @@ public class CatInfo {
 		if(globals.taskArray == null){
 			globals.taskArray = new bool[globals.TASKfinishedGame];
 		}
-		Debug.Log ("Loading player data, copy task array. task0=" + globals.taskArray[0] + " task30=" + globals.taskArray[30] + " task71=" + globals.taskArray[71]);
+		Debug.Log ("Loading player data, copy task array. task0=" + globals.taskArray[globals.TASKtutUp] + " task30=" + globals.taskArray[globals.TASKcharmZOO] + " task71=" + globals.taskArray[globals.TASKgotHiggsHair]);
 		globals.taskArray = copyContentsOfBoolArray(playerData.tasks);
-		Debug.Log ("Loading player data, copy task array. task0=" + globals.taskArray[0] + " task30=" + globals.taskArray[30] + " task71=" + globals.taskArray[71]);
+		Debug.Log ("Loading player data, copy task array. task0=" + globals.taskArray[globals.TASKtutUp] + " task30=" + globals.taskArray[globals.TASKcharmZOO] + " task71=" + globals.taskArray[globals.TASKgotHiggsHair]);
 		
 		globals.charmCount = playerData.charmsCarry;
 		

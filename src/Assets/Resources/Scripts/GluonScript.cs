@@ -1094,9 +1094,9 @@ public class GluonScript : MonoBehaviour
 	{
 		int numAvailableQuarks = 0;
 		GameObject availableQuark;
-		int[] availableQuarks = new int[4];
+		int[] availableQuarks = new int[(int)globals.qTypes.TOTAL];
 		
-		for (int i = 0; i < 4; ++i)
+		for (int i = 0; i < (int)globals.qTypes.TOTAL; ++i)
 		{	
 			Debug.Log("GLUON SNATCH : i="+i);
 		

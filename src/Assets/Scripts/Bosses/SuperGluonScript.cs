@@ -244,7 +244,7 @@ public class SuperGluonScript : MonoBehaviour {
 				}
 			} else {
 				// all attack
-				for (int colorIndex = 0; colorIndex < 4; colorIndex++) {
+				for (int colorIndex = 0; colorIndex < (int)globals.qTypes.TOTAL; colorIndex++) {
 					int steal = (stealQuarks[colorIndex] / 10) + 1;
 					for (int q = 0; q < steal; q++) {
 						cloud.removeQuarkFromCloud(colorIndex);
@@ -293,10 +293,10 @@ public class SuperGluonScript : MonoBehaviour {
 			}
 			if (canAttack) {
 				stealQuarks = new int[] {
-					globals.quarkCount[0],
-					globals.quarkCount[1],
-					globals.quarkCount[2],
-					globals.quarkCount[3]
+					globals.quarkCount[globals.BottomQ],
+					globals.quarkCount[globals.DownQ],
+					globals.quarkCount[globals.TopQ],
+					globals.quarkCount[globals.UpQ]
 				};
 				isAwake = true;
 				isAlert = true;

@@ -787,8 +787,8 @@ public class MuonScript : MonoBehaviour
     void chooseQuarkTarget()
     {
         int candidateCount = 0;
-        int[] candidates = new int[4];
-        for (int i = 0; i < 4; i++)
+        int[] candidates = new int[(int)globals.qTypes.TOTAL];
+        for (int i = 0; i < (int)globals.qTypes.TOTAL; i++)
         {
             if (globals.quarkCount[i] > 0 && cloud.numberOfQuarksInCloud[i] > 0 && cloud.QuarkObjectsInCloud[i][cloud.numberOfQuarksInCloud[i] - 1] != null)
             {
