@@ -68,7 +68,7 @@ namespace Tests
 			string[,] layout = globals.toTwoD(info.realMapLayout, width, height);
 			Vector2 tile = Enumerable.Range(0, width * height).Select(i => new Vector2(i % width, i / width)).First(t => layout[(int)t.x, (int)t.y] != "0");
 			globals.mCache.changeTile(Vector3.zero, 1, 0, tile);
-			globals.mCache.removeEnemy(info.eType[0], 0);
+			globals.mCache.removeEnemy(Vector3.zero, info.eType[0], 0);
 			// the cat comes in at the ZTQ1 door, beside a signpost, and picks up the quarks put around it: it carries only these
 			globals.quarkCount = new int[globals.quarkCount.Length];
 			globals.quarkCount[globals.UpQ] = 2;

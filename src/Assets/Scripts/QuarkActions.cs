@@ -152,7 +152,7 @@ public class QuarkActions : MonoBehaviour
         {
             type = globals.quarkTypes.QD;
         }
-        globals.mCache.removeQuark(type, this.mapStorageIndex);
+        globals.mCache.removeQuark(base.transform.position, type, this.mapStorageIndex);
         UnityEngine.Object.Destroy(base.gameObject);
     }
 

@@ -50,10 +50,11 @@ public class MapCache : Component
 	}
 	#region ADD TO CACHE
 	#region REMOVE ENEMIES
-	public void removeEnemy(globals.enemyTypes type, int index)//in cache and not in non-cache
+	public void removeEnemy(Vector3 pos, globals.enemyTypes type, int index)//in cache and not in non-cache
 	{
 		MapChange mc = new MapChange();
 		mc.thisChange = MapChange.changeOb.enemy;
+		mc.position = pos;
 		mc.enemyType = type;
 		mc.enemyIndex = index;
 		cache.Add(mc);
@@ -63,10 +64,11 @@ public class MapCache : Component
 	#endregion
 	#region REMOVE QUARKS
 	//ALL QUARKS SHOULD ALSO BE ISINCACHE WHICH ARE A-QUARKS ANYWAY
-	public void removeQuark(globals.quarkTypes type, int index)//in cache and not in non-cache
+	public void removeQuark(Vector3 pos, globals.quarkTypes type, int index)//in cache and not in non-cache
 	{
 		MapChange mc = new MapChange();
 		mc.thisChange = MapChange.changeOb.quark;
+		mc.position = pos;
 		mc.quarkType = type;
 		mc.quarkIndex = index;
 		cache.Add(mc);
@@ -107,7 +109,7 @@ public class MapCache : Component
 		{
 			if(change.thisChange.Equals(MapChange.changeOb.quark))
 			{
-				map.spawnCollectibleQuark((int)change.quarkType,change.position,true);
+				map.spawnCollectibleQuark(new int[]{globals.DownQ, globals.TopQ, globals.BottomQ, globals.UpQ}[(int)change.quarkType],change.position,true);
 			}
 			if(change.thisChange.Equals(MapChange.changeOb.enemy))
 			{

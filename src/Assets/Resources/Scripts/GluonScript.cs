@@ -1650,7 +1650,7 @@ public class GluonScript : MonoBehaviour
 			{
 				// Released by accident (or Sc intent :D)
 			
-				globals.mCache.removeEnemy(globals.enemyTypes.GLUON,myEnemyIndex);
+				globals.mCache.removeEnemy(transform.position, globals.enemyTypes.GLUON,myEnemyIndex);
 				globals.gluonArray[myGluonIndex] = null;
 
 				globals.totalNumberOfGluons--;

@@ -824,7 +824,7 @@ public class WosonScript : MonoBehaviour {
 				nextState = "alert";
 				playFX("SQUEAL");
 			} else {
-				globals.mCache.removeEnemy(globals.enemyTypes.WOSON, myEnemyIndex);
+				globals.mCache.removeEnemy(transform.position, globals.enemyTypes.WOSON, myEnemyIndex);
 				
 				checkIfOnScreen();
 				

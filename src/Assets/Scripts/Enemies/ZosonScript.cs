@@ -740,7 +740,7 @@ public class ZosonScript : MonoBehaviour {
 				playFX("DECOY");
 			}
 			else{
-				globals.mCache.removeEnemy(globals.enemyTypes.ZOSON,myEnemyIndex);
+				globals.mCache.removeEnemy(transform.position, globals.enemyTypes.ZOSON,myEnemyIndex);
 				checkIfOnScreen();
 				globals.totalNumberOfZosons--;
 				globals.zosonArray[myZosonIndex] = null;

@@ -1155,7 +1155,7 @@ public class MuonScript : MonoBehaviour
             }
             else
             {
-                globals.mCache.removeEnemy(globals.enemyTypes.MUON, myEnemyIndex);
+                globals.mCache.removeEnemy(transform.position, globals.enemyTypes.MUON, myEnemyIndex);
                 globals.totalNumberOfMuons--;
                 globals.player.playerData.STATmuonsCollected++;
                 if (globals.player.playerData.STATmuonsCollected > 25f)

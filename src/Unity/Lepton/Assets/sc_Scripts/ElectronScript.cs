@@ -448,7 +448,7 @@ public class ElectronScript : MonoBehaviour
 				zipEffect.GetComponent<tk2dSprite>().color = Color.clear;
 		}
 		else {
-			globals.mCache.removeEnemy(globals.enemyTypes.ELECTRON, myEnemyIndex);
+			globals.mCache.removeEnemy(transform.position, globals.enemyTypes.ELECTRON, myEnemyIndex);
 			anim.color = new Color(0,0,0,0);
 			
 			globals.totalNumberOfElectrons--;
